@@ -1,0 +1,16 @@
+#pragma warning disable 1591
+
+namespace garsator.app.elsalin.Droid {
+    
+    
+    /// <summary>
+    ///  Automatically generated class containing application resource IDs.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.0.0.73")]
+    public partial class Resource {
+        static Resource() {
+            global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+        }
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,16 @@
+using System.Threading.Tasks;
+using ns.tellania.cmn.actionResult;
+
+namespace ns.tellania.usermng.service.svc
+{
+	///<summary>
+	/// 检查用户
+	///</summary>
+	public interface ICheckUserAsyncSvc
+	{
+		/// <summary>
+		/// The used flag comes back as an int rather than a bool.
+		/// </summary>
+		Task<XActionResult<int>> IsPhoneNoUsedAsync(string no);
+	}
+}

@@ -1,0 +1,20 @@
+using ns.tellania.cmn.actionResult;
+using ns.tellania.usermng.wx;
+using ns.tellania.usermng.req;
+
+namespace ns.tellania.usermng.service.svc
+{
+	///<summary>
+	/// 用户的基础信息编辑
+	///</summary>
+	public interface IEditUserSvc
+	{
+		XActionResult ChangeName(ChangeNameReq req);
+		/// <summary>
+		/// Password changes take an opaque auth string, while the name change takes a typed
+		/// request.
+		/// </summary>
+		XActionResult ChangePassword(string auth);
+		XActionResult SetPasswordByNo(string auth);
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace ns.tellania.usermng.user
+{
+	/// <summary>
+	/// Links one user to one phone number; UserGId refers to UserInfo.GId.
+	/// </summary>
+	public class UserNoLinkInfo
+	{
+		///<summary>用户全局ID</summary>
+		[JsonProperty("userGId")]
+		public string UserGId { get; set; }
+
+		///<summary>关联的手机号码</summary>
+		[JsonProperty("no")]
+		public string No { get; set; }
+
+		///<summary>用户注册来源</summary>
+		[JsonProperty("from")]
+		public string From { get; set; }
+
+		//<summary>创建时间</summary>
+		[JsonProperty("addTime")]
+		public Int64 AddTime { get; set; }
+
+		//<summary>最近修改时间</summary>
+		[JsonProperty("lastModify")]
+		public Int64 LastModify { get; set; }
+	}
+}

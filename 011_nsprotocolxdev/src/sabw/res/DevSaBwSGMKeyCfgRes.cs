@@ -1,0 +1,17 @@
+using ns.protocol.xdev.sabw.mkey;
+using System.Runtime.InteropServices;
+
+namespace ns.protocol.xdev.sabw.res
+{
+    /// <summary>
+    /// Same field layout as DevSaBwGetMKeyCfgRes.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct DevSaBwSGMKeyCfgRes
+    {
+        public DevHead MsgHead;
+        public byte Seq;
+        public sbyte Rslt;
+        public DevSaBwMKeyCfg Cfg;
+    }
+}

@@ -1,0 +1,51 @@
+using ns.tellania.cmn.error;
+using ns.lib.common;
+using ns.proxy.cmn.encrypt;
+using ns.protocol.xdev.common.req;
+using ns.protocol.xdev.common.res;
+using ns.protocol.xdev.sabw.res;
+using Newtonsoft.Json;
+using System;
+using garsator.app.elsalin.Data.Args;
+
+namespace garsator.app.elsalin.Data.Dev.DevMod.BootTime
+{
+    /// <summary>
+    /// Module that requests the device boot time and forwards the reply to listeners.
+    /// </summary>
+    public class GnrBootTime : IBootTime
+    {
+        protected IMyLog Logger;
+        protected XDevBasic XDev;
+
+        public event EventHandler<DevGIdTStruEventArgs<DevGetBootTimeRes>> GetBootTimeResEvent;
+
+        public GnrBootTime(IMyLog logger, XDevBasic xDev)
+        {
+            this.Logger = logger;
+            this.XDev = xDev;
+        }
+
+        public void HandleGetBootTimeRes(DevGetBootTimeRes res)
+        {
+            this.Logger?.Debug("HandleGetBootTimeRes:");
+            // BeginInvoke raises the event asynchronously, so handlers may run on another thread
+            // after this method returns.
+            this.GetBootTimeResEvent?.BeginInvoke(
+                this,
+                new DevGIdTStruEventArgs<DevGetBootTimeRes>
+                {
+                    GId = this.XDev.GId,
+                    Data = res
+                },
+                null, null);
+        }
+
+        public Error SendGetBootTimeReq(byte seq)
+        {
+            // This command id is written in decimal, unlike the hex ids in the sibling modules.
+            byte[] data = DevU8SeqReq.ToBin((ushort)60, seq);
+            return this.XDev.SendToBleConnector(data);
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using ns.tellania.xdevdata.dev;
+using ns.lib.common;
+using garsator.app.elsalin.Data.Dev.Control.SensLock;
+
+namespace garsator.app.elsalin.Data.Dev
+{
+    /// <summary>
+    /// Maps a stored XDev record to the device class for its model number; callers must handle a
+    /// null result.
+    /// </summary>
+    public class XDevFactory
+    {
+        public static XDevBasic CreateXDev(IMyLog logger
+            , XDev xd
+            , bool isShared
+            , ns.tellania.xdevdata.dev.control.DevCtrlSensLockCfg slCfg)
+        {
+            if (1 == xd.Model)
+            {
+                return new XDevS1100(logger, xd, isShared);
+            }
+            else if (2 == xd.Model)
+            {
+                // Only this model takes a sense-lock config, and an illegal or missing one is
+                // replaced by the default so the device never starts with an invalid lock setting.
+                if (false == SensLockConfigRule.IsLegal(slCfg))
+                {
+                    slCfg = SensLockConfigRule.GetDefault();
+                }
+                return new XDevB1100(logger, xd, slCfg, isShared);
+            }
+            else if (6 == xd.Model)
+            {
+                return new XDevB2100(logger, xd, isShared);
+            }
+            else if (7 == xd.Model)
+            {
+                return new XDevB2110(logger, xd, isShared);
+            }
+            else if (8 == xd.Model)
+            {
+                return new XDevB2220(logger, xd, isShared);
+            }
+            else if ((int)XDevModel.B3100 == xd.Model) 
+            {
+                return new XDevB3100(logger, xd, isShared);
+            }
+            else if ((int)XDevModel.B3200 == xd.Model)
+            {
+                return new XDevB3200(logger, xd, isShared);
+            }
+            else if ((int)XDevModel.B3101 == xd.Model)
+            {
+                return new XDevB3101(logger, xd, isShared);
+            }
+
+            // An unknown model yields null, and both callers in XDevManage then skip adding the
+            // device to the dictionary.
+            return null;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using garsator.app.elsalin.ViewModel.Dev;
+
+namespace garsator.app.elsalin.Pages.Test
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class SLCtrlConfigTestPage : ContentPage
+	{
+		protected DevViewModel DevVm;
+		public SLCtrlConfigTestPage(DevViewModel devVm)
+		{
+			InitializeComponent();
+
+			DevVm = devVm;
+		}
+
+		protected void onBtnGetConfigClicked(object sender, EventArgs e)
+		{
+			DevVm.DevInfo.SendGetSLCtrlConfigReq();
+		}
+
+		protected void onBtnSetConfigClicked(object sender, EventArgs e)
+		{
+			// Text like "1500" sends 1500 ms; values above 65535 throw OverflowException and
+			// non-numeric text throws FormatException, out of this handler.
+			ushort openMs = Convert.ToUInt16((FindByName("enOpenMs") as Entry).Text);
+			DevVm.DevInfo.SendSetSLCtrlConfigReq(openMs);
+		}
+
+		protected void onBtnBackClicked(object sender, EventArgs e)
+		{
+			Navigation.PopModalAsync();
+		}
+	}
+}

@@ -1,0 +1,76 @@
+using ns.tellania.cmn.actionResult;
+using ns.tellania.cmn.error;
+using ns.proxy.cmn.http;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using garsator.app.elsalin.Data;
+using garsator.app.elsalin.Pages.Login;
+using garsator.app.elsalin.Util;
+using Xamarin.Forms;
+
+namespace garsator.app.elsalin.Service
+{
+    public class HttpProxyHooks : IHttpProxyHooks
+    {
+        protected static Dictionary<int, string> ShouldLoginErrDic = new Dictionary<int, string>
+        {
+            { -31394, string.Empty },
+            { -31393, string.Empty },
+            { -31392, string.Empty },
+            { -31391, string.Empty },
+            { -31390, string.Empty },
+            { -31389, string.Empty },
+            { -31388, string.Empty },
+            { -31387, string.Empty },
+        };
+        protected static List<string> DirectToLoginExceptList = new List<string>()
+        {
+            $@"xplatformauth/jwt/Login/LoginByNo",
+        };
+        protected void ProccessAfterRsltCode(HttpProxyHookContext info,int rsltCode)
+        {
+            if (ShouldLoginErrDic.ContainsKey(rsltCode))
+            {
+                var bDirectToLogin = false;
+                foreach(var exceptUrl in DirectToLoginExceptList)
+                {
+                    if(info.ReqInfo.Url.EndsWith(exceptUrl,StringComparison.OrdinalIgnoreCase))
+                    {
+                        bDirectToLogin = true;
+                        break;
+                    }
+                }
+                if(!bDirectToLogin)
+                {
+                    UiUtil.Confirm($@"登录信息失效，请重新登录", "确定", () =>
+                    {
+                        DataContext.Instance.AuthInfoCache.ClearLoginInfo();
+                        Application.Current.MainPage.Navigation.PushModalAsync(new LoginPage());
+                    });
+                    return;
+                }
+            }
+        }
+
+        public async Task After(HttpProxyHookContext info, XActionResult rslt)
+        {
+            ProccessAfterRsltCode(info, rslt.C);
+        }
+
+        public async Task After<T>(HttpProxyHookContext info, XActionResult<T> rslt)
+        {
+            ProccessAfterRsltCode(info, rslt.C);
+        }
+
+        public async Task<Error> Before(HttpProxyHookContext info)
+        {
+            return await Task.FromResult(new Error());
+        }
+
+        public bool SvrCerCustomValidationCallback(HttpProxyHookContext info, System.Net.Http.HttpRequestMessage reqMsg, System.Security.Cryptography.X509Certificates.X509Certificate2 x509Cer2, System.Security.Cryptography.X509Certificates.X509Chain x509Chain, System.Net.Security.SslPolicyErrors sslPolicyErr)
+        {
+            return System.Net.Security.SslPolicyErrors.None == sslPolicyErr;
+        }
+    }
+}
