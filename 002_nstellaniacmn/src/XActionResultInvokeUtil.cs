@@ -38,7 +38,7 @@ namespace ns.tellania.cmn
                 catch (Exception ex)
                 {
                     // logger must be non-null here, or this handler throws in turn.
-                    rslt.C = (int)ErrInfo.Excepiton;
+                    rslt.C = (int)CmnErrCode.Exception;
                     logger.Error(ex);
                 }
 
@@ -68,7 +68,7 @@ namespace ns.tellania.cmn
                 }
                 catch (Exception ex)
                 {
-                    rslt.C = (int)ErrInfo.Excepiton;
+                    rslt.C = (int)CmnErrCode.Exception;
                     logger.Error(ex);
                 }
 
@@ -99,7 +99,7 @@ namespace ns.tellania.cmn
                 }
                 catch (Exception ex)
                 {
-                    rslt.C = (int)ErrInfo.Excepiton;
+                    rslt.C = (int)CmnErrCode.Exception;
                     logger.Error(ex);
                 }
 

@@ -145,6 +145,14 @@ namespace ns.proxy.userapi.http
         {
             return await base.HttpPost<string>(this.SvcBaseAddress + "/usermng/edituser/ChangePassword", "\"" + auth + "\"", Encoding.UTF8, "application/json", 30000);
         }
+        public XActionResult SetPasswordByNo(string auth)
+        {
+            return base.HttpPost<string>(this.SvcBaseAddress + "/usermng/edituser/SetPasswordByNo", "\"" + auth + "\"", Encoding.UTF8, "application/json", 30000).Result;
+        }
+        public async Task<XActionResult> SetPasswordByNoAsync(string auth)
+        {
+            return await base.HttpPost<string>(this.SvcBaseAddress + "/usermng/edituser/SetPasswordByNo", "\"" + auth + "\"", Encoding.UTF8, "application/json", 30000);
+        }
 
 
 

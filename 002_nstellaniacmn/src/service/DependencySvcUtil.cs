@@ -29,14 +29,14 @@ namespace ns.tellania.cmn.service
                     if (rslt == null)
                     {
                         rslt = new R();
-                        rslt.C = (int)ErrInfo.Unknown;
+                        rslt.C = (int)CmnErrCode.SvcInvokeRsltConvertNull;
                     }
                     return rslt;
                 }
                 else
                 {
                     var rslt = new R();
-                    rslt.C = (int)ErrInfo.MethodNotFound;
+                    rslt.C = (int)CmnErrCode.SvcNotSuppurtMethod;
                     // Reports the runtime type of s, which may differ from type.
                     rslt.D = string.Format("{0}.{1}", s.GetType(), methodName);
                     return rslt;
@@ -47,7 +47,7 @@ namespace ns.tellania.cmn.service
                 // Exceptions from the lookup or the call, including ones thrown inside the target
                 // method, end up here with their full text in D.
                 var rslt = new R();
-                rslt.C = (int)ErrInfo.Excepiton;
+                rslt.C = (int)CmnErrCode.Exception;
                 rslt.D = ex.ToString();
                 return rslt;
             }

@@ -4,7 +4,6 @@ using ns.tellania.xdevdata.fid;
 using ns.tellania.xdevdata.req;
 using ns.tellania.xdevdata.req.fid;
 using ns.tellania.xdevdata.res;
-using ns.tellania.xdevdata.ud;
 
 namespace ns.tellania.xdevdata.service.mng.fid
 {

@@ -3,7 +3,6 @@ using ns.tellania.xdevdata.dev;
 using ns.tellania.xdevdata.fid;
 using ns.tellania.xdevdata.req.fid;
 using ns.tellania.xdevdata.res;
-using ns.tellania.xdevdata.ud;
 
 namespace ns.tellania.xdevdata.service.svc.fidbind
 {
