@@ -30,7 +30,7 @@ namespace ns.tellania.cmn
                 {
                     R r = default(R);
                     // func must return a non-null Error; a null one throws here and is reported as
-                    // Excepiton.
+                    // Exception.
                     rslt.C = func.Invoke(p, ref r).No;
                     // If func throws, M stays at its default, because this line is never reached.
                     rslt.M = r;
@@ -56,7 +56,7 @@ namespace ns.tellania.cmn
 
             /// <summary>
             /// Same pattern without an output: the Error number goes into C, and exceptions become
-            /// Excepiton.
+            /// Exception.
             /// </summary>
             public static XActionResult Invoke(IMyLog logger, P p, InvokeFuncDelegate func)
             {

@@ -24,7 +24,7 @@ namespace ns.tellania.cmn.service
                 if (null != mi)
                 {
                     // A method that returns null, or a result that is not an R, is reported as
-                    // Unknown.
+                    // SvcInvokeRsltConvertNull.
                     var rslt = mi.Invoke(s, pas) as R;
                     if (rslt == null)
                     {
