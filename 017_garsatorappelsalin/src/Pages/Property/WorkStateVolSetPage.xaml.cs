@@ -6,17 +6,87 @@ using Xamarin.Forms.Xaml;
 
 using Acr.UserDialogs;
 
-using ns.tellania.usermng.pbcompatible.property;
-using ns.proxy.userapi.pbcompatible.property;
-using ns.garsator.app.cmn.apiutil;
-using ns.tellania.xpfapi.cmn.sysmng;
+using ns.tellania.cmn.error;
+using ns.protocol.xdev.sabw;
 
 using garsator.app.elsalin.Lang;
+using garsator.app.elsalin.Util;
+using garsator.app.elsalin.ViewModel.Property;
 
 namespace garsator.app.elsalin.Pages.Property
 {
     public partial class WorkStateVolSetPage : ContentPage
     {
+        protected WorkStateVolSetViewModel Vm;
+
+        // Volumes as shown when the page opened, to tell on back whether anything changed.
+        protected DevSaBwWorkStateToneVol OrgVol;
+
+        protected Func<DevSaBwWorkStateToneVol, Error> SendAction;
+
+        /// <param name="vol">the device's current tone volumes</param>
+        /// <param name="sendAction">sends the new volumes to the device</param>
+        public WorkStateVolSetPage(DevSaBwWorkStateToneVol vol, Func<DevSaBwWorkStateToneVol, Error> sendAction)
+        {
+            InitializeComponent();
+            this.SendAction = sendAction;
+            this.Vm = new WorkStateVolSetViewModel(vol);
+            this.OrgVol = this.Vm.GetToneVol();
+            this.BindingContext = this.Vm;
+        }
+
+        // 返回：有修改时询问是否保存
+        protected async void onBtnBackClicked(object sender, EventArgs e)
+        {
+            var newVol = this.Vm.GetToneVol();
+            if (!newVol.Equals(this.OrgVol) && await UiUtil.WaitConfirmAsync("是否保存?", "保存", "取消"))
+            {
+                Error err = this.SendAction(newVol);
+                if (!err.IsSuccess())
+                {
+                    UiUtil.Toast($"保存失败，错误码：{err.No}");
+                    return;
+                }
+                UiUtil.Toast("保存成功");
+            }
+            await this.Navigation.PopModalAsync();
+        }
+
+        protected void onBtnEnterArmVolDftClicked(object sender, EventArgs e)
+        {
+            this.Vm.RestoreEnterArmVol();
+        }
+
+        protected void onBtnAlmVolDftClicked(object sender, EventArgs e)
+        {
+            this.Vm.RestoreAlmVol();
+        }
+
+        protected void onBtnEnterDisarmVolDftClicked(object sender, EventArgs e)
+        {
+            this.Vm.RestoreEnterDisarmVol();
+        }
+
+        protected void onBtnEnterOksVolDftClicked(object sender, EventArgs e)
+        {
+            this.Vm.RestoreEnterOksVol();
+        }
+
+        protected void onBtnOSKActVolDftClicked(object sender, EventArgs e)
+        {
+            this.Vm.RestoreOSKActVol();
+        }
+
+        protected void onOneKeySilenceClicked(object sender, EventArgs e)
+        {
+            this.Vm.SetAllSilence();
+        }
+
+        protected void onOneKeyDefaultClicked(object sender, EventArgs e)
+        {
+            this.Vm.SetAllDefault();
+        }
+
         private void InitializeComponent()
         {
             var root = new AbsoluteLayout();
