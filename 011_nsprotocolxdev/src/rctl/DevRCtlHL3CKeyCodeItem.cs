@@ -1,7 +1,3 @@
-using ns.lib.common.bits;
-using ns.lib.common.clazz;
-using ns.lib.common.log;
-using ns.lib.common.ns.protocol;
 using System.Runtime.InteropServices;
 
 namespace ns.protocol.xdev.rctl

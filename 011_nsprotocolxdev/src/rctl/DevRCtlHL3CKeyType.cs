@@ -1,8 +1,3 @@
-using ns.lib.common.bits;
-using ns.lib.common.clazz;
-using ns.lib.common.log;
-using ns.lib.common.ns.protocol;
-
 namespace ns.protocol.xdev.rctl
 {
     public enum DevRCtlHL3CKeyType : byte

@@ -1,5 +1,3 @@
-using ns.lib.common.bits;
-using ns.lib.common.ns.protocol;
 using System.Runtime.InteropServices;
 
 namespace ns.protocol.xdev.rctl

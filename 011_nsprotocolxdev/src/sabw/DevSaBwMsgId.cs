@@ -12,7 +12,7 @@ namespace ns.protocol.xdev.sabw
 
         /// <summary>
         /// Each response id is its request id plus one: requests are odd and responses even, from
-        /// 2001 through 2090.
+        /// 2001 through 2096.
         /// </summary>
         SendKeyReq = 2001,
         SendKeyRes = 2002,
@@ -143,15 +143,31 @@ namespace ns.protocol.xdev.sabw
         SetAutoLockCfgRes=2090,
 
         /// <summary>
-        /// Notifications have no response ids of their own; they occupy 2400 to 2402.
+        /// BLE pairing; the delete reply carries the summary left after it.
+        /// </summary>
+        SetBlePairReq=2091,
+        SetBlePairRes=2092,
+        GetBlePairSummaryReq=2093,
+        GetBlePairSummaryRes=2094,
+        DelBlePairedReq=2095,
+        DelBlePairedSummaryRes=2096,
+
+        /// <summary>
+        /// Notifications have no response ids of their own; they occupy 2400 to 2404.
         /// </summary>
         DnmcNtf = 2400,
         Dnmc_V2_Ntf = 2401,
         Dnmc_V3_Ntf = 2402,
 
+        /// <summary>
+        /// Device messages the app receives and ignores.
+        /// </summary>
+        SaBwCtrlVef = 2403,
+        SaBwWDwLgReq = 2404,
+
 
         /// <summary>
-        /// End bounds the range; ids from 2091 to 2399 are unnamed.
+        /// End bounds the range; ids from 2097 to 2399 are unnamed.
         /// </summary>
         End = 2500,
     }

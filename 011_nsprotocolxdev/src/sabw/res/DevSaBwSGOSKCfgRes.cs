@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace ns.protocol.xdev.sabw.res
 {
     /// <summary>
-    /// Cfg embeds the full 42-byte DevSaBwOSKCfg after Rslt.
+    /// Cfg embeds the 6-byte DevSaBwOSKCfg after Rslt.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct DevSaBwSGOSKCfgRes
