@@ -11,7 +11,6 @@ using ns.tellania.xdevdata.dev.dev;
 using ns.tellania.xdevdata.dev.control;
 
 using ns.protocol.xdev;
-using ns.protocol.xdev.cmn.dev;
 using ns.protocol.xdev.common;
 using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.common.res;

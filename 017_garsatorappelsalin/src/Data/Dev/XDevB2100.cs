@@ -32,7 +32,6 @@ using ns.protocol.xdev.common;
 using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.common.res;
 
-using ns.protocol.xdev.cmn.dev;
 
 using ns.protocol.xdev.sabw;
 using ns.protocol.xdev.sabw.ntf;
@@ -40,7 +39,6 @@ using ns.protocol.xdev.sabw.req;
 using ns.protocol.xdev.sabw.res;
 using ns.protocol.xdev.sabw.sens;
 using ns.protocol.xdev.sabw.dnmc;
-using ns.protocol.xdev.sabw.stru;
 using ns.proxy.xdevdata.storage;
 
 
@@ -121,13 +119,13 @@ namespace garsator.app.elsalin.Data.Dev
         {
             if (16 == this.SwVer)
             {
-                return new List<byte>() { (byte)(DevSaBwCloseActDef.Off) };
+                return new List<byte>() { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire) };
             }
-            return new List<byte>() { (byte)(DevSaBwCloseActDef.Off), (byte)(DevSaBwCloseActDef.Armed) };
+            return new List<byte>() { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksMvFire) };
         }
 
 
-        public virtual byte DefaultCloseAct { get { return (byte)DevSaBwCloseActDef.Off; } }
+        public virtual byte DefaultCloseAct { get { return (byte)ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire; } }
 
         public virtual VaRangeAlm_T<byte> VbrtSensLvlItem
         {
@@ -322,11 +320,11 @@ namespace garsator.app.elsalin.Data.Dev
 
         public virtual IList<byte> GetSupportAwayAct()
         {
-            return new List<byte>() { (byte)(DevSaBwAwayActDef.Operate) };
+            return new List<byte>() { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3AwayAct.Arm) };
         }
 
 
-        public virtual byte DefaultAwayAct { get { return (byte)(DevSaBwAwayActDef.Operate); } }
+        public virtual byte DefaultAwayAct { get { return (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3AwayAct.Arm); } }
 
 
         
@@ -621,10 +619,10 @@ namespace garsator.app.elsalin.Data.Dev
         {
             var fl = GenerateFastLoginBinReq();
 
-            byte[] workStateTone = DevU8SeqReq.ToBin((UInt16)(DevSaBwCmdDef.GET_WORKSTATE_TONE_VOL), DevU8SeqUtil.Seq);
+            byte[] workStateTone = DevU8SeqReq.ToBin((UInt16)(DevSaBwMsgId.GetWorkStateVolReq), DevU8SeqUtil.Seq);
 
             //配件属性
-            byte[] reqGetCharacter = DevU8SeqReq.ToBin((UInt16)(DevSaBwCmdDef.GET_CHARACTERISTIC), DevU8SeqUtil.Seq);
+            byte[] reqGetCharacter = DevU8SeqReq.ToBin((UInt16)(DevSaBwMsgId.GetSens3CfgReq), DevU8SeqUtil.Seq);
 
 
 

@@ -33,7 +33,6 @@ using ns.protocol.xdev.sabw.sens;
 using ns.protocol.xdev.sabw.sens3;
 using ns.protocol.xdev.sabw.wave;
 using ns.protocol.xdev.sabw.mkey;
-using ns.protocol.xdev.sabw.data;
 using ns.protocol.xdev.sabw.ntf;
 using garsator.xdev.bt.Filter.Basic.Name;
 using garsator.xdev.bt.Filter;
@@ -553,7 +552,7 @@ namespace garsator.app.elsalin.Data.Dev
                 case ((int)MsgId.En.DevResetRes):
                     HandleResetRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.SendAppKeyRes):
+                case ((int)DevSaBwMsgId.SendKeyRes):
                     HandleSendAppKeyRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
                 case ((int)MsgId.En.DevGetBootTimeRes):
@@ -607,7 +606,7 @@ namespace garsator.app.elsalin.Data.Dev
                 case((int)DevSaBwMsgId.SendKeyWithSensLockCfgRes):
                     HandleSendKeyWithSensLockCfgRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
-                case((int)DevSaBwMsgId.SendSequareWaveReq):
+                case((int)DevSaBwMsgId.SendSequareFromEMotorLockRes):
                     HandleSendSequareWaveRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
                 case((int)DevSaBwMsgId.GetDnmc_V2_Res):
@@ -637,26 +636,29 @@ namespace garsator.app.elsalin.Data.Dev
                 case ((int)DevSaBwMsgId.Dnmc_V3_Ntf):
                     HandleDnmc_V3_Ntf((DevSaBwDnmc_V3_Ntf)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.SG_GetWorkStateToneVolRes):
+                case ((int)DevSaBwMsgId.GetWorkStateVolRes):
                     HandleGetWorkStateToneVolRes((DevSaBwSGWorkStateToneVolRes)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.SG_SetWorkStateToneVolRes):
+                case ((int)DevSaBwMsgId.SetWorkStateVolRes):
                     HandleSetWorkStateToneVolRes((DevSaBwSGWorkStateToneVolRes)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.GetBatEQEstConfigRes):
+                case ((int)DevSaBwMsgId.GetBatEQEstCfgRes):
                     HandleGetBatEQEstConfigRes((DevSaBwGetBatEQEstConfigRes)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.SetBatEQEstConfigRes):
+                case ((int)DevSaBwMsgId.SetBatEQEstCfgRes):
                     HandleSetBatEQEstConfigRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.GetSLCtrlConfigRes):
+                case ((int)DevSaBwMsgId.GetSLCtrlCfgRes):
                     HandleGetSLCtrlConfigRes((DevSaBwGetSLCtrlCfgRes)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.SetSLCtrlConfigRes):
+                case ((int)DevSaBwMsgId.SetSLCtrlCfgRes):
                     HandleSetSLCtrlConfigRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
-                case ((int)DevSaBwMsgId.SetBindInfoV2Res):
+                case ((int)DevSaBwMsgId.SetBIndInfoV2Res):
                     HandleSetBindInfoV2Res((DevU8SeqS8RsltRes)msg.Msg);
+                    break;
+                case ((int)DevSaBwMsgId.InfoBindResultRes):
+                    HandleInfoBindResultRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
                 case ((int)DevSaBwMsgId.GetUserRCtlKeyRes):
                     HandleGetUserRCtlKeyRes((DevSaBwGetUserRCtlKeyRes)msg.Msg);
@@ -838,7 +840,7 @@ namespace garsator.app.elsalin.Data.Dev
         public Error SendResetReq()
         {
             var binMsg = DevU8SeqReq.ToBin(
-                (UInt16)(ns.protocol.xdev.sabw.DevSaBwMsgId.Reset),
+                (UInt16)(MsgId.En.DevResetReq),
                 DevU8SeqUtil.Seq);
             logger.Debug("[XD]Send reset");
             return this.SendToBleConnector(binMsg);
@@ -1028,7 +1030,7 @@ namespace garsator.app.elsalin.Data.Dev
         public Error SendGetDnmcReq()
         {
             var uReqMsg = DevU8SeqReq.ToBin(
-                (UInt16)(ns.protocol.xdev.sabw.DevSaBwMsgId.GetDnmc),
+                (UInt16)(ns.protocol.xdev.sabw.DevSaBwMsgId.GetDnmcReq),
                 DevU8SeqUtil.Seq);
             logger.Debug("[XD]Send get dnmc req");
             return this.SendToBleConnector(uReqMsg);
@@ -1444,7 +1446,7 @@ namespace garsator.app.elsalin.Data.Dev
         public Error SendGetWorkStateToneVolReq()
         {
             var binMsg = DevU8SeqReq.ToBin(
-                (UInt16)DevSaBwMsgId.SG_GetWorkStateToneVolReq,
+                (UInt16)DevSaBwMsgId.GetWorkStateVolReq,
                 this.Seq);
             return this.SendToBleConnector(binMsg);
         }
@@ -1468,7 +1470,7 @@ namespace garsator.app.elsalin.Data.Dev
         public Error SendInfoBindResultReq(bool success)
         {
             // The bind result is sent as the byte 1 or 0.
-            var binMsg = DevU8SeqU8ParamReq.ToBin((UInt16)DevSaBwMsgId.SaBwSetBindInfoReq, 
+            var binMsg = DevU8SeqU8ParamReq.ToBin((UInt16)DevSaBwMsgId.InfoBindResultReq, 
                 Seq,
                 success ? (Byte)1 : (Byte)0);
             return this.SendToBleConnector(binMsg);
@@ -1494,7 +1496,7 @@ namespace garsator.app.elsalin.Data.Dev
         #region bat_eq
         public Error SendGetBatEQEstConfigReq()
         {
-            var binMsg = DevU8SeqReq.ToBin((UInt16)DevSaBwMsgId.GetBatEQEstConfigReq, Seq);
+            var binMsg = DevU8SeqReq.ToBin((UInt16)DevSaBwMsgId.GetBatEQEstCfgReq, Seq);
             return SendToBleConnector(binMsg);
         }
         protected virtual void HandleGetBatEQEstConfigRes(DevSaBwGetBatEQEstConfigRes res)
@@ -1515,7 +1517,7 @@ namespace garsator.app.elsalin.Data.Dev
         #region sl_ctrl
         public Error SendGetSLCtrlConfigReq()
         {
-            var binMsg = DevU8SeqReq.ToBin((UInt16)DevSaBwMsgId.GetSLCtrlConfigReq, Seq);
+            var binMsg = DevU8SeqReq.ToBin((UInt16)DevSaBwMsgId.GetSLCtrlCfgReq, Seq);
             return SendToBleConnector(binMsg);
         }
         protected virtual void HandleGetSLCtrlConfigRes(DevSaBwGetSLCtrlCfgRes res)

@@ -9,43 +9,13 @@ using ns.tellania.xdevdata.dev.ring;
 using ns.tellania.xdevdata.dev.sos;
 using ns.tellania.xdevdata.dev.status;
 using ns.lib.common;
-using ns.protocol.xdev.agps;
-using ns.protocol.xdev.basic.ntf;
-using ns.protocol.xdev.basic.res;
 using ns.protocol.xdev.common;
 using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.common.res;
-using ns.protocol.xdev.sa.evts.castext;
 using ns.protocol.xdev.sabw.dnmc;
-using ns.protocol.xdev.sabw.ex;
 using ns.protocol.xdev.sabw.ntf;
 using ns.protocol.xdev.sabw.req;
-using ns.protocol.xdev.sabw.req.admin;
-using ns.protocol.xdev.sabw.req.app;
-using ns.protocol.xdev.sabw.req.dev;
-using ns.protocol.xdev.sabw.req.safe;
-using ns.protocol.xdev.sabw.req.sec;
-using ns.protocol.xdev.sabw.req.trd;
 using ns.protocol.xdev.sabw.res;
-using ns.protocol.xdev.sabw.res.admin;
-using ns.protocol.xdev.sabw.res.app;
-using ns.protocol.xdev.sabw.res.dev;
-using ns.protocol.xdev.sabw.res.safe;
-using ns.protocol.xdev.sabw.res.sec;
-using ns.protocol.xdev.sabw.res.trd;
-using ns.protocol.xdev.sacfg.bas;
-using ns.protocol.xdev.sacfg.bas.req;
-using ns.protocol.xdev.sacfg.bas.res;
-using ns.protocol.xdev.sacfg.wifi;
-using ns.protocol.xdev.sacfg.wifi.req;
-using ns.protocol.xdev.sacfg.wifi.res;
-using ns.protocol.xdev.upcast;
-using ns.protocol.xdev.upcast.sa.ntf;
-using ns.protocol.xdev.upcast.usa.req;
-using ns.protocol.xdev.upcast.usa.res;
-using ns.protocol.xdev.wf_cap;
-using ns.protocol.xdev.wf_cap.req;
-using ns.protocol.xdev.wf_cap.res;
 using ns.garsator.global.def;
 using Plugin.BLE.Abstractions.EventArgs;
 using System;
@@ -118,7 +88,7 @@ namespace garsator.app.elsalin.Data.Dev
 
             // After a login succeeds, the DNMC state is requested at once, so the DNMC data is
             // refreshed every time the device connects.
-            SendToBleConnector(DevU8SeqReq.ToBin((ushort)NtfCmd.SA_BW_DNMC
+            SendToBleConnector(DevU8SeqReq.ToBin((ushort)ns.protocol.xdev.sabw.DevSaBwMsgId.GetDnmcReq
                 , Seq));
         }
 
@@ -126,7 +96,7 @@ namespace garsator.app.elsalin.Data.Dev
         {
             base.HandleFastLoginRes(res);
 
-            SendToBleConnector(DevU8SeqReq.ToBin((ushort)NtfCmd.SA_BW_DNMC
+            SendToBleConnector(DevU8SeqReq.ToBin((ushort)ns.protocol.xdev.sabw.DevSaBwMsgId.GetDnmcReq
                 , Seq));
         }
 

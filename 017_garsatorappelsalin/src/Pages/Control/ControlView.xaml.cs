@@ -400,7 +400,7 @@ namespace garsator.app.elsalin.Pages.Control
             }
 
             UiUtil.Toast("发送布防(锁车)命令...");
-            SendKeyCommand(DevSaBwAppKeyDef.ArmCk, 0);
+            SendKeyCommand(DevSaBwAppKeyDef.Lock, 0);
         }
 
         protected void onCallImgBtnPressed(object sender, EventArgs e)
@@ -427,7 +427,7 @@ namespace garsator.app.elsalin.Pages.Control
             }
 
             UiUtil.Toast("发送寻车命令...");
-            SendKeyCommand(DevSaBwAppKeyDef.Summon, 0);
+            SendKeyCommand(DevSaBwAppKeyDef.Voice, 0);
         }
 
         protected void onUnlockImgBtnPressed(object sender, EventArgs e)
@@ -454,7 +454,7 @@ namespace garsator.app.elsalin.Pages.Control
             }
 
             UiUtil.Toast("发送撤防(解锁)命令...");
-            SendKeyCommand(DevSaBwAppKeyDef.DisArmUk, 0);
+            SendKeyCommand(DevSaBwAppKeyDef.Unlock, 0);
         }
         protected void onStartImgBtnPressed(object sender, EventArgs e)
         {
@@ -490,18 +490,18 @@ namespace garsator.app.elsalin.Pages.Control
                 if (btnPressedDur> 2000)
                 {
                     UiUtil.Toast("发送开坐垫锁命令...");
-                    SendKeyCommand(DevSaBwAppKeyDef.TrackCancel, 0);
+                    SendKeyCommand(DevSaBwAppKeyDef.OpenSaddleLock, 0);
                 }
                 else
                 {
                     UiUtil.Toast("发送一键启动命令，长按2秒打开坐垫锁...", new TimeSpan(0, 0, 4));
-                    SendKeyCommand(DevSaBwAppKeyDef.TrackOn, 0);
+                    SendKeyCommand(DevSaBwAppKeyDef.OKS, 0);
                 }
             }
             else
             {
                 UiUtil.Toast("发送一键启动命令...");
-                SendKeyCommand(DevSaBwAppKeyDef.TrackOn, 0);
+                SendKeyCommand(DevSaBwAppKeyDef.OKS, 0);
             }
         }
 
@@ -512,7 +512,7 @@ namespace garsator.app.elsalin.Pages.Control
         protected async void onBtnOpenSaddleLockClicked(object sender, EventArgs e)
         {
             UiUtil.Toast("发送开坐垫锁命令...");
-            SendKeyCommand(DevSaBwAppKeyDef.TrackCancel, 0);
+            SendKeyCommand(DevSaBwAppKeyDef.OpenSaddleLock, 0);
 
             var btn = sender as Button;
             btn.IsEnabled = false;

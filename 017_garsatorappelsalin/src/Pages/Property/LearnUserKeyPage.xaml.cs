@@ -120,7 +120,7 @@ namespace garsator.app.elsalin.Pages.Property
         /// </summary>
         protected void onBtnLockClicked(object sender, EventArgs e)
         {
-            HandleLrnBtnTapped(DevSaBwAppKeyDef.XDevSaBwAppKeyDef_Lock);
+            HandleLrnBtnTapped(DevSaBwAppKeyDef.LrnUKLock);
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace garsator.app.elsalin.Pages.Property
         /// </summary>
         protected void onBtnUnlockClicked(object sender, EventArgs e)
         {
-            HandleLrnBtnTapped(DevSaBwAppKeyDef.XDevSaBwAppKeyDef_Unlock);
+            HandleLrnBtnTapped(DevSaBwAppKeyDef.LrnUKUnlock);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace garsator.app.elsalin.Pages.Property
         /// </summary>
         protected void onBtnVoiceClicked(object sender, EventArgs e)
         {
-            HandleLrnBtnTapped(DevSaBwAppKeyDef.XDevSaBwAppKeyDef_Voice);
+            HandleLrnBtnTapped(DevSaBwAppKeyDef.LrnUKVoice);
         }
         
         /// <summary>
@@ -144,7 +144,7 @@ namespace garsator.app.elsalin.Pages.Property
         /// </summary>
         protected void onBtnFlashClicked(object sender, EventArgs e)
         {
-            HandleLrnBtnTapped(DevSaBwAppKeyDef.XDevSaBwAppKeyDef_Flash);
+            HandleLrnBtnTapped(DevSaBwAppKeyDef.LrnUKFlash);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace garsator.app.elsalin.Pages.Property
                 UiUtil.ShowLoading("听到Bi~的一声后按一下无线启停按钮");
                 // The wireless start/stop button always goes out with index 0, ignoring the remote
                 // selected above.
-                Dev.SendAppKey(DevSaBwAppKeyDef.XDevSaBwAppKeyDef_HL3COsk, 0);
+                Dev.SendAppKey(DevSaBwAppKeyDef.LrnOsk, 0);
                 await System.Threading.Tasks.Task.Delay(4000);
                 UiUtil.HideLoading();
             }

@@ -23,7 +23,7 @@ namespace garsator.app.elsalin.ViewModel.Dev
         /// After each dynamic update the voltage text is recomputed, keeping it in step with the
         /// latest reading.
         /// </summary>
-        public override void UpdateDnmcV3Info(object sender, Data.Args.DevGIdTStruEventArgs<ns.protocol.xdev.sabw.DevSaBwDnmc_V3> e)
+        public override void UpdateDnmcV3Info(object sender, Data.Args.DevGIdTStruEventArgs<ns.protocol.xdev.sabw.dnmc.DevSaBwDnmc_V3> e)
         {
             base.UpdateDnmcV3Info(sender, e);
             this.UpdateBatVoltage(batMod.BatVoltageInMv);

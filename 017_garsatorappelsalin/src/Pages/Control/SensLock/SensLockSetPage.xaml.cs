@@ -11,7 +11,6 @@ using ns.tellania.cmn.stat;
 using ns.tellania.cmn.error;
 using ns.tellania.xdevdata.dev;
 using ns.tellania.xdevdata.dev.danger;
-using ns.protocol.xdev.Devices.DeviceAlarm;
 using ns.lib.common.log;
 using ns.lib.validation;
 using ns.proxy.cmn;

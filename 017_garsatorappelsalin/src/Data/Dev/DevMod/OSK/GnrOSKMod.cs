@@ -98,7 +98,7 @@ namespace garsator.app.elsalin.Data.Dev.DevMod.OSK
                 return false;
             }
 
-            uint sndTms = DevSaBwOSKCfg.GetSndCnt(cfg.OffRsv4bhSndCnt4bl);
+            byte sndTms = DevSaBwOSKCfg.GetSndCnt(cfg.OffRsv4bhSndCnt4bl);
             if (!this.SndTmsRange.IsLegal(sndTms))
             {
                 return false;
@@ -128,7 +128,7 @@ namespace garsator.app.elsalin.Data.Dev.DevMod.OSK
                 cfg.OffToWorkState = this.OffToStateCol.Default;
             }
 
-            uint sndTms = DevSaBwOSKCfg.GetSndCnt(c.OffRsv4bhSndCnt4bl);
+            byte sndTms = DevSaBwOSKCfg.GetSndCnt(c.OffRsv4bhSndCnt4bl);
             if (!this.SndTmsRange.IsLegal(sndTms))
             {
                 // This replaces the whole packed byte with the default count, not only the count
