@@ -1,5 +1,6 @@
 using garsator.app.elsalin.ViewModel;
 using garsator.app.elsalin.Data;
+using garsator.app.elsalin.Data.Dev;
 using garsator.app.elsalin.Pages;
 
 using System;
@@ -84,7 +85,7 @@ namespace garsator.app.elsalin
             }
             // Only a Closed link is restarted. Any other state is left alone, so a live connection
             // is not opened twice.
-            if (ENetState.Closed == devViewModel.DevInfo.BleNetworkState)
+            if (XDevBleNetworkState.Stop == devViewModel.DevInfo.BleNetworkState)
             {
                 devViewModel.DevInfo.StartBleConnect();
             }

@@ -83,15 +83,17 @@ namespace garsator.app.elsalin.Data
         public CacheKeyDef() { }
     }
     /// <summary>
-    /// Fixed service endpoints. NetHostSite appends its own subpaths to the two API base addresses.
+    /// Service endpoints under the base set by ELSALIN_SVC (e.g. http://127.0.0.1:5080). NetHostSite
+    /// appends its own subpaths to the two API base addresses.
     /// </summary>
     public class DataConfig
     {
-        public const string UserApiSvcBaseAddr      = "https://svc.example:4343/api/userapi";
-        public const string XDevApiSvcBaseAddr      = "https://svc.example:4343/api/xdevapi";
-        public const string AppPageUrl              = "http://svc.example:80/app/com.example.garsator.app.elsalin/app.html";
-        public const string AndroidAppVerisonInfoUrl= "http://svc.example:80/app/com.example.garsator.app.elsalin/android/version.json";
-        public const string IOSAppVersionInfoUrl    = "http://svc.example:80/app/com.example.garsator.app.elsalin/ios/version.json";
+        public static string SvcBaseAddr            => (Environment.GetEnvironmentVariable("ELSALIN_SVC") ?? "http://127.0.0.1:5080").TrimEnd('/');
+        public static string UserApiSvcBaseAddr     => SvcBaseAddr + "/api/userapi";
+        public static string XDevApiSvcBaseAddr     => SvcBaseAddr + "/api/xdevapi";
+        public static string AppPageUrl             => SvcBaseAddr + "/app/com.example.garsator.app.elsalin/app.html";
+        public static string AndroidAppVerisonInfoUrl => SvcBaseAddr + "/app/com.example.garsator.app.elsalin/android/version.json";
+        public static string IOSAppVersionInfoUrl   => SvcBaseAddr + "/app/com.example.garsator.app.elsalin/ios/version.json";
 
 
         public DataConfig() { }

@@ -44,8 +44,8 @@ namespace garsator.app.elsalin.Pages
             if ("Android".Equals(Device.RuntimePlatform, StringComparison.OrdinalIgnoreCase))
             {
                 string getVerInfoUrl = Device.RuntimePlatform == Device.Android
-                    ? "http://updates.example:80/app/com.vendor.garsator.app.elsalin/android/version.json"
-                    : "http://updates.example:80/app/com.vendor.garsator.app.elsalin/ios/version.json";
+                    ? DataConfig.AndroidAppVerisonInfoUrl
+                    : DataConfig.IOSAppVersionInfoUrl;
 
                 Task.Run(() =>
                 {

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 
-using garsator.app.elsalin.xService;
 using garsator.app.elsalin.Service;
 using garsator.app.elsalin.Util;
 

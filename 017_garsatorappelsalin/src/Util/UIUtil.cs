@@ -8,7 +8,7 @@ namespace garsator.app.elsalin.Util
 {
     public class UiUtil
     {
-        public static void Toast(string title, TimeSpan? dismissTimer = default, bool top = true)
+        public static void Toast(string title, TimeSpan? dismissTimer = default, bool top = true, bool allowQueue = false)
         {
             var toastCfg = new ToastConfig(title);
             toastCfg.Position = top ? ToastPosition.Top : ToastPosition.Bottom;
@@ -34,7 +34,7 @@ namespace garsator.app.elsalin.Util
             });
         }
 
-        public static async Task AlertAsync(string title, string msg, string btnText, Action action)
+        public static async Task AlertAsync(string title, string msg, string btnText, Action action = null)
         {
             var alertTask = new Task(() => { return; });
             Device.BeginInvokeOnMainThread(async () =>

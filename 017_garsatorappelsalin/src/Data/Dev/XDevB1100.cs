@@ -7,7 +7,6 @@ using garsator.app.elsalin.Data.Dev.Args;
 using ns.lib.common;
 using ns.tellania.cmn.error;
 using ns.tellania.xdevdata.dev;
-using ns.tellania.xdevdata.dev.dev;
 using ns.tellania.xdevdata.dev.control;
 
 using ns.protocol.xdev;

@@ -9,7 +9,6 @@ using Xamarin.Essentials;
 
 using Plugin.BLE.Abstractions;
 
-using garsator.xdev.bt.Comparison;
 using garsator.xdev.bt.Connector;
 using garsator.xdev.bt.Filter.Basic;
 using garsator.xdev.bt.Filter.Basic.Name;
@@ -24,7 +23,6 @@ using ns.lib.common;
 using ns.tellania.cmn.error;
 using ns.proxy.xdevdata;
 using ns.tellania.xdevdata.dev;
-using ns.tellania.xdevdata.dev.dev;
 using ns.tellania.xdevdata.dev.control;
 
 using ns.protocol.xdev;
@@ -39,7 +37,6 @@ using ns.protocol.xdev.sabw.req;
 using ns.protocol.xdev.sabw.res;
 using ns.protocol.xdev.sabw.sens;
 using ns.protocol.xdev.sabw.dnmc;
-using ns.proxy.xdevdata.storage;
 
 
 

@@ -5,7 +5,6 @@ using ns.lib.common;
 using Xamarin.Forms;
 
 using garsator.app.elsalin.IService;
-using garsator.app.elsalin.Wave;
 
 using garsator.app.elsalin.Service;
 using garsator.xdev.bt.Beacon;
@@ -17,8 +16,6 @@ using garsator.xdev.bt.Filter.Basic;
 using Plugin.BLE.Abstractions.Extensions;
 using ns.tellania.cmn.error;
 using garsator.app.elsalin.Data.Args;
-using ns.tellania.xdevdata.vbrt;
-using garsator.app.elsalin.Wave.Requester;
 using ns.protocol.xdev;
 using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.common.res;

@@ -1,5 +1,6 @@
 using ns.tellania.xdevdata.dev;
 using ns.lib.common;
+using ns.garsator.global.def;
 using garsator.app.elsalin.Data.Dev.Control.SensLock;
 
 namespace garsator.app.elsalin.Data.Dev
@@ -41,15 +42,16 @@ namespace garsator.app.elsalin.Data.Dev
             {
                 return new XDevB2220(logger, xd, isShared);
             }
-            else if ((int)XDevModel.B3100 == xd.Model) 
+            else if (XDevAppModelDef.B3100 == xd.Model) 
             {
                 return new XDevB3100(logger, xd, isShared);
             }
-            else if ((int)XDevModel.B3200 == xd.Model)
+            else if (XDevAppModelDef.B3200 == xd.Model)
             {
                 return new XDevB3200(logger, xd, isShared);
             }
-            else if ((int)XDevModel.B3101 == xd.Model)
+            // Model 11, which DevViewModelFactory shows as a B3101.
+            else if (XDevAppModelDef.S3661 == xd.Model)
             {
                 return new XDevB3101(logger, xd, isShared);
             }

@@ -1,13 +1,6 @@
 using ns.tellania.cmn.error;
 using ns.tellania.xdevdata.dev;
-using ns.tellania.xdevdata.dev.agps;
-using ns.tellania.xdevdata.dev.audio;
 using ns.tellania.xdevdata.dev.control;
-using ns.tellania.xdevdata.dev.dinfo;
-using ns.tellania.xdevdata.dev.gfence;
-using ns.tellania.xdevdata.dev.ring;
-using ns.tellania.xdevdata.dev.sos;
-using ns.tellania.xdevdata.dev.status;
 using ns.lib.common;
 using ns.protocol.xdev.common;
 using ns.protocol.xdev.common.req;
@@ -21,8 +14,6 @@ using Plugin.BLE.Abstractions.EventArgs;
 using System;
 using System.Threading.Tasks;
 using garsator.app.elsalin.Data.Args;
-using garsator.app.elsalin.Data.Args.EventArg;
-using garsator.app.elsalin.Data.Struct;
 
 namespace garsator.app.elsalin.Data.Dev
 {

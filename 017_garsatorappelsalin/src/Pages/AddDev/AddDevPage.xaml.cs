@@ -103,7 +103,7 @@ namespace garsator.app.elsalin.Pages.AddDev
                     this.BindProcess.StepChangedEvent -= HandleStateChange;
                     this.BindProcess.Dispose();
                     this.BindProcess = null;
-                    this.ViewModel.UpdateBindProcessStep(new StepChangedArg(BindDevProcessStep.Stop, new Error(-44161)));
+                    this.ViewModel.UpdateBindProcessStep(new StepChangedArg(BindDevProcessStep.Complete, new Error(-44161)));
                 } else
                 {
                     bool grant = await PermissionAndStatusCheck.CheckBeforeStartBleConnector();
@@ -119,7 +119,7 @@ namespace garsator.app.elsalin.Pages.AddDev
                         await PermissionUtils.CheckPermissions(new LocationAlwaysPermission(), "授予App 始终 访问位置信息权限才可以使用蓝牙感应功能");
                     }
 
-                    this.ViewModel.UpdateBindProcessStep(new StepChangedArg(BindDevProcessStep.Getting, new Error()));
+                    this.ViewModel.UpdateBindProcessStep(new StepChangedArg(BindDevProcessStep.NotStart, new Error()));
                     this.BindProcess = new BindDevProcess(
                         Logger,
                         DataContext.Instance.BleConnectorEncryptSvc,
@@ -139,7 +139,7 @@ namespace garsator.app.elsalin.Pages.AddDev
                         this.BindProcess = null;
                         // A failed start leaves no process behind and puts the display back to the
                         // Getting step.
-                        this.ViewModel.UpdateBindProcessStep(new StepChangedArg(BindDevProcessStep.Getting, new Error()));
+                        this.ViewModel.UpdateBindProcessStep(new StepChangedArg(BindDevProcessStep.NotStart, new Error()));
                         UiUtil.Toast(XResource.Failed ?? "");
                     } else
                     {

@@ -1,12 +1,11 @@
 using System;
+using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
 
 using ns.tellania.cmn;
-using ns.lib.common.Yaina26;
-using garsator.app.elsalin.Resources;
 
 
 
@@ -64,9 +63,9 @@ namespace garsator.app.elsalin.Pages.Common
 
                 if (ScanCallback != null)
                 {
-                    // BeginInvoke queues the callback on another thread after the page has been
+                    // Task.Run queues the callback on another thread after the page has been
                     // popped, so the caller must marshal to the main thread before touching UI.
-                    ScanCallback.BeginInvoke(s, null, null);
+                    Task.Run(() => ScanCallback(s));
                 }
             });
         }

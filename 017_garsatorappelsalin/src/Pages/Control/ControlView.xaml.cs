@@ -138,7 +138,7 @@ namespace garsator.app.elsalin.Pages.Control
                 // Starts a link only when none is running, or when it failed and the connector
                 // will not restart on its own; otherwise the existing connector keeps its own
                 // retry.
-                if ((conDev.DevInfo.BleNetworkState == XDevBleNetworkState.None) 
+                if ((conDev.DevInfo.BleNetworkState == XDevBleNetworkState.Stop) 
                     || ((!conDev.DevInfo.IsBleConnectorRestartAuto) && XDevBleNetworkState.NetworkError == conDev.DevInfo.BleNetworkState))
                 {
                     conDev.DevInfo.StartBleConnect();
@@ -197,7 +197,7 @@ namespace garsator.app.elsalin.Pages.Control
             var bleNetwrorkState = vm.DevInfo.BleNetworkState;
             // Same start rule as on a device change. Here the command is dropped, not queued; the
             // user must press again once the link is up.
-            if ((XDevBleNetworkState.None == bleNetwrorkState) || 
+            if ((XDevBleNetworkState.Stop == bleNetwrorkState) || 
                 (!vm.DevInfo.IsBleConnectorRestartAuto && XDevBleNetworkState.NetworkError == bleNetwrorkState))
             {
                 vm.DevInfo.StartBleConnect();
@@ -233,7 +233,7 @@ namespace garsator.app.elsalin.Pages.Control
                 return;
             }
 
-            if (vm.DevInfo.BleNetworkState!= XDevBleNetworkState.None)
+            if (vm.DevInfo.BleNetworkState!= XDevBleNetworkState.Stop)
             {
                 vm.DevInfo.StopBleConnector();
                 return;
@@ -333,7 +333,7 @@ namespace garsator.app.elsalin.Pages.Control
             }
 
             bool doStart = false;
-            if (XDevBleNetworkState.None == devVm.DevInfo.BleNetworkState)
+            if (XDevBleNetworkState.Stop == devVm.DevInfo.BleNetworkState)
             {
                 doStart = true;
             }

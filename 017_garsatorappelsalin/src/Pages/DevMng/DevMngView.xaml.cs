@@ -8,7 +8,6 @@ using garsator.app.elsalin.Pages.Property;
 using garsator.app.elsalin.Util;
 using garsator.app.elsalin.ViewModel.Dev;
 using garsator.app.elsalin.ViewModel.DevMng;
-using garsator.app.elsalin.ViewModel.Home;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

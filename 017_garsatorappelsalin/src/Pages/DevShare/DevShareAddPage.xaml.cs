@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using garsator.app.elsalin.Common;
 using garsator.app.elsalin.Pages.Common;
 using garsator.app.elsalin.ViewModel.DevShareCode;
 using garsator.app.elsalin.ViewModel.Dev;

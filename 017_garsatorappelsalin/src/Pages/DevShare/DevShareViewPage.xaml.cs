@@ -1,5 +1,5 @@
 using System;
-using ns.lib.common.model;
+using ns.tellania.cmn.error;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
@@ -59,7 +59,7 @@ namespace garsator.app.elsalin.Pages.DevShare
             {
                 if (y == false) return;
                 // The page stays open when deletion fails; it closes only on success.
-                RetValue<bool> retc = await Vm.DelDevShare();
+                Error retc = await Vm.DelDevShare();
                 if (retc.IsSuccess())
                 {
                     await this.Navigation.PopModalAsync();

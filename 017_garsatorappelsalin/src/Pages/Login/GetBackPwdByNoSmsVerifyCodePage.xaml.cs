@@ -30,7 +30,7 @@ namespace garsator.app.elsalin.Pages.Login
             var err_info = string.Empty;
             // Local checks run first so that no request goes out on bad input; err_info carries
             // the reason to show.
-            if (!Vm.CanReqSmsVerifyCode(ref err_info))
+            if (!Vm.CanReqSmsVerifyCode(out err_info))
             {
                 UiUtil.Toast(err_info, null);
                 return;
@@ -86,7 +86,7 @@ namespace garsator.app.elsalin.Pages.Login
         protected async void onBtnResetClicked(object sender, EventArgs e)
         {
             var err_info = string.Empty;
-            if (!Vm.CanResetPassword(ref err_info))
+            if (!Vm.CanResetPassword(out err_info))
             {
                 UiUtil.Toast(err_info, null);
                 return;

@@ -1,7 +1,7 @@
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using garsator.app.elsalin.Entities;
+using ns.tellania.cmn.error;
 using garsator.app.elsalin.Util;
 using garsator.app.elsalin.ViewModel.Me;
 
@@ -28,7 +28,7 @@ namespace garsator.app.elsalin.Pages.Me
             {
                 UiUtil.ShowLoading("正在获取版本信息");
 
-                CommonResponse resp = await Vm.GetVersionInfo();
+                Error resp = await Vm.GetVersionInfo();
                 if (resp.IsSuccess() == false)
                 {
                     return;

@@ -86,7 +86,7 @@ namespace garsator.app.elsalin.Pages.Property
         {
             try
             {
-                if (XDevBleNetworkState.Disconnected == Dev.BleNetworkState || XDevBleNetworkState.NetworkError == Dev.BleNetworkState )
+                if (XDevBleNetworkState.Stop == Dev.BleNetworkState || XDevBleNetworkState.NetworkError == Dev.BleNetworkState )
                 {
                     UiUtil.Toast("蓝牙网络未连接，请稍后连接完成再重试...");
                     // No retry follows the reconnect; the user has to tap again once it completes.
@@ -154,7 +154,7 @@ namespace garsator.app.elsalin.Pages.Property
         {
             try
             {
-                if (XDevBleNetworkState.Disconnected == Dev.BleNetworkState || XDevBleNetworkState.NetworkError == Dev.BleNetworkState)
+                if (XDevBleNetworkState.Stop == Dev.BleNetworkState || XDevBleNetworkState.NetworkError == Dev.BleNetworkState)
                 {
                     UiUtil.Toast("蓝牙网络未连接，请稍后连接完成再重试...");
                     Dev.StartBleConnect();

@@ -1,6 +1,5 @@
 using ns.protocol.xdev.sabw.req;
 using garsator.app.elsalin.Data.Dev;
-using garsator.app.elsalin.GStatus;
 using garsator.app.elsalin.Util;
 using garsator.app.elsalin.ViewModel.Dev;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using ns.tellania.cmn.error;
-using ns.tellania.cmn.@event;
 using ns.protocol.xdev.common.res;
 using ns.protocol.xdev.rctl;
 using ns.protocol.xdev.sabw.res;

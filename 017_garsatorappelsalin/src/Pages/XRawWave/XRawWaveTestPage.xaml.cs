@@ -10,7 +10,7 @@ using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.common.wave;
 using ns.lib.common;
 
-namespace garsator.app.elsalin.Pages.XRawWave
+namespace garsator.app.elsalin.Pages.XRawWaveTest
 {
     /// <summary>
     /// Durations are counts of TUInUs ticks. A 1 bit is 4 high + 2 low and a 0 bit is 2 high + 4

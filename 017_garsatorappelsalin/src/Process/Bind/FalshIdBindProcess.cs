@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using ns.tellania.cmn.error;
 using ns.lib.common;
 using garsator.app.elsalin.Data.Dev;
-using garsator.app.elsalin.Data.Dev.InkSetting;
-using garsator.app.elsalin.Extension;
 using garsator.xdev.bt.Connector;
 
 namespace garsator.app.elsalin.Process.Bind

@@ -117,7 +117,7 @@ namespace garsator.app.elsalin.ViewModel.AddDev
                 BindRsltDescStyle = e.Error.IsSuccess() ? "lbStateDescSuccess" : "lbStateDescError";
             }
 
-            if ((BindDevProcessStep.Idle == step) || (BindDevProcessStep.Complete == step))
+            if ((BindDevProcessStep.NotStart == step) || (BindDevProcessStep.Complete == step))
             {
                 StartBtnText = garsator.app.elsalin.Lang.XResource.AddDevThirdStepDesc;
             }

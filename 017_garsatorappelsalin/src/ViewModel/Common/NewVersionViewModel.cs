@@ -7,8 +7,6 @@ using garsator.app.elsalin.Util;
 using garsator.app.elsalin.IService;
 using garsator.app.elsalin.Service;
 using garsator.app.elsalin.Data;
-using garsator.app.elsalin.Data.User;
-using garsator.app.elsalin.Data.User.Maint;
 
 
 namespace garsator.app.elsalin.ViewModel.Common

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using ns.tellania.cmn.error;
-using ns.tellania.cmn.info;
 using ns.tellania.xplatformauth.res;
 using ns.lib.common;
 using ns.proxy.xdevdata;

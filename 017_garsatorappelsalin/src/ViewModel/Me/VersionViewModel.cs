@@ -25,7 +25,7 @@ namespace garsator.app.elsalin.ViewModel.Me
             try
             {
                 string getVerInfoUrl = Device.RuntimePlatform == "Android" ?
-                "http://updates.example:80/app/com.example.garsator.app.elsalin/android/version.json" : "http://updates.example:80/app/com.example.garsator.app.elsalin/ios/version.json";
+                DataConfig.AndroidAppVerisonInfoUrl : DataConfig.IOSAppVersionInfoUrl;
 
                 AppNewVersionInfo verInfo = null;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using ns.tellania.cmn;
 using ns.tellania.xdevdata.dev;
 using ns.lib.common;
-using ns.lib.common.threading;
 using Newtonsoft.Json;
 using garsator.app.elsalin.IService;
 

@@ -1,9 +1,6 @@
 using ns.tellania.cmn.error;
 using ns.tellania.xpfapi.cmn;
-using ns.tellania.xpfapi.cmn.error;
 using ns.lib.common;
-using ns.proxy.cmn.error.helper;
-using ns.proxy.userapi.cmn.error;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +10,6 @@ using garsator.app.elsalin.Data.Dev.Args;
 using garsator.app.elsalin.Data.Dev.Bt;
 using garsator.app.elsalin.Data.Dev.Control.Sens3;
 using garsator.app.elsalin.IService;
-using garsator.app.elsalin.Pages.no3rd;
 using garsator.app.elsalin.Util;
 using garsator.app.elsalin.ViewModel.Control.Sens3;
 using garsator.app.elsalin.ViewModel.Dev;
@@ -436,7 +432,7 @@ namespace garsator.app.elsalin.Pages.Control.Sens3
             {
                 Sens3Config cfg = Vm.GetConfig();
                 if (!CheckAndAdjustSomeSens3Config(cfg)) { return; }
-                if (XDevBleNetworkState.NetworkDisconnect == DevVm.DevInfo.BleNetworkState ||
+                if (XDevBleNetworkState.Stop == DevVm.DevInfo.BleNetworkState ||
                     XDevBleNetworkState.NetworkError == DevVm.DevInfo.BleNetworkState)
                 {
                     UiUtil.ShowLoading("正在连接...");
@@ -546,7 +542,7 @@ namespace garsator.app.elsalin.Pages.Control.Sens3
             try
             {
                 bool bleNwReconnect = false;
-                if (XDevBleNetworkState.NetworkDisconnect == DevVm.DevInfo.BleNetworkState ||
+                if (XDevBleNetworkState.Stop == DevVm.DevInfo.BleNetworkState ||
                     XDevBleNetworkState.NetworkError == DevVm.DevInfo.BleNetworkState)
                 {
                     bleNwReconnect = true;

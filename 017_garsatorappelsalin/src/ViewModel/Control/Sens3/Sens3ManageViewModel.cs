@@ -12,13 +12,8 @@ using garsator.app.elsalin.Util;
 using garsator.app.elsalin.Data.Dev;
 using garsator.app.elsalin.Data.Dev.Control.Sens3;
 
-using garsator.app.elsalin.Data.User;
-using garsator.app.elsalin.Data.User.Maint;
 using garsator.app.elsalin.Service;
 using garsator.app.elsalin.IService;
-using garsator.app.elsalin.ViewModel.User;
-using garsator.app.elsalin.ViewHelper;
-using static garsator.app.elsalin.Util.ErrorNo;
 using nc=ns.tellania;
 using nd=ns.tellania.xdevdata;
 using np=ns.protocol;

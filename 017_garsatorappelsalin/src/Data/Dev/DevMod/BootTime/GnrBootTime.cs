@@ -1,11 +1,11 @@
 using ns.tellania.cmn.error;
 using ns.lib.common;
-using ns.proxy.cmn.encrypt;
 using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.common.res;
 using ns.protocol.xdev.sabw.res;
 using Newtonsoft.Json;
 using System;
+using System.Threading.Tasks;
 using garsator.app.elsalin.Data.Args;
 
 namespace garsator.app.elsalin.Data.Dev.DevMod.BootTime
@@ -29,16 +29,16 @@ namespace garsator.app.elsalin.Data.Dev.DevMod.BootTime
         public void HandleGetBootTimeRes(DevGetBootTimeRes res)
         {
             this.Logger?.Debug("HandleGetBootTimeRes:");
-            // BeginInvoke raises the event asynchronously, so handlers may run on another thread
+            // Task.Run raises the event asynchronously, so handlers may run on another thread
             // after this method returns.
-            this.GetBootTimeResEvent?.BeginInvoke(
+            var handler = this.GetBootTimeResEvent;
+            Task.Run(() => handler?.Invoke(
                 this,
                 new DevGIdTStruEventArgs<DevGetBootTimeRes>
                 {
                     GId = this.XDev.GId,
                     Data = res
-                },
-                null, null);
+                }));
         }
 
         public Error SendGetBootTimeReq(byte seq)

@@ -1,6 +1,5 @@
 using ns.tellania.cmn.error;
 using ns.lib.common;
-using ns.proxy.cmn.encrypt;
 using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.sabw.osk;
 using ns.protocol.xdev.sabw.req;
