@@ -15,8 +15,8 @@ namespace ZXing.Net.Mobile.Forms
 
         public event ScanResultDelegate OnScanResult;
 
-        protected bool isScanning;
-        protected bool isAnalyzing;
+        protected volatile bool isScanning;
+        protected volatile bool isAnalyzing;
         protected bool framePending;
 
         public MobileBarcodeScanningOptions Options { get; set; } = new MobileBarcodeScanningOptions();
