@@ -6,10 +6,8 @@ using garsator.xdev.bt.Filter.Basic;
 using garsator.xdev.bt.Filter.Basic.AdvRec;
 using garsator.xdev.bt.Filter.Comparison.AdvRec;
 using garsator.xdev.bt.Filter.Comparison.Name;
-using garsator.xdev.bt.Model.Adv;
 using ns.lib.common;
 using ns.protocol.xdev.ble;
-using ns.protocol.xdev.model;
 using ns.protocol.xdev.sabw.ble;
 
 namespace garsator.xdev.bt.Filter

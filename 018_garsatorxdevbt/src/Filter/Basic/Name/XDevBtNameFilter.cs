@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using garsator.xdev.bt.Filter.Comparison.Name;
 using ns.lib.common;
-using ns.protocol.xdev.model;
 using Plugin.BLE.Abstractions;
 
 namespace garsator.xdev.bt.Filter.Basic.Name

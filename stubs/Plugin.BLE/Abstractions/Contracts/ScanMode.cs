@@ -1,0 +1,11 @@
+// Stand-in for Plugin.BLE's ScanMode.
+namespace Plugin.BLE.Abstractions.Contracts
+{
+    public enum ScanMode
+    {
+        Passive,
+        LowPower,
+        Balanced,
+        LowLatency
+    }
+}
