@@ -140,11 +140,11 @@ namespace elsalin.Server
         /// <summary>
         /// The key fetch: plain, answers the public key as an RSA XML key string.
         /// </summary>
-        protected string GetBasicTransInfo()
+        protected IResult GetBasicTransInfo()
         {
             GetXBasicTransRes res = null;
             Error err = trans.GetInfo(new GetXBasicTransReq(), ref res);
-            return JsonConvert.SerializeObject(new XActionResult<GetXBasicTransRes>(err.No, err.Desc ?? "", res));
+            return Results.Text(JsonConvert.SerializeObject(new XActionResult<GetXBasicTransRes>(err.No, err.Desc ?? "", res)), "application/json", Encoding.UTF8);
         }
 
         /// <summary>
