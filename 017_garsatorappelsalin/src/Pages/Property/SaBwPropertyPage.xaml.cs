@@ -87,7 +87,7 @@ namespace garsator.app.elsalin.Pages.Property
                 {
                     byte[] avatorDataArr = null;
                     // If looking up the avatar fails, Source stays as set in the XAML.
-                    if(DataContext.Instance.DevInfoMng.GetDeviceAvator(DevVm.GId, out avatorDataArr).IsSuccess())
+                    if(DataContext.Instance.DevInfoMng.GetDeviceAvator(DevVm.GId, ref avatorDataArr).IsSuccess())
                     {
                         // A null avatar counts as empty, and the default icon is used for both.
                         avatorDataArr = avatorDataArr ?? new byte[0];
