@@ -176,7 +176,14 @@ namespace Plugin.BLE.Sim
             {
                 decoder.Append(data, (msgId, msg, raw) =>
                 {
-                    if (!raw) Handle(msgId, msg, replies);
+                    try
+                    {
+                        if (!raw) Handle(msgId, msg, replies);
+                    }
+                    catch (Exception)
+                    {
+                        // a frame the device cannot use gets no reply
+                    }
                 });
             }
             return replies;
