@@ -4,7 +4,6 @@ namespace garsator.app.elsalin.Droid {
 	
 	
 	/// <summary>Class providing access to application resources.</summary>
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.0.0.73")]
 	public partial class Resource {
 		
 		public partial class Styleable {

@@ -25,5 +25,14 @@ namespace garsator.app.elsalin.Droid.Services
         {
             return "1.0.31";
         }
+
+        public bool IsSupportDevice(ushort devModel)
+        {
+            // The models XDevFactory.CreateXDev builds.
+            return 1 == devModel || 2 == devModel || 6 == devModel || 7 == devModel || 8 == devModel
+                || ns.garsator.global.def.XDevAppModelDef.B3100 == devModel
+                || ns.garsator.global.def.XDevAppModelDef.B3200 == devModel
+                || ns.garsator.global.def.XDevAppModelDef.S3661 == devModel;
+        }
     }
 }

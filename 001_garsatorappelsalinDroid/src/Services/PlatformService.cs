@@ -88,6 +88,12 @@ namespace garsator.app.elsalin.Droid.Services
             }
         }
 
+        public bool IsBleScanWithServiceId()
+        {
+            // Android's BLE scanner can filter on an advertised service uuid.
+            return true;
+        }
+
         public string GetLocalFileResourceBaseUrl()
         {
             // Base URL for files packaged in the APK's assets folder.

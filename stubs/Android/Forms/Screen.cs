@@ -209,6 +209,10 @@ namespace Xamarin.Forms.Platform.Android
                 counts[kind] = ++n;
                 name = kind + "#" + n;
             }
+            if (content && name is null && !tappable && string.IsNullOrEmpty(text) && (e is Label || e is Image))
+            {
+                content = false;
+            }
             if (content || tappable || name != null)
             {
                 string head = name is null ? kind : name.StartsWith(kind + "#") ? name : name + " " + kind;

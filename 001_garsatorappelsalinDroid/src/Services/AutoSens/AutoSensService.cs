@@ -28,7 +28,7 @@ namespace garsator.app.elsalin.Droid.Services.AutoSens
     /// A started-only foreground service that hosts one AutoSensHandler at a time.
     /// </summary>
     [Service(Exported = false)]
-    public class AutoSensService : Service
+    public class AutoSensService : Android.App.Service
     {
         public const string PARAM_DEVICE = "device";
         public const string PARAM_SENSLOCKSCH1_CFG = "sens lock sch1 config";
