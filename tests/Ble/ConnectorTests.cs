@@ -179,6 +179,17 @@ namespace elsalin.Tests.Ble
         }
 
         [Fact]
+        public void WeakDeviceIsNotPicked()
+        {
+            Install(1, GId).Rssi = -90;
+            using (var run = new Run(new XDevBleConnectorParam(), ConnFilter()))
+            {
+                Thread.Sleep(300);
+                Assert.Equal(new[] { XDevBleConnectorStep.Searching }, run.Steps.ToArray());
+            }
+        }
+
+        [Fact]
         public void LostLinkGivesNetworkErrorThenNewSearch()
         {
             var dev = Install(1, GId);
