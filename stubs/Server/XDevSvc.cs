@@ -48,13 +48,10 @@ namespace elsalin.Server
         public XActionResult BindDevice(Call call)
         {
             BindDevReq req = call.Arg<BindDevReq>();
-            if (!BindDevReq.IsLegal(req))
+            XActionResult refused = Refuse(call, BindDevReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             // request = base64(XDMask(JSON BindDevInfo)), no key
             BindDevInfo info = Parse<BindDevInfo>(() => Encoding.UTF8.GetString(mask.Unmask(Convert.FromBase64String(req.Request))));
@@ -99,9 +96,10 @@ namespace elsalin.Server
         public XActionResult LoadUserDev(Call call)
         {
             string userGId = call.Arg<string>();
-            if (!IsOperator(call, userGId))
+            XActionResult refused = Refuse(call, true, userGId);
+            if (refused != null)
             {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             var res = new LoadDevDataRes
             {
@@ -116,13 +114,10 @@ namespace elsalin.Server
         public XActionResult UpdateName(Call call)
         {
             UpdateXDevNameReq req = call.Arg<UpdateXDevNameReq>();
-            if (!UpdateXDevNameReq.IsLegal(req))
+            XActionResult refused = Refuse(call, UpdateXDevNameReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             if (!IsOwner(req.UserGId, req.Info.DevGId))
             {
@@ -140,13 +135,10 @@ namespace elsalin.Server
         public XActionResult UserDelRelationShipWithDev(Call call)
         {
             UserDevGIdReq req = call.Arg<UserDevGIdReq>();
-            if (!UserDevGIdReq.IsLegal(req))
+            XActionResult refused = Refuse(call, UserDevGIdReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             userDevs.RemoveAll(ud => ud.UserGId == req.UserGId && ud.DevGId == req.DevGId);
             foreach (var s in shares.Values.Where(s => s.ConsumerGId == req.UserGId && s.DevGId == req.DevGId).ToList())
@@ -159,13 +151,10 @@ namespace elsalin.Server
         public XActionResult AddDevShare(Call call)
         {
             AddDevShareReq req = call.Arg<AddDevShareReq>();
-            if (!AddDevShareReq.IsLegal(req))
+            XActionResult refused = Refuse(call, AddDevShareReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             AddDevShareInfo info = req.Info;
             if (!IsOwner(req.UserGId, info.DevGId))
@@ -192,13 +181,10 @@ namespace elsalin.Server
         public XActionResult GetDevAllShare(Call call)
         {
             UserDevGIdReq req = call.Arg<UserDevGIdReq>();
-            if (!UserDevGIdReq.IsLegal(req))
+            XActionResult refused = Refuse(call, UserDevGIdReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             return Ok(shares.Values.Where(s => s.DevGId == req.DevGId && s.CreatorGId == req.UserGId && s.End > Now()).ToList());
         }
@@ -206,13 +192,10 @@ namespace elsalin.Server
         public XActionResult DelDevShare(Call call)
         {
             UserGIdRequestReq req = call.Arg<UserGIdRequestReq>();
-            if (!UserGIdRequestReq.IsLegal(req))
+            XActionResult refused = Refuse(call, UserGIdRequestReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             DevShare share;
             if (!shares.TryGetValue(req.Request, out share))
@@ -233,13 +216,10 @@ namespace elsalin.Server
         public XActionResult ConsumeDevShareByQrCode(Call call)
         {
             UserGIdRequestReq req = call.Arg<UserGIdRequestReq>();
-            if (!UserGIdRequestReq.IsLegal(req))
+            XActionResult refused = Refuse(call, UserGIdRequestReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             string gid = req.Request;
             if (gid.StartsWith(ShareQrPrefix))
@@ -293,13 +273,10 @@ namespace elsalin.Server
         public XActionResult AddOrUpdateXDevFId(Call call)
         {
             AddXDevFIdReq req = call.Arg<AddXDevFIdReq>();
-            if (!AddXDevFIdReq.IsLegal(req))
+            XActionResult refused = Refuse(call, AddXDevFIdReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             if (!IsOwner(req.UserGId, req.DevGId) && !Consumed(req.UserGId).Any(s => s.DevGId == req.DevGId))
             {
@@ -313,13 +290,10 @@ namespace elsalin.Server
         public XActionResult GetXDevFIdByDevGId(Call call)
         {
             UserDevGIdReq req = call.Arg<UserDevGIdReq>();
-            if (!UserDevGIdReq.IsLegal(req))
+            XActionResult refused = Refuse(call, UserDevGIdReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             XDevFId fId;
             if (!fIds.TryGetValue(req.DevGId, out fId))
@@ -345,13 +319,10 @@ namespace elsalin.Server
         protected XActionResult GetWaves<T>(Call call, Func<CustomerModelActionWave, string, byte, List<Action_T_Wave<T>>> get)
         {
             GetCustomerMVActionWaveReq req = call.Arg<GetCustomerMVActionWaveReq>();
-            if (!GetCustomerMVActionWaveReq.IsLegal(req))
+            XActionResult refused = Refuse(call, GetCustomerMVActionWaveReq.IsLegal(req), req?.UserGId);
+            if (refused != null)
             {
-                return Fail((int)CmnErrCode.ParamInvalid);
-            }
-            if (!IsOperator(call, req.UserGId))
-            {
-                return Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
+                return refused;
             }
             string name = ModelName.Of(req.Model);
             if (name == null)
@@ -362,9 +333,16 @@ namespace elsalin.Server
             return Ok(waves.TryGetValue(req.CustomerId, out w) ? get(w, name, req.Version) : null);
         }
 
-        protected static bool IsOperator(Call call, string userGId)
+        /// <summary>
+        /// The refusal of an illegal request or of one made for another user; null if neither.
+        /// </summary>
+        protected static XActionResult Refuse(Call call, bool legal, string userGId)
         {
-            return call.Session.UserGId == userGId;
+            if (!legal)
+            {
+                return Fail((int)CmnErrCode.ParamInvalid);
+            }
+            return call.Session.UserGId == userGId ? null : Fail((int)XDevDataSvrErrCode.OperatorUserNotMatch);
         }
 
         protected bool IsOwner(string userGId, string devGId)
