@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Reflection;
+using garsator.app.elsalin.Data;
+using garsator.app.elsalin.Data.Dev;
+using garsator.app.elsalin.Data.Dev.Control.Sens3;
+using ns.lib.common;
+using ns.tellania.xdevdata.dev;
+using ns.tellania.xdevdata.dev.control;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xunit;
+
+namespace elsalin.Tests.App
+{
+    public class DevTests
+    {
+        // answers every call with the default: a silent log and a bare platform for DependencyService
+        public class Nop : DispatchProxy
+        {
+            protected override object Invoke(MethodInfo m, object[] args)
+            {
+                return m.Name == "GetAssemblies" ? AppDomain.CurrentDomain.GetAssemblies() : null;
+            }
+        }
+
+        static readonly IMyLog Log = DispatchProxy.Create<IMyLog, Nop>();
+
+        static DevTests()
+        {
+            if (null == Environment.GetEnvironmentVariable("ELSALIN_PREFS"))
+            {
+                Environment.SetEnvironmentVariable("ELSALIN_PREFS", Path.Combine(Path.GetTempPath(), $"elsalin_app_{Guid.NewGuid()}.json"));
+            }
+            try
+            {
+                _ = Device.PlatformServices;
+            }
+            catch (InvalidOperationException)
+            {
+                Device.PlatformServices = DispatchProxy.Create<IPlatformServices, Nop>();
+            }
+            DependencyService.RegisterSingleton(Log);
+        }
+
+        static XDevBasic Create(ushort model)
+        {
+            var xd = new XDev { GId = Guid.NewGuid().ToString(), Model = model, SwVer = 20, Ext = new XDevExt() };
+            return XDevFactory.CreateXDev(Log, xd, false, null);
+        }
+
+        [Fact]
+        public void FactoryPicksTheClassOfEachModel()
+        {
+            Assert.IsType<XDevS1100>(Create(1));
+            Assert.IsType<XDevB1100>(Create(2));
+            Assert.IsType<XDevB2100>(Create(6));
+            Assert.IsType<XDevB2110>(Create(7));
+            Assert.IsType<XDevB2220>(Create(8));
+            Assert.IsType<XDevB3200>(Create(9));
+            Assert.IsType<XDevB3100>(Create(10));
+            Assert.IsType<XDevB3101>(Create(11));
+            Assert.Null(Create(3));
+        }
+
+        [Fact]
+        public void Sens3ConfigConvertsBothWaysAndAdjusts()
+        {
+            ISens3Module mod = (ISens3Module)Create(6);
+            var cfg = new Sens3Config
+            {
+                WhlStill = 1, CloseAct = mod.DefaultCloseAct, AwayAct = mod.DefaultAwayAct, VbrtSensLvl = 2, WhlMvSensLvl = 4,
+                CheckStopTmoSec = 3, StartAvgRssi = -75, StartAvgWndMs = 1000, StartTailWndMs = 1000,
+                StopAvgRssi = -78, StopAvgWndMs = 3000, StopTailWndMs = 3000, ExitOksSndCnt = 3
+            };
+            Assert.True(Sens3ConfigRule.IsConfigLegal(mod, cfg));
+            Assert.Equal(cfg, Sens3ConfigRule.ConvertToSens3Cfg(Sens3ConfigRule.ConvertToDevSaBwSens3Cfg(cfg)));
+
+            cfg.VbrtSensLvl = 9;
+            cfg.StartAvgRssi = -40;
+            Assert.False(Sens3ConfigRule.IsConfigLegal(mod, cfg));
+            var adj = Sens3ConfigRule.AdjustDevCtrlSens3Cfg(mod, cfg);
+            Assert.Equal(mod.VbrtSensLvlItem.Default, adj.VbrtSensLvl);
+            Assert.Equal(-78, adj.StopAvgRssi);
+            Assert.True(Sens3ConfigRule.IsConfigLegal(mod, adj));
+
+            Assert.Equal(0xCBF43926u, Sens3ConfigRule.CalcDevGIdSummary(System.Text.Encoding.ASCII.GetBytes("123456789")));
+        }
+    }
+}
