@@ -111,10 +111,13 @@ namespace garsator.app.elsalin.ViewModel
             // Listeners get a copy, so later dictionary changes do not alter the list they hold.
             this.RaiseDevVmListChangedEvent(this.DevVmDic.Values.ToList());
 
-            // Write back the resolved device. A stale stored GId becomes the first device's GId,
-            // or an empty string when no devices remain.
-            var concernGid = this.GetCurrConcertDeviceVm()?.GId ?? "";
-            DataContext.Instance.SystemConfigManage.SetConcernDeviceGId(concernGid);
+            // Write back the resolved device once the devices are loaded. A stale stored GId becomes
+            // the first device's GId, or an empty string when no devices remain.
+            if (DataContext.Instance.DevInfoMng.DataLoaded)
+            {
+                var concernGid = this.GetCurrConcertDeviceVm()?.GId ?? "";
+                DataContext.Instance.SystemConfigManage.SetConcernDeviceGId(concernGid);
+            }
         }
 
         /// <summary>
@@ -234,6 +237,12 @@ namespace garsator.app.elsalin.ViewModel
             });
         }
 
+        // 设备头像更新，转给页面
+        protected void HandleDeviceAvatorUpdateEvent(object sender, AvatorEventArgs e)
+        {
+            this.DeviceAvatorUpdateEvent?.Invoke(this, e);
+        }
+
         protected void AttachDevInfoMngAllEvents()
         {
             DataContext.Instance.DevInfoMng.DevicesLoadedEvent += this.HandleDevicesLoadedEvent;
@@ -241,6 +250,7 @@ namespace garsator.app.elsalin.ViewModel
             DataContext.Instance.DevInfoMng.DeviceModelNotSupportEvent += this.HandleDeviceModelNotSupportEvent;
             DataContext.Instance.DevInfoMng.DeviceAddedEvent += this.HandleDeviceAddedEvent;
             DataContext.Instance.DevInfoMng.DeviceDeletedEvent += this.HandleDeviceDeletedEvent;
+            DataContext.Instance.DevInfoMng.DeviceAvatorUpdateEvent += this.HandleDeviceAvatorUpdateEvent;
         }
 
         /// <summary>
@@ -253,6 +263,7 @@ namespace garsator.app.elsalin.ViewModel
             DataContext.Instance.DevInfoMng.DeviceModelNotSupportEvent -= this.HandleDeviceModelNotSupportEvent;
             DataContext.Instance.DevInfoMng.DeviceAddedEvent -= this.HandleDeviceAddedEvent;
             DataContext.Instance.DevInfoMng.DeviceDeletedEvent -= this.HandleDeviceDeletedEvent;
+            DataContext.Instance.DevInfoMng.DeviceAvatorUpdateEvent -= this.HandleDeviceAvatorUpdateEvent;
         }
 
         protected void RaiseDevVmListChangedEvent(List<DevViewModel> vmList)

@@ -96,6 +96,7 @@ namespace garsator.app.elsalin.ViewModel.Dev
             (this.DevInfo as XDevB1100).DnmcUpdateEvent -= UpdateDnmcInfo;
             (this.DevInfo as XDevB1100).DnmcV2UpdateEvent -= UpdateDnmcV2Info;
             (this.DevInfo as XDevB1100).SensLockChanged -= HandleSensLockCfgUpdateEvent;
+            base.Dispose();
         }
     }
 

@@ -48,12 +48,9 @@ namespace garsator.app.elsalin.ViewModel.Me
 
                 UiUtil.Toast($"获取版本信息成功");
 
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    _appNewVerisonInfo = verInfo;
+                _appNewVerisonInfo = verInfo;
 
-                    NewestVersionDesc = AppNewVersionInfo.Version;
-                });
+                NewestVersionDesc = AppNewVersionInfo.Version;
             }
             catch (Exception)
             {
