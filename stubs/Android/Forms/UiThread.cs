@@ -58,8 +58,16 @@ namespace Xamarin.Forms.Platform.Android
 
         public static void Post(Action work)
         {
-            Interlocked.Increment(ref pending);
-            queue.Add(work);
+            try
+            {
+                Interlocked.Increment(ref pending);
+                queue.Add(work);
+            }
+            catch (InvalidOperationException)
+            {
+                // Stopped: the app is gone, late work is dropped.
+                Interlocked.Decrement(ref pending);
+            }
         }
 
         /// <summary>Runs the work on the UI thread and waits for it; its exception is rethrown here.</summary>
