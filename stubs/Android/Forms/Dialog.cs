@@ -30,7 +30,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public override string ToString()
         {
-            return $"-- {Kind}: {Title} | {Message} " + string.Join(" ", Buttons.Select(b => "[" + b + "]"));
+            var text = new[] { Title, Message }.Where(t => !string.IsNullOrEmpty(t));
+            return $"-- {Kind}: " + string.Join(" | ", text) + " " + string.Join(" ", Buttons.Select(b => "[" + b + "]"));
         }
 
         public static Dialog FromAlert(AlertArguments a)

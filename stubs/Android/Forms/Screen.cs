@@ -203,15 +203,17 @@ namespace Xamarin.Forms.Platform.Android
             names.TryGetValue(e, out string name);
             bool tappable = e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
             string text = Describe(e, out bool content, out bool input);
-            if (name is null && input)
+            // An empty label or image says nothing.
+            if (content && name is null && !tappable && string.IsNullOrEmpty(text) && (e is Label || e is Image))
+            {
+                content = false;
+            }
+            // Unnamed inputs, and elements with nothing to name them by, get kind#n.
+            if (name is null && (input || content && string.IsNullOrEmpty(text)))
             {
                 counts.TryGetValue(kind, out int n);
                 counts[kind] = ++n;
                 name = kind + "#" + n;
-            }
-            if (content && name is null && !tappable && string.IsNullOrEmpty(text) && (e is Label || e is Image))
-            {
-                content = false;
             }
             if (content || tappable || name != null)
             {
