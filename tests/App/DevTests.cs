@@ -1,47 +1,18 @@
 using System;
-using System.IO;
-using System.Reflection;
 using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Data.Dev;
 using garsator.app.elsalin.Data.Dev.Control.Sens3;
 using ns.lib.common;
 using ns.tellania.xdevdata.dev;
 using ns.tellania.xdevdata.dev.control;
-using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xunit;
 
 namespace elsalin.Tests.App
 {
+    [Collection("App")]
     public class DevTests
     {
-        // answers every call with the default: a silent log and a bare platform for DependencyService
-        public class Nop : DispatchProxy
-        {
-            protected override object Invoke(MethodInfo m, object[] args)
-            {
-                return m.Name == "GetAssemblies" ? AppDomain.CurrentDomain.GetAssemblies() : null;
-            }
-        }
-
-        static readonly IMyLog Log = DispatchProxy.Create<IMyLog, Nop>();
-
-        static DevTests()
-        {
-            if (null == Environment.GetEnvironmentVariable("ELSALIN_PREFS"))
-            {
-                Environment.SetEnvironmentVariable("ELSALIN_PREFS", Path.Combine(Path.GetTempPath(), $"elsalin_app_{Guid.NewGuid()}.json"));
-            }
-            try
-            {
-                _ = Device.PlatformServices;
-            }
-            catch (InvalidOperationException)
-            {
-                Device.PlatformServices = DispatchProxy.Create<IPlatformServices, Nop>();
-            }
-            DependencyService.RegisterSingleton(Log);
-        }
+        static readonly IMyLog Log = AppFixture.Log;
 
         static XDevBasic Create(ushort model)
         {

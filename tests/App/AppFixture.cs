@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+using elsalin.Server;
+using ns.lib.common;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xunit;
+
+namespace elsalin.Tests.App
+{
+    // answers every call with the default: a silent log and a bare platform for DependencyService
+    public class Nop : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo m, object[] args)
+        {
+            return m.Name == "GetAssemblies" ? AppDomain.CurrentDomain.GetAssemblies() : null;
+        }
+    }
+
+    // DataContext is one per process: the settings and services it reads are set before its first use
+    public class AppFixture : IDisposable
+    {
+        public static readonly IMyLog Log = DispatchProxy.Create<IMyLog, Nop>();
+        public readonly CloudServer Svr = CloudServer.Start(0);
+
+        public AppFixture()
+        {
+            Environment.SetEnvironmentVariable("ELSALIN_SVC", Svr.BaseAddress);
+            if (null == Environment.GetEnvironmentVariable("ELSALIN_PREFS"))
+            {
+                Environment.SetEnvironmentVariable("ELSALIN_PREFS", Path.Combine(Path.GetTempPath(), $"elsalin_app_{Guid.NewGuid()}.json"));
+            }
+            try
+            {
+                _ = Device.PlatformServices;
+            }
+            catch (InvalidOperationException)
+            {
+                Device.PlatformServices = DispatchProxy.Create<IPlatformServices, Nop>();
+            }
+            DependencyService.RegisterSingleton(Log);
+        }
+
+        public void Dispose()
+        {
+            Svr.Dispose();
+        }
+    }
+
+    [CollectionDefinition("App")]
+    public class AppCollection : ICollectionFixture<AppFixture>
+    {
+    }
+}
