@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -53,7 +54,8 @@ namespace Xamarin.Forms.Platform.Android
                     }
                 }
             }
-            return AppDomain.CurrentDomain.GetAssemblies();
+            var context = AssemblyLoadContext.GetLoadContext(appAssembly);
+            return AppDomain.CurrentDomain.GetAssemblies().Where(a => AssemblyLoadContext.GetLoadContext(a) == context).ToArray();
         }
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)

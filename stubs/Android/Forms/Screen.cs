@@ -225,6 +225,11 @@ namespace Xamarin.Forms.Platform.Android
             targets.Add(new Target { Element = e, Name = name, Text = MatchText(e) ?? text, List = list, Index = index });
             if (e is ListView lv)
             {
+                // The header (e.g. a sync button) comes before the rows.
+                if (lv.HeaderElement != null)
+                {
+                    Walk(lv.HeaderElement, sb, prefix, list, index);
+                }
                 var items = ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
                 for (int i = 0; i < items.Count; i++)
                 {
@@ -299,6 +304,12 @@ namespace Xamarin.Forms.Platform.Android
                 case ActivityIndicator ai: input = false; content = ai.IsRunning; return "running";
                 case ProgressBar pb: input = false; return $"{pb.Progress:0.##}";
             }
+            // A view that draws a barcode shows as the value it encodes.
+            if (e.GetType().GetProperty("BarcodeValue")?.GetValue(e) is string code)
+            {
+                input = false;
+                return code;
+            }
             content = false;
             input = false;
             return null;
@@ -336,7 +347,8 @@ namespace Xamarin.Forms.Platform.Android
 
         static Target Find(string key)
         {
-            Target t = targets.FirstOrDefault(x => x.Name == key) ?? targets.FirstOrDefault(x => x.Text == key);
+            // A button before a label of the same text (a page titled like its button).
+            Target t = targets.FirstOrDefault(x => x.Name == key) ?? targets.FirstOrDefault(x => x.Text == key && x.Element is Button) ?? targets.FirstOrDefault(x => x.Text == key);
             if (t is null)
             {
                 var like = targets.Where(x => x.Text != null && x.Text.Contains(key)).ToList();
@@ -394,8 +406,9 @@ namespace Xamarin.Forms.Platform.Android
             switch (e)
             {
                 case null: return "disabled";
-                case Button b: b.SendClicked(); return null;
-                case ImageButton ib: ib.SendClicked(); return null;
+                // a finger's tap presses, releases, then clicks
+                case Button b: b.SendPressed(); b.SendReleased(); b.SendClicked(); return null;
+                case ImageButton ib: ib.SendPressed(); ib.SendReleased(); ib.SendClicked(); return null;
                 case Switch sw: sw.IsToggled = !sw.IsToggled; return null;
                 case CheckBox cb: cb.IsChecked = !cb.IsChecked; return null;
                 case RadioButton rb: rb.IsChecked = true; return null;
