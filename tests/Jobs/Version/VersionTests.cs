@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using garsator.app.elsalin.Data;
+using garsator.app.elsalin.Droid.Services;
+using garsator.app.elsalin.IService;
+using garsator.app.elsalin.ViewModel.Common;
+using garsator.app.elsalin.ViewModel.Me;
+using Xamarin.Forms;
+using Xunit;
+
+namespace elsalin.Tests.Jobs.Version
+{
+    // the App collection sets the log and platform DataContext needs; the server stand-in serves ELSALIN_VERSION_FILE
+    [Collection("App")]
+    public class VersionTests : IDisposable
+    {
+        const string Url = "http://127.0.0.1/elsalin.apk";
+
+        public VersionTests()
+        {
+            DependencyService.Register<IApplicationService, ApplicationService>();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("ELSALIN_VERSION_FILE", null);
+        }
+
+        static void Serve(string version)
+        {
+            string file = Path.Combine(Path.GetTempPath(), $"elsalin_ver_{Guid.NewGuid()}.json");
+            File.WriteAllText(file, $"{{\"version\":\"{version}\",\"forceUpdate\":1,\"feature\":\"f\",\"upgradeMethodDesc\":\"m\",\"browserUpgradePath\":\"{Url}\"}}");
+            Environment.SetEnvironmentVariable("ELSALIN_VERSION_FILE", file);
+        }
+
+        // NavMainPage's start check: a newer file opens NewVersionPage's view model, an equal one nothing, a missing file fails
+        [Fact]
+        public void StartCheckOffersOnlyNewerVersion()
+        {
+            string appVer = DependencyService.Get<IApplicationService>().GetAppVersion();
+            AppNewVersionInfo info = null;
+            Serve("1.0.32");
+            Assert.True(DataContext.Instance.AndroiGetNewVersionInfo(DataConfig.AndroidAppVerisonInfoUrl, ref info).IsSuccess());
+            Assert.True(AppNewVersionInfo.CompareVersion(info.Version, appVer) > 0);
+            var vm = new NewVersionViewModel(info);
+            Assert.Equal((appVer, "1.0.32", "是", "f", "m", Url),
+                (vm.CurrVersion, vm.NewestVersion, vm.ForceUpgrade, vm.NewestVersionCommnet, vm.UpgradeMethodDesc, vm.BrowserUpgradePath));
+
+            Serve(appVer);
+            Assert.True(DataContext.Instance.AndroiGetNewVersionInfo(DataConfig.AndroidAppVerisonInfoUrl, ref info).IsSuccess());
+            Assert.Equal(0, AppNewVersionInfo.CompareVersion(info.Version, appVer));
+
+            Environment.SetEnvironmentVariable("ELSALIN_VERSION_FILE", "/nonexistent/version.json");
+            Assert.False(DataContext.Instance.AndroiGetNewVersionInfo(DataConfig.AndroidAppVerisonInfoUrl, ref info).IsSuccess());
+        }
+
+        // VersionPage "升级": the newest version and its address are set when GetVersionInfo returns (gaps/app.md §5.2 #9)
+        [Fact]
+        public async Task ManualCheckHasNewestVersionOnReturn()
+        {
+            Serve("1.0.40");
+            var vm = new VersionViewModel();
+            Assert.True((await vm.GetVersionInfo()).IsSuccess());
+            Assert.Equal("1.0.40", vm.NewestVersionDesc);
+            Assert.NotEqual(vm.CurrVersionDesc, vm.NewestVersionDesc);
+            Assert.Equal(Url, vm.AppNewVersionInfo.BrowserUpgradePath);
+        }
+    }
+}
