@@ -1,5 +1,4 @@
 // Stand-in for Mono.Android's Android.Content.Context: system services and starting activities.
-using System;
 using Android.Bluetooth;
 using Android.Content.PM;
 using Android.Locations;
@@ -12,9 +11,6 @@ namespace Android.Content
         public const string LocationService = "location";
         public const string BluetoothService = "bluetooth";
         public const string PowerService = "power";
-
-        /// <summary>Raised when something starts an activity of the system (a settings screen).</summary>
-        public static event Action<Intent> ActivityStarted;
 
         public virtual string PackageName => GetType().Assembly.GetName().Name;
 
@@ -33,9 +29,10 @@ namespace Android.Content
             }
         }
 
+        /// <summary>Headless the system's screens (settings) are not there: the screen says which one opened.</summary>
         public virtual void StartActivity(Intent intent)
         {
-            ActivityStarted?.Invoke(intent);
+            Xamarin.Forms.Platform.Android.Screen.Print("[system screen] " + intent);
         }
     }
 }

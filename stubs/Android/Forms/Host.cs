@@ -12,17 +12,22 @@ namespace Xamarin.Forms.Platform.Android
         static Activity activity;
         static bool quit;
         static bool away;
+        static bool finished;
 
         public static Activity Activity => activity;
 
         /// <summary>Creates and starts the activity as the launcher does.</summary>
         public static Activity Start(Type activityType)
         {
-            Instrumentation.Finished += a =>
+            if (activity is null)
             {
-                away = true;
-                Screen.Print("(the app left the screen: resume brings it back)");
-            };
+                Instrumentation.Finished += a =>
+                {
+                    away = true;
+                    finished = true;
+                    Screen.Print("(the app left the screen: resume starts it again)");
+                };
+            }
             UiThread.Start();
             UiThread.Send(() =>
             {
@@ -31,6 +36,8 @@ namespace Xamarin.Forms.Platform.Android
                 instrumentation.CallActivityOnStart(activity);
                 instrumentation.CallActivityOnResume(activity);
             });
+            finished = false;
+            away = false;
             return activity;
         }
 
@@ -79,6 +86,12 @@ namespace Xamarin.Forms.Platform.Android
                     away = true;
                     break;
                 case "resume":
+                    if (finished)
+                    {
+                        // A finished activity is created anew (the process and its data live on).
+                        Start(activity.GetType());
+                        break;
+                    }
                     UiThread.Send(() =>
                     {
                         instrumentation.CallActivityOnStart(activity);

@@ -45,7 +45,12 @@ namespace Xamarin.Forms.Platform.Android
 
         internal static void Attach(Application application)
         {
+            if (app is null)
+            {
+                UiThread.WorkDone += Refresh;
+            }
             app = application;
+            shown = new List<Page>();
             app.ModalPushed += (s, e) => RefreshSoon();
             app.ModalPopped += (s, e) => RefreshSoon();
             app.PropertyChanged += (s, e) =>
@@ -55,7 +60,6 @@ namespace Xamarin.Forms.Platform.Android
                     RefreshSoon();
                 }
             };
-            UiThread.WorkDone += Refresh;
         }
 
         static void RefreshSoon()
