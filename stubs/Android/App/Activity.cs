@@ -7,8 +7,6 @@ namespace Android.App
 {
     public class Activity : ContextWrapper
     {
-        public bool IsFinishing { get; protected set; }
-
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
             Application.Current.CurrentActivity = this;
@@ -42,7 +40,6 @@ namespace Android.App
         /// <summary>Finishes this activity and every one below it: the app leaves the screen.</summary>
         public void FinishAffinity()
         {
-            IsFinishing = true;
             OnPause();
             OnStop();
             Instrumentation.RaiseFinished(this);

@@ -14,8 +14,6 @@ namespace Xamarin.Forms.Platform.Android
         static bool away;
         static bool finished;
 
-        public static Activity Activity => activity;
-
         /// <summary>Creates and starts the activity as the launcher does.</summary>
         public static Activity Start(Type activityType)
         {

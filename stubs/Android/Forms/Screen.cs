@@ -28,12 +28,6 @@ namespace Xamarin.Forms.Platform.Android
         static Dictionary<Element, string> names;
         static Dictionary<string, int> counts;
 
-        public static TextWriter Output
-        {
-            get => output;
-            set => output = value;
-        }
-
         public static void Print(string line)
         {
             lock (output)

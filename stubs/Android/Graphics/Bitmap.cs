@@ -15,14 +15,9 @@ namespace Android.Graphics
 
         protected byte[] data;
 
-        public int Width { get; }
-        public int Height { get; }
-
-        internal Bitmap(byte[] data, int width, int height)
+        internal Bitmap(byte[] data)
         {
             this.data = data;
-            Width = width;
-            Height = height;
         }
 
         public bool Compress(CompressFormat format, int quality, Stream stream)

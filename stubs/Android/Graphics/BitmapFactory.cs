@@ -44,8 +44,7 @@ namespace Android.Graphics
             {
                 return null;
             }
-            int s = opts.InSampleSize < 1 ? 1 : opts.InSampleSize;
-            return new Bitmap(d, w / s, h / s);
+            return new Bitmap(d);
         }
     }
 }
