@@ -274,15 +274,12 @@ namespace Plugin.BLE.Sim
                 case (int)DevSaBwMsgId.SetBlePairReq:
                     var pair = ((DevSetBtPairReq)req).Param;
                     var sum = (DevBtPairSummary)store[typeof(DevBtPairSummary)];
-                    if (1 == pair.DevReqPair && 0 == sum.SelfPaired && sum.PairedTotal < sum.Capacity)
+                    // the phone pairs in the open window, whether the device asks (DevReqPair, iOS) or the
+                    // user pairs in the phone's settings (Android); unpairing is DelBlePairedReq
+                    if (0 == sum.SelfPaired && sum.PairedTotal < sum.Capacity)
                     {
                         sum.PairedTotal++;
                         sum.SelfPaired = 1;
-                    }
-                    else if (0 == pair.DevReqPair && 0 != sum.SelfPaired)
-                    {
-                        sum.PairedTotal--;
-                        sum.SelfPaired = 0;
                     }
                     store[typeof(DevBtPairSummary)] = sum;
                     store[typeof(DevSetBtPairParam)] = pair;

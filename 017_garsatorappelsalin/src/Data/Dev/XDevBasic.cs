@@ -1487,6 +1487,8 @@ namespace garsator.app.elsalin.Data.Dev
         protected virtual void HandleSetBindInfoV2Res(DevU8SeqS8RsltRes res)
         {
             logger?.Debug("HandleSetBindInfoV2Res, req:\r\n " + Newtonsoft.Json.JsonConvert.SerializeObject(res).Replace("{", "{{").Replace("}", "}}"));
+            // Sent instead of the fast login (XDevB2110.SendLoginReq), so its reply ends the login.
+            HandleFastLoginRes(res);
         }
         #endregion
 

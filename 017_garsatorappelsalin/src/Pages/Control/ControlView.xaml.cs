@@ -222,8 +222,8 @@ namespace garsator.app.elsalin.Pages.Control
         }
 
         /// <summary>
-        /// This button toggles: in any state other than None it stops the connector, and only from
-        /// None does it check permissions and start.
+        /// This button toggles as its text says: it stops the connector while one is active, and
+        /// from Stop (or NetworkError without automatic restart) it checks permissions and starts.
         /// </summary>
         protected async void onStartConnectorBtnClicked(object sender, EventArgs e)
         {
@@ -233,7 +233,8 @@ namespace garsator.app.elsalin.Pages.Control
                 return;
             }
 
-            if (vm.DevInfo.BleNetworkState!= XDevBleNetworkState.Stop)
+            if (vm.DevInfo.BleNetworkState!= XDevBleNetworkState.Stop
+                && !(XDevBleNetworkState.NetworkError == vm.DevInfo.BleNetworkState && !vm.DevInfo.IsBleConnectorRestartAuto))
             {
                 vm.DevInfo.StopBleConnector();
                 return;

@@ -37,6 +37,11 @@ namespace garsator.app.elsalin.Pages.Control.Sens3
         /// <param name="e"></param>
         protected void onLvListItemTapped(object? sender, ItemTappedEventArgs e)
 		{
+			Sens3ActItem item = e.Item as Sens3ActItem;
+			if (!item.Selected)
+			{
+				item.Selected = true;
+			}
 			Vm.HandleAwayActSelectionChanged();
 		}
 

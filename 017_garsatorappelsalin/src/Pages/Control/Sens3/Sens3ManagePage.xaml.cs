@@ -424,7 +424,7 @@ namespace garsator.app.elsalin.Pages.Control.Sens3
 
         /// <summary>
         /// The config is validated before connecting, so an invalid config never triggers a
-        /// reconnect wait. This path waits but does not call StartBleConnect itself.
+        /// reconnect wait.
         /// </summary>
         protected async void onBtnSaveClicked(object sender, EventArgs e)
         {
@@ -435,6 +435,7 @@ namespace garsator.app.elsalin.Pages.Control.Sens3
                 if (XDevBleNetworkState.Stop == DevVm.DevInfo.BleNetworkState ||
                     XDevBleNetworkState.NetworkError == DevVm.DevInfo.BleNetworkState)
                 {
+                    DevVm.DevInfo.StartBleConnect();
                     UiUtil.ShowLoading("正在连接...");
                     await WaitBleNetWorkToWorkStateAysnc(DevVm.DevInfo, 10000);
                     UiUtil.HideLoading();

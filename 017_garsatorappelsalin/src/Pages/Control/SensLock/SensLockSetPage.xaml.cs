@@ -54,8 +54,8 @@ namespace garsator.app.elsalin.Pages.Control.SensLock
             this.Vm = new SensLockViewModel(amod.SensLockCfg);
             this.BindingContext = this.Vm;
 
-            (this.FindByName("lbOpenBtGps") as Label).Text = (Device.iOS.Equals(Device.iOS, StringComparison.OrdinalIgnoreCase)) ? "3、保持手机蓝牙、定位始终开启;" : "3、保持手机蓝牙、定位始终开启;始终授予App定位、蓝牙权限，定位服务为 高精度;";
-            (this.FindByName("lbCommentIgnrBatteryOpt") as Label).Text = (Device.iOS.Equals(Device.iOS, StringComparison.OrdinalIgnoreCase)) ? "5、省电策略为无限制或允许高耗电(不进行电池优化);" : "5、授予App 始终 访问位置信息权限;授予App蓝牙访问权限；";
+            (this.FindByName("lbOpenBtGps") as Label).Text = (Device.iOS.Equals(Device.RuntimePlatform, StringComparison.OrdinalIgnoreCase)) ? "3、保持手机蓝牙、定位始终开启;" : "3、保持手机蓝牙、定位始终开启;始终授予App定位、蓝牙权限，定位服务为 高精度;";
+            (this.FindByName("lbCommentIgnrBatteryOpt") as Label).Text = (Device.iOS.Equals(Device.RuntimePlatform, StringComparison.OrdinalIgnoreCase)) ? "5、省电策略为无限制或允许高耗电(不进行电池优化);" : "5、授予App 始终 访问位置信息权限;授予App蓝牙访问权限；";
             (this.FindByName("lbCommentLightScreen") as Label).IsVisible = (Device.iOS.Equals(Device.RuntimePlatform, StringComparison.OrdinalIgnoreCase)) ? false : true;
         }
 

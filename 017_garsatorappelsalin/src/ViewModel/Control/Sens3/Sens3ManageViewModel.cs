@@ -486,10 +486,10 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
             }
 
             //Default Value
-            if(AwayActDescList.Any())
+            if(AwayActCol.Any())
             {
                 AwayActCol.First().Selected = true;
-                AwayAct = AwayActDescList.First().Act;
+                AwayAct = AwayActCol.First().Act;
             }
 
         }
