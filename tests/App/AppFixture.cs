@@ -22,15 +22,11 @@ namespace elsalin.Tests.App
     public class AppFixture : IDisposable
     {
         public static readonly IMyLog Log = DispatchProxy.Create<IMyLog, Nop>();
-        public readonly CloudServer Svr = CloudServer.Start(0);
+        // the run's one server, which TestEnv names in the settings before any app code runs
+        public readonly CloudServer Svr = TestEnv.Server;
 
         public AppFixture()
         {
-            Environment.SetEnvironmentVariable("ELSALIN_SVC", Svr.BaseAddress);
-            if (null == Environment.GetEnvironmentVariable("ELSALIN_PREFS"))
-            {
-                Environment.SetEnvironmentVariable("ELSALIN_PREFS", Path.Combine(Path.GetTempPath(), $"elsalin_app_{Guid.NewGuid()}.json"));
-            }
             try
             {
                 _ = Device.PlatformServices;
@@ -44,7 +40,6 @@ namespace elsalin.Tests.App
 
         public void Dispose()
         {
-            Svr.Dispose();
         }
     }
 

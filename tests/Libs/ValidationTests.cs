@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using ns.lib.validation.no;
 using ns.tellania.cmn.actionResult;
 using ns.tellania.xdevdata;
@@ -12,13 +11,11 @@ namespace elsalin.Tests.Libs
         [Fact]
         public void PhoneNoNeedsKnownCodeLengthDigitsAndPrefix()
         {
-            PhoneNoValidation.LoadConfig(new List<PhoneNoValidationItem>
-            {
-                new PhoneNoValidationItem { CR = "CN", CRCode = "86", NoMinLen = 11, NoMaxLen = 11, NoPrefixes = new List<string> { "13", "15" } },
-            });
+            // The rules the service ships with (CN: 86, 11 digits starting with 1).
+            PhoneNoValidation.LoadConfig("ns.lib.validation.config/phoneno.validation.config.json");
             Assert.True(PhoneNoValidation.IsLegalInCrSpaceNo("+86 13800138000"));
-            Assert.True(PhoneNoValidation.IsLegalInCrSpaceNo("0086 15800138000"));
-            Assert.False(PhoneNoValidation.IsLegalInCrSpaceNo("+86 12800138000"));
+            Assert.True(PhoneNoValidation.IsLegalInCrSpaceNo("0086 18800138000"));
+            Assert.False(PhoneNoValidation.IsLegalInCrSpaceNo("+86 28800138000"));
             Assert.False(PhoneNoValidation.IsLegalInCrSpaceNo("+86 1380013800"));
             Assert.False(PhoneNoValidation.IsLegalInCrSpaceNo("+86 1380013800a"));
             Assert.False(PhoneNoValidation.IsLegalInCrSpaceNo("+86  13800138000"));
@@ -28,13 +25,12 @@ namespace elsalin.Tests.Libs
         [Fact]
         public void FromNeedsConfiguredHeadAndItsItems()
         {
-            var file = Path.GetTempFileName();
-            File.WriteAllText(file, "[{\"from\":\"Sms\",\"items\":[]},{\"from\":\"Wx\",\"items\":[\"S1\"]}]");
-            XDevDataFromVerify.LoadFromJsonFile(file);
-            Assert.True(XDevDataFromVerify.IsLegal("Sms"));
-            Assert.True(XDevDataFromVerify.IsLegal("Wx,S1,S2;"));
-            Assert.False(XDevDataFromVerify.IsLegal("Wx,S2;"));
-            Assert.False(XDevDataFromVerify.IsLegal("Pwd,Email;"));
+            // The heads the service ships with: "App" with the item "elsalin".
+            XDevDataFromVerify.LoadFromJsonFile("ns.tellania.xdevdata.config/xdev.from.verify.json");
+            Assert.True(XDevDataFromVerify.IsLegal("App,elsalin;"));
+            Assert.True(XDevDataFromVerify.IsLegal("App,other,elsalin;"));
+            Assert.False(XDevDataFromVerify.IsLegal("App,other;"));
+            Assert.False(XDevDataFromVerify.IsLegal("Pwd,elsalin;"));
             Assert.False(XDevDataFromVerify.IsLegal(""));
         }
 
