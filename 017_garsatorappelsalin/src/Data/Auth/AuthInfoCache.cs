@@ -77,7 +77,7 @@ namespace garsator.app.elsalin.Data.Auth
                 return false;
             // ExpireTms of zero means no expiry; otherwise at least one hour must remain, e.g.
             // expiry at now + 30 min counts as invalid.
-            return (authInfo.ExpireTms == 0 || TimeHelper.GetNowTimeStamp() + 60 * 60 * 1000 < authInfo.ExpireTms);
+            return (authInfo.ExpireTms == 0 || TimeHelper.GetNowTimeStampInMs() + 60 * 60 * 1000 < authInfo.ExpireTms);
         }
         protected void RaiseAuthInfoChangedEvent(AuthInfo authInfo)
         {
