@@ -4,14 +4,14 @@ using System.Runtime.InteropServices;
 namespace ns.protocol.xdev.common.wave
 {
     /// <summary>
-    /// 90 bytes: LvlArr holds exactly 5 levels and LvlTUNumArr exactly 80 time-unit counts.
+    /// 95 bytes: LvlArr holds the high/low bits of 80 levels and LvlTUNumArr their 80 time-unit counts.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct DevXRawWaveInfo
     {
         public byte LvlNum;
         public UInt32 TUInUs;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
         public byte[] LvlArr;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 80)]
         public byte[] LvlTUNumArr;

@@ -55,6 +55,8 @@ namespace garsator.app.elsalin.Data.Dev
         public event EventHandler<DevGIdTStruEventArgs<DevLockEmotorCdnInfo>> LockEmotorCdnInfoUpdateEvent;
         public event EventHandler<DevGIdTStruEventArgs<DevSaBwGetUserRCtlKeyRes>> GetUserRCtlKeyResEvent;
         public event EventHandler<DevGIdTStruEventArgs<DevU8SeqS8RsltU8ParamRes>> SetUserRCtlKeyResEvent;
+        public event EventHandler<DevGIdTStruEventArgs<DevSaBwGetSLCtrlCfgRes>> GetSLCtrlCfgResEvent;
+        public event EventHandler<DevGIdTStruEventArgs<DevSaBwGetFlashIdRes>> GetFlashIdResEvent;
         public event EventHandler<XDevFId> DevFIdInfoUpdateEvent;
         protected XDevLoginUtilService LoginSvc;
 
@@ -606,6 +608,9 @@ namespace garsator.app.elsalin.Data.Dev
                 case((int)DevSaBwMsgId.SendSequareFromEMotorLockRes):
                     HandleSendSequareWaveRes((DevU8SeqS8RsltRes)msg.Msg);
                     break;
+                case ((int)MsgId.En.DevPlayXRawWaveRes):
+                    HandleSendXRawWaveRes((DevU8SeqS8RsltRes)msg.Msg);
+                    break;
                 case((int)DevSaBwMsgId.GetDnmc_V2_Res):
                     HandleGetDnmc_V2_Res((DevSaBwGetDnmc_V2_Res)msg.Msg);
                     break;
@@ -665,6 +670,9 @@ namespace garsator.app.elsalin.Data.Dev
                     break;
                 case ((int)DevSaBwMsgId.GetFlashIdRes):
                     HandleGetFlashIdRes((DevSaBwGetFlashIdRes)msg.Msg);
+                    break;
+                case ((int)DevSaBwMsgId.GetBleRemoteDBXInfoRes):
+                    HandleGetBleRemoteDBXInfoRes((DevSaBwGetBleRemoteDBXInfoRes)msg.Msg);
                     break;
                 case ((int)DevSaBwMsgId.GetMKeyCfgRes):
                     HandleGetMkeyCfgRes((DevSaBwSGMKeyCfgRes)msg.Msg);
@@ -1092,9 +1100,8 @@ namespace garsator.app.elsalin.Data.Dev
             if (res.Rslt >= 0)
             {
                 logger.Debug("get " + this.GId + "/" + this.Name + " vbrt info success");
-                // The load time stays 0 on success as well. For vibration info, only a non-null
-                // VbrtInfo tells a good read apart from a cleared one.
-                UpdateVbrtInfo(0, res.Info);
+                // A successful read records the current time, as the sif and lock-emotor reads do.
+                UpdateVbrtInfo(TimeHelper.GetNowTimeStampInMs(), res.Info);
             }
             else
             {
@@ -1285,6 +1292,13 @@ namespace garsator.app.elsalin.Data.Dev
         {
             logger?.Debug("HandleSetLockEmotorCdnRes, res:\r\n"
                 + Newtonsoft.Json.JsonConvert.SerializeObject(res).Replace("{", "{{").Replace("}", "}}"));
+            // A condition the device took is stored, as the vibration set does.
+            if (res.Rslt >= 0 && this.DevLockEmotorCdnInfo != null)
+            {
+                var v = this.DevLockEmotorCdnInfo.Value;
+                v.CurrCdn = res.Param;
+                UpdateLockEmotorCdnInfo(TimeHelper.GetNowTimeStampInMs(), v);
+            }
         }
         #endregion
 
@@ -1522,6 +1536,7 @@ namespace garsator.app.elsalin.Data.Dev
         protected virtual void HandleGetSLCtrlConfigRes(DevSaBwGetSLCtrlCfgRes res)
         {
             logger?.Debug("HandleGetSLCtrlConfigRes, res:\r\n " + Newtonsoft.Json.JsonConvert.SerializeObject(res).Replace("{", "{{").Replace("}", "}}"));
+            GetSLCtrlCfgResEvent?.Invoke(this, new DevGIdTStruEventArgs<DevSaBwGetSLCtrlCfgRes>() { GId = GId, Data = res });
         }
         public Error SendSetSLCtrlConfigReq(UInt16 openMs)
         {
@@ -1556,6 +1571,11 @@ namespace garsator.app.elsalin.Data.Dev
             logger?.Debug("HandleSendSequareWaveRes, res:\r\n" + Newtonsoft.Json.JsonConvert.SerializeObject(res).Replace("{", "{{").Replace("}", "}}"));
         }
         #endregion
+
+        protected virtual void HandleGetBleRemoteDBXInfoRes(DevSaBwGetBleRemoteDBXInfoRes res)
+        {
+            logger?.Debug("HandleGetBleRemoteDBXInfoRes, res:\r\n" + Newtonsoft.Json.JsonConvert.SerializeObject(res).Replace("{", "{{").Replace("}", "}}"));
+        }
 
         #region user_r_ctl_key
         public Error SendGetUserRctlKeyReq(byte seq)
@@ -1617,9 +1637,10 @@ namespace garsator.app.elsalin.Data.Dev
         protected virtual void HandleGetFlashIdRes(DevSaBwGetFlashIdRes res)
         {
             logger?.Debug("HandleGetFlashIdRes, res:\r\n" + Newtonsoft.Json.JsonConvert.SerializeObject(res).Replace("{", "{{").Replace("}", "}}"));
+            GetFlashIdResEvent?.Invoke(this, new DevGIdTStruEventArgs<DevSaBwGetFlashIdRes>() { GId = GId, Data = res });
             if (res.Rslt >= 0)
             {
-                // The flash id is only logged, as space-separated two-digit hex bytes.
+                // The flash id is logged as space-separated two-digit hex bytes.
                 // DevFIdInfoUpdateEvent is not raised from here.
                 System.Text.StringBuilder strb = new System.Text.StringBuilder();
                 strb.Append("\r\n\r\nfalsh id:");

@@ -143,18 +143,19 @@ namespace garsator.app.elsalin.Pages.Property
                 // Convert.ToByte to succeed.
                 rawWaveInfo.LvlNum = Convert.ToByte(rawWave.LvlItemList.Count);
                 rawWaveInfo.TUInUs = rawWave.TUInUs;
-                rawWaveInfo.LvlArr = new byte[5];
+                rawWaveInfo.LvlArr = new byte[10];
                 rawWaveInfo.LvlTUNumArr = new byte[80];
                 int i = 0;
                 foreach(var lvlItem in rawWave.LvlItemList)
                 {
-                    // Each level item sets one bit in LvlArr, eight items per byte. Example: item
-                    // 10 sets bit 2 of LvlArr[1]. Five bytes give room for 40 bits.
+                    // Each level item has one bit in LvlArr, eight items per byte, set when its
+                    // level is not 0. Example: item 10 is bit 2 of LvlArr[1]. Ten bytes give room
+                    // for the 80 items LvlTUNumArr holds.
                     int idxOfLvlArr = i / 8;
                     int offsetOfLvlArr = i % 8;
 
                     rawWaveInfo.LvlArr[idxOfLvlArr] =
-                        Convert.ToByte(rawWaveInfo.LvlArr[idxOfLvlArr] | (0x01 << offsetOfLvlArr));
+                        Convert.ToByte(rawWaveInfo.LvlArr[idxOfLvlArr] | ((0 != lvlItem.Lvl ? 0x01 : 0x00) << offsetOfLvlArr));
                     
                     // LvlTUNumArr has one entry per item, holding that item's TUNum.
                     rawWaveInfo.LvlTUNumArr[i] = lvlItem.TUNum;

@@ -206,8 +206,8 @@ namespace garsator.app.elsalin.Pages.Property
                 else
                 {
                     // Only CurrCdn 2 shows as locked; any other value shows as unlocked. Setting
-                    // IsToggled here also raises onLockEmotorSwToggled, which sends the same
-                    // condition back to the device when connected.
+                    // IsToggled here also raises onLockEmotorSwToggled, which sends nothing when
+                    // the switch matches the device's condition.
                     if (2 == DevVm.DevInfo.DevLockEmotorCdnInfo.Value.CurrCdn)
                     {
                         swLockEmotor.IsEnabled = true;
@@ -225,12 +225,18 @@ namespace garsator.app.elsalin.Pages.Property
         protected void onLockEmotorSwToggled(object sender, ToggledEventArgs e)
         {
             var swLockEmotor = this.FindByName("swLockEmotor") as Switch;
+            // The switch set from the device's reply, or put back below, already shows the
+            // device's condition: nothing is sent back.
+            var cdn = DevVm.DevInfo.DevLockEmotorCdnInfo;
+            if (cdn.HasValue && (2 == cdn.Value.CurrCdn) == e.Value)
+            {
+                return;
+            }
             if (XDevBleNetworkState.Work != DevVm.DevInfo.BleNetworkState)
             {
                 UiUtil.Toast("设备蓝牙未连接");
-                // Putting the switch back to its earlier state raises Toggled again with the
-                // opposite value; that second call hits this same branch while still disconnected,
-                // so no request goes out.
+                // Putting the switch back to its earlier state raises Toggled again, which the
+                // check above ends, so no request goes out.
                 swLockEmotor.IsToggled = !e.Value;
                 return;
             }

@@ -15,10 +15,21 @@ namespace garsator.app.elsalin.Pages.Test
 			InitializeComponent();
 
 			DevVm = devVm;
+			DevVm.DevInfo.GetFlashIdResEvent += HandleGetFlashIdResEvent;
+		}
+
+		protected void HandleGetFlashIdResEvent(object sender, Data.Args.DevGIdTStruEventArgs<ns.protocol.xdev.sabw.res.DevSaBwGetFlashIdRes> e)
+		{
+			var res = e.Data.Value;
+			Device.BeginInvokeOnMainThread(() =>
+			{
+				(FindByName("lbFlashId") as Label).Text = res.Rslt < 0 ? $"{res.Rslt}" : BitConverter.ToString(res.IdArr).Replace("-", " ");
+			});
 		}
 
 		protected void onBtnBackClicked(object sender, EventArgs e)
 		{
+			DevVm.DevInfo.GetFlashIdResEvent -= HandleGetFlashIdResEvent;
 			Navigation.PopModalAsync();
 		}
 

@@ -15,6 +15,16 @@ namespace garsator.app.elsalin.Pages.Test
 			InitializeComponent();
 
 			DevVm = devVm;
+			DevVm.DevInfo.GetSLCtrlCfgResEvent += HandleGetSLCtrlCfgResEvent;
+		}
+
+		protected void HandleGetSLCtrlCfgResEvent(object sender, Data.Args.DevGIdTStruEventArgs<ns.protocol.xdev.sabw.res.DevSaBwGetSLCtrlCfgRes> e)
+		{
+			var res = e.Data.Value;
+			Device.BeginInvokeOnMainThread(() =>
+			{
+				(FindByName("lbOpenMs") as Label).Text = res.Rslt < 0 ? $"{res.Rslt}" : $"{res.Cfg.OpenMs}";
+			});
 		}
 
 		protected void onBtnGetConfigClicked(object sender, EventArgs e)
@@ -32,6 +42,7 @@ namespace garsator.app.elsalin.Pages.Test
 
 		protected void onBtnBackClicked(object sender, EventArgs e)
 		{
+			DevVm.DevInfo.GetSLCtrlCfgResEvent -= HandleGetSLCtrlCfgResEvent;
 			Navigation.PopModalAsync();
 		}
 	}

@@ -63,9 +63,9 @@ namespace garsator.app.elsalin.Pages.XRawWaveTest
             info.LvlNum = System.Convert.ToByte(System.Runtime.InteropServices.Marshal.SizeOf(typeof(UInt16)) * 8 * 2 + 2);
             info.TUInUs = rule.TUInUs;
 
-            // LvlNum is 2*8*2+2 = 34. Five flag bytes hold 40 bits and there are 80 duration
+            // LvlNum is 2*8*2+2 = 34. Ten flag bytes hold 80 bits and there are 80 duration
             // slots, so only the first 34 of each are used.
-            info.LvlArr = new Byte[5];
+            info.LvlArr = new Byte[10];
             Array.Clear(info.LvlArr, 0, info.LvlArr.Length);
 
             info.LvlTUNumArr = new Byte[80];
