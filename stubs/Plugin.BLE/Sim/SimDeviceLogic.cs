@@ -268,6 +268,10 @@ namespace Plugin.BLE.Sim
                     rctlKeys[rctlReq.Index] = rctlReq.SetKey;
                     edit = res => Set(res, "Param", rctlReq.Index);
                     break;
+                case (int)DevSaBwMsgId.GetBleRemoteDBXInfoReq:
+                    var dbxIndex = ((DevSaBwGetBleRemoteDBXInfoReq)req).Index;
+                    edit = res => Set(res, "Index", dbxIndex);
+                    break;
                 case (int)DevSaBwMsgId.GetUserRCtlKeyReq:
                     edit = res => { Set(res, "Num", (byte)rctlKeys.Length); Set(res, "SetKeyArr", rctlKeys.ToArray()); };
                     break;
@@ -434,9 +438,19 @@ namespace Plugin.BLE.Sim
             return Convertor.BytesToStruct(new byte[Marshal.SizeOf(t)], t);
         }
 
+        // FieldInfo.SetValue can stop the process (bus error on Arm) on a multi-byte field that a
+        // packed struct leaves unaligned, so such a field (of a blittable reply) is written in place.
         protected static void Set(object boxed, string field, object value)
         {
-            boxed.GetType().GetField(field).SetValue(boxed, value);
+            FieldInfo f = boxed.GetType().GetField(field);
+            if (!f.FieldType.IsPrimitive || 1 == Marshal.SizeOf(f.FieldType))
+            {
+                f.SetValue(boxed, value);
+                return;
+            }
+            var pin = GCHandle.Alloc(boxed, GCHandleType.Pinned);
+            Marshal.StructureToPtr(value, pin.AddrOfPinnedObject() + (int)Marshal.OffsetOf(boxed.GetType(), field), false);
+            pin.Free();
         }
         #endregion
 
