@@ -128,43 +128,49 @@ namespace elsalin.Tests.Jobs.Account
         public void MeTab()
         {
             string no = Phone.NewNo();
-            using var p = new Phone();
-            p.AcceptPolicy();
-            p.Register(no, "pw1234");
-            p.Login(no, "pw1234");
-            p.See("同步数据成功");
-            p.Do("tap 设备", "tap 绑定添加设备", "tap 开始绑定");
-            p.See("绑定设备成功");
-            p.Do("back", "tap 我", "tap 软件信息");
-            Assert.Contains("Label: 1.0.31", p.See("Label: Headless Phone"));
-            p.Do("back");
-            p.See("Label: 86 " + no);
-            p.Do("tap 修改密码");
-            p.See("== ModifyPasswordPage");
-            p.Do("type 请输入当前密码 bad", "type 密码为字母，数字，符号组成 pw5678", "type 请再次输入新密码 pw5678", "tap 修改密码");
-            p.See("[toast] 密码错误");
-            p.Do("type 请输入当前密码 pw1234", "tap 修改密码");
-            p.See("修改密码成功，请前往登录界面重新登录");
-            p.Do("answer 确定");
-            p.See("Label: 未登录");
-            p.Do("tap 点击登录");
-            p.Login(no, "pw5678");
-            p.See("同步数据成功");
-            p.Do("tap 设备");
-            p.See("lvDevList ListView: 1 items");
-            p.Do("tap 我", "tap 注销账号");
-            p.See("== SelfUnregistPage");
-            p.Do("tap 注销账号");
-            p.See("请确认是否注销账号");
-            p.Do("answer 注销");
-            p.See("注销用户成功");
-            p.Do("answer 确定");
-            p.See("Label: 未登录");
-            p.Do("tap 设备");
-            p.See("lvDevList ListView: 0 items");
-            p.Do("tap 我", "tap 点击登录");
-            p.Login(no, "pw5678");
-            p.See("手机号码未注册");
+            using (var p = new Phone())
+            {
+                p.AcceptPolicy();
+                p.Register(no, "pw1234");
+                p.Login(no, "pw1234");
+                p.See("同步数据成功");
+                p.Do("tap 设备", "tap 绑定添加设备", "tap 开始绑定");
+                p.See("绑定设备成功");
+                p.Do("back", "tap 我", "tap 软件信息");
+                Assert.Contains("Label: 1.0.31", p.See("Label: Headless Phone"));
+                p.Do("back");
+                p.See("Label: 86 " + no);
+                p.Do("tap 修改密码");
+                p.See("== ModifyPasswordPage");
+                p.Do("type 请输入当前密码 bad", "type 密码为字母，数字，符号组成 pw5678", "type 请再次输入新密码 pw5678", "tap 修改密码");
+                p.See("[toast] 密码错误");
+                p.Do("type 请输入当前密码 pw1234", "tap 修改密码");
+                p.See("修改密码成功，请前往登录界面重新登录");
+                p.Do("answer 确定");
+                p.See("Label: 未登录");
+            }
+            // on another phone the new password logs in and the sync brings the device
+            using (var p = new Phone())
+            {
+                p.AcceptPolicy();
+                p.Login(no, "pw5678");
+                p.See("同步数据成功");
+                p.Do("tap 设备");
+                p.See("lvDevList ListView: 1 items");
+                p.Do("tap 我", "tap 注销账号");
+                p.See("== SelfUnregistPage");
+                p.Do("tap 注销账号");
+                p.See("请确认是否注销账号");
+                p.Do("answer 注销");
+                p.See("注销用户成功");
+                p.Do("answer 确定");
+                p.See("Label: 未登录");
+                p.Do("tap 设备");
+                p.See("lvDevList ListView: 0 items");
+                p.Do("tap 我", "tap 点击登录");
+                p.Login(no, "pw5678");
+                p.See("手机号码未注册");
+            }
         }
 
         // a call answered with a re-login code (here the kept token fails the check: -31387)
