@@ -479,7 +479,7 @@ namespace garsator.app.elsalin.Pages.Property
                     var err = await DataContext.Instance.ChangeDeviceName(DevVm.DevInfo.GId, rslt.Text);
                     if (!err.IsSuccess())
                     {
-                        UiUtil.Toast("");
+                        UiUtil.Toast(XResource.Failed ?? "");
                     }
                 }
             });

@@ -40,7 +40,12 @@ namespace garsator.app.elsalin.ViewModel.DevShareCode
             StartDesc = tStart.ToShortDateString() + " " + tStart.ToShortTimeString();
             DateTime tEnd = TimeHelper.ConvertTimeStampToDateTime(ds.End/1000).ToLocalTime();
             EndDesc = tEnd.ToShortDateString() + " " + tEnd.ToShortTimeString();
-            
+            // 共享时间: when the code was consumed; blank until then.
+            if (ds.ConsumeTime > 0)
+            {
+                DateTime tConsume = TimeHelper.ConvertTimeStampToDateTime(ds.ConsumeTime/1000).ToLocalTime();
+                ConsumeDesc = tConsume.ToShortDateString() + " " + tConsume.ToShortTimeString();
+            }
         }
 
         /// <summary>
