@@ -26,7 +26,7 @@ namespace elsalin.Tests.Jobs.Account
         readonly string[] old = new string[Settings.Length];
         readonly StringWriter log = new StringWriter();
         readonly TextWriter printed, console = Console.Out;
-        readonly Type host;
+        readonly Type host, screen, ui;
         int seen;
 
         public static string NewNo() => "139" + Rnd.Next(10000000, 99999999);
@@ -41,7 +41,10 @@ namespace elsalin.Tests.Jobs.Account
                 Environment.SetEnvironmentVariable(Settings[i], values[i]);
             }
             Console.SetOut(printed = TextWriter.Synchronized(log));
-            host = LoadFromAssemblyName(new AssemblyName("Mono.Android")).GetType("Xamarin.Forms.Platform.Android.Host");
+            Assembly android = LoadFromAssemblyName(new AssemblyName("Mono.Android"));
+            host = android.GetType("Xamarin.Forms.Platform.Android.Host");
+            screen = android.GetType("Xamarin.Forms.Platform.Android.Screen");
+            ui = android.GetType("Xamarin.Forms.Platform.Android.UiThread");
             Call("Start", LoadFromAssemblyName(new AssemblyName("garsatorappelsalinDroid")).GetType("garsator.app.elsalin.Droid.MainActivity"));
         }
 
@@ -53,12 +56,24 @@ namespace elsalin.Tests.Jobs.Account
 
         string Call(string method, params object[] args) => host.GetMethod(method).Invoke(null, args) as string;
 
-        /// <summary>Runs the commands; the screen must take each.</summary>
+        /// <summary>The screen as it is now (Show waits for the app to be quiet first).</summary>
+        string Render()
+        {
+            string text = null;
+            ui.GetMethod("Send").Invoke(null, new object[] { (Action)(() => text = (string)screen.GetMethod("Render").Invoke(null, null)) });
+            return text;
+        }
+
+        /// <summary>Runs the commands; the screen must take each (an answer waits at most 5 s for its dialog).</summary>
         public void Do(params string[] commands)
         {
             foreach (string c in commands)
             {
-                string msg = Call("Command", c);
+                string msg;
+                for (int i = 0; (msg = Call("Command", c)) != null && c.StartsWith("answer ") && i < 50; i++)
+                {
+                    Thread.Sleep(100);
+                }
                 Assert.True(msg == null, c + ": " + msg);
             }
         }
@@ -79,12 +94,12 @@ namespace elsalin.Tests.Jobs.Account
                     seen = at + text.Length;
                     return lines;
                 }
-                string screen = Call("Show");
-                if (screen.Contains(text))
+                string now = i < 150 ? Render() : Call("Show");
+                if (now.Contains(text))
                 {
-                    return screen;
+                    return now;
                 }
-                Assert.True(i < 100, $"'{text}' not seen on:\n{screen}");
+                Assert.True(i < 150, $"'{text}' not seen on:\n{now}");
                 Thread.Sleep(100);
             }
         }
