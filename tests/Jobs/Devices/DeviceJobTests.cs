@@ -49,11 +49,13 @@ namespace elsalin.Tests.Jobs.Devices
             p.See("绑定设备成功");
             p.See("绑定结果:成功");
             p.Do("tap back.png");
+            p.See("lvDevList");
         }
 
         // selects list row i and opens the device bar
         static void Select(Phone p, int i)
         {
+            p.See("lvDevList");
             p.Do($"item lvDevList {i}");
             if (!p.See("lvDevList").Contains("set_control.png"))
             {
@@ -112,7 +114,9 @@ namespace elsalin.Tests.Jobs.Devices
             {
                 p.Do("tap 设备");
                 Property(p, 0);
-                p.Do("tap 名称", "answer 别的名字");
+                p.Do("tap 名称");
+                p.See("-- prompt");
+                p.Do("answer 别的名字");
                 p.See("Label: 别的名字");
             }
             using (var p = new Phone(prefs))
@@ -161,11 +165,15 @@ namespace elsalin.Tests.Jobs.Devices
             Bind(p);
             Bind(p);
             Property(p, 0);
-            p.Do("tap 名称", "answer 我的车");
+            p.Do("tap 名称");
+            p.See("-- prompt");
+            p.Do("answer 我的车");
             p.See("Label: 我的车");
             p.Do("tap back.png");
             Property(p, 1);
-            p.Do("tap 删除设备", "answer 确定");
+            p.Do("tap 删除设备");
+            p.See("确定删除吗");
+            p.Do("answer 确定");
             p.See("删除成功");
             p.See("lvDevList ListView: 1 items");
             p.Do("tap sync_from_cloud.png");
@@ -187,7 +195,9 @@ namespace elsalin.Tests.Jobs.Devices
                 Bind(p);
                 Property(p, 0);
                 Assert.Contains("imgAvator ImageButton: app_icon_142.png", p.See("imgAvator"));
-                p.Do("tap 头像", "answer 从相册选择");
+                p.Do("tap 头像");
+                p.See("[从相册选择]");
+                p.Do("answer 从相册选择");
                 p.See("imgAvator ImageButton: (StreamImageSource)");
             }
             finally
@@ -238,7 +248,9 @@ namespace elsalin.Tests.Jobs.Devices
                 code = Regex.Match(p.See("ZXingBarcodeImageView: +devShare:1;"), @"ZXingBarcodeImageView: (\S+)").Groups[1].Value;
                 p.Do("tap back.png", "item lvDsList 1");
                 p.See("== DevShareViewPage");
-                p.Do("tap 删除", "answer 确定");
+                p.Do("tap 删除");
+                p.See("确定删除该共享吗");
+                p.Do("answer 确定");
                 p.See("删除成功");
                 p.See("lvDsList ListView: 1 items");
             }
