@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using garsator.app.elsalin.Data;
@@ -32,7 +33,8 @@ namespace elsalin.Tests.Jobs.Property
     {
         public const string GId = "5e1d2c3b-4a59-4687-9a0b-1c2d3e4f5a6b";
         public readonly SimDevice Sim;
-        public readonly XDevBasic Dev;
+        XDevBasic dev;
+        public XDevBasic Dev => dev;
         readonly StringWriter log = new StringWriter();
         readonly TextWriter printed, console = Console.Out;
         int seen;
@@ -48,6 +50,22 @@ namespace elsalin.Tests.Jobs.Property
             CrossBluetoothLE.Current = ble;
             Sim = ble.SimAdapter.Devices[0];
             Console.SetOut(printed = TextWriter.Synchronized(log));
+            try
+            {
+                Start();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        void Start()
+        {
+            // DataContext is one per process and may have been made by an earlier test on a bare
+            // platform: the app's start makes it again, with the services MainActivity registers.
+            typeof(DataContext).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Host.Start(typeof(MainActivity));
             if (Wait(() => Host.Show().Contains("== PrivatePolicyPage"), 3000))
             {
@@ -60,8 +78,10 @@ namespace elsalin.Tests.Jobs.Property
             reg.VerCode = TestEnv.Server.LastSmsCode("86 " + no);
             Assert.True(reg.NoRegist().Result.IsSuccess());
             Assert.True(new LoginViewModel(Xamarin.Forms.DependencyService.Get<ns.lib.common.IMyLog>()) { HasAcceptPrivatePolicy = true, User = no, Pwd = "pw1234" }.Login().Result.IsSuccess());
-            See("== LoginPage");
-            Do("tap 返回继续浏览");
+            if (Wait(() => Host.Show().Contains("== LoginPage"), 3000))
+            {
+                Do("tap 返回继续浏览");
+            }
 
             var dc = DataContext.Instance;
             Assert.True(dc.DevInfoMng.AddOrUpdateDevice(new XDev
@@ -69,7 +89,7 @@ namespace elsalin.Tests.Jobs.Property
                 GId = GId, OGId = Guid.NewGuid().ToString(), Model = 10, SwVer = 21, Name = "B3100", From = "App,elsalin;",
                 Ext = new XDevExt { TokenArr = new List<byte> { 1, 2, 3, 4, 5, 6, 7, 8 } }
             }).IsSuccess());
-            Dev = dc.DevInfoMng.GetDevice(GId);
+            dev = dc.DevInfoMng.GetDevice(GId);
             Assert.True(dc.SystemConfigManage.SetConcernDeviceGId(GId).IsSuccess());
             Do("tap 控制");
             See("Label: 运行中");
@@ -121,7 +141,7 @@ namespace elsalin.Tests.Jobs.Property
 
         public void Dispose()
         {
-            Dev.StopBleConnector();
+            dev?.StopBleConnector();
             Host.Stop();
             Console.SetOut(console);
         }
