@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Data.Args;
 using garsator.app.elsalin.Data.Dev;
 using garsator.app.elsalin.Data.Dev.DevMod;
@@ -10,6 +11,7 @@ using garsator.app.elsalin.ViewModel;
 using garsator.app.elsalin.ViewModel.Dev;
 using ns.protocol.xdev.sabw;
 using ns.protocol.xdev.sabw.emotor;
+using ns.tellania.xdevdata.dev;
 using ns.tellania.xdevdata.wave;
 using Xamarin.Forms;
 using Xunit;
@@ -192,6 +194,16 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("mv");
             fx.Do("tap Back", "tap 遥控器数据信息测试", "tap 获取Remote DB_3信息", "back");
             fx.See("== SaBwPropertyPage");
+        }
+
+        // B3200 has the NFC and auto-lock configs but no OSK module (gaps/app.md §5.2 #6)
+        [Fact]
+        public void B3200OffersNoOskConfig()
+        {
+            var b3200 = XDevFactory.CreateXDev(DataContext.Instance.Logger, new XDev { GId = Guid.NewGuid().ToString(), Model = 9, SwVer = 21, Ext = new XDevExt() }, false, null);
+            Assert.Null(b3200.OSKMod);
+            Assert.NotNull(b3200.NfcMod);
+            Assert.NotNull(b3200.AutoLockMod);
         }
     }
 }

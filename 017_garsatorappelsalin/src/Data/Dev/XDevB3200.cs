@@ -19,6 +19,8 @@ namespace garsator.app.elsalin.Data.Dev
         //---------------------------------
         public XDevB3200(IMyLog logger, XDev xd, bool shared = false) : base(logger, xd, shared)
         {
+            // the base made an OSK module from version 21; this model has none
+            oskMod = null;
             if (SwVer >= 21)
             {
                 nfcMod = new GnrNfcMod(this);
