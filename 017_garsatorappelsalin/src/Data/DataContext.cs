@@ -349,6 +349,10 @@ namespace garsator.app.elsalin.Data
                     return err;
                 }
                 err = DevInfoMng.DeleteDevice(devGId);
+                if (err.IsSuccess())
+                {
+                    DevInfoMng.DeleteDeviceAvator(devGId);
+                }
             }
             catch (Exception e)
             {

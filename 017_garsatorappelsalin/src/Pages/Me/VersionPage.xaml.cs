@@ -2,6 +2,7 @@ using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using ns.tellania.cmn.error;
+using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Util;
 using garsator.app.elsalin.ViewModel.Me;
 
@@ -34,9 +35,7 @@ namespace garsator.app.elsalin.Pages.Me
                     return;
                 }
 
-                // Plain string equality of the two descriptions: any difference, even in
-                // formatting, is treated as an update being available.
-                if (Vm.NewestVersionDesc == Vm.CurrVersionDesc)
+                if (AppNewVersionInfo.CompareVersion(Vm.NewestVersionDesc, Vm.CurrVersionDesc) <= 0)
                 {
                     UiUtil.Toast("当前已经是最新版本");
                     return;
