@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Runtime.Loader;
 using elsalin.Server;
 using Xunit;
 
@@ -20,6 +21,11 @@ namespace elsalin.Tests
         [ModuleInitializer]
         internal static void Init()
         {
+            // a copy of this assembly in a phone's load context keeps the run's server and settings
+            if (AssemblyLoadContext.GetLoadContext(typeof(TestEnv).Assembly) != AssemblyLoadContext.Default)
+            {
+                return;
+            }
             Server = CloudServer.Start(0);
             Environment.SetEnvironmentVariable("ELSALIN_SVC", Server.BaseAddress);
             Environment.SetEnvironmentVariable("ELSALIN_PREFS", Path.Combine(Path.GetTempPath(), $"elsalin_test_{Guid.NewGuid()}.json"));

@@ -48,12 +48,6 @@ namespace Plugin.BLE.Sim
             return Task.CompletedTask;
         }
 
-        public Task StopUpdatesAsync()
-        {
-            Notifying = false;
-            return Task.CompletedTask;
-        }
-
         // Called by the device for each notification it sends.
         public void Notify(byte[] data)
         {

@@ -77,9 +77,7 @@ namespace Plugin.BLE.Sim
             ResetState();
         }
 
-        public bool IsBound { get { lock (objLock) { return null != gidArr; } } }
         public byte WorkState { get { lock (objLock) { return workState; } } }
-        public string GId { get { lock (objLock) { return null == gidArr ? null : new Guid(gidArr).ToString(); } } }
 
         // B2100 family (model 6 and up) is named "GY1<crc32 of gid>" once bound
         public string Name

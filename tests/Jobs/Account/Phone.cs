@@ -31,10 +31,10 @@ namespace elsalin.Tests.Jobs.Account
 
         public static string NewNo() => "139" + Rnd.Next(10000000, 99999999);
 
-        public Phone(string prefs = null, [CallerFilePath] string src = "")
+        public Phone(string prefs = null, string devices = null, [CallerFilePath] string src = "")
         {
             Prefs = prefs ?? Path.Combine(Path.GetTempPath(), $"elsalin_acc_{Guid.NewGuid()}.json");
-            string[] values = { TestEnv.Server.BaseAddress, Prefs, Path.Combine(Path.GetDirectoryName(src), "../../../stubs/Plugin.BLE/devices.example.json") };
+            string[] values = { TestEnv.Server.BaseAddress, Prefs, devices ?? Path.Combine(Path.GetDirectoryName(src), "../../../stubs/Plugin.BLE/devices.example.json") };
             for (int i = 0; i < Settings.Length; i++)
             {
                 old[i] = Environment.GetEnvironmentVariable(Settings[i]);

@@ -156,7 +156,8 @@ namespace elsalin.Tests.Jobs.Devices
             }
         }
 
-        // a rename and a delete reach the server: the sync brings back the one renamed device only
+        // a rename and a delete reach the server: the sync brings back the one renamed device only;
+        // the deleted device's picture goes with it
         [Fact]
         public void RenameAndDelete()
         {
@@ -171,29 +172,27 @@ namespace elsalin.Tests.Jobs.Devices
             p.See("Label: 我的车");
             p.Do("tap back.png");
             Property(p, 1);
+            PickPicture(p);
+            Assert.Contains("\"avator_", File.ReadAllText(p.Prefs));
             p.Do("tap 删除设备");
             p.See("确定删除吗");
             p.Do("answer 确定");
             p.See("删除成功");
             p.See("lvDevList ListView: 1 items");
+            Assert.DoesNotContain("\"avator_", File.ReadAllText(p.Prefs));
             p.Do("tap sync_from_cloud.png");
             p.See("同步数据成功");
             Assert.Contains("lvDevList ListView: 1 items", p.See("[0] Label: 我的车"));
         }
 
-        // the picked photo, cropped and compressed, shows on the page at once
-        [Fact]
-        public void DevicePicture()
+        // on the property page: the gallery's photo, cropped and compressed, shows on the page at once
+        static void PickPicture(Phone p)
         {
             string photo = Path.Combine(Path.GetTempPath(), $"elsalin_photo_{Guid.NewGuid()}.png");
             File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
             Environment.SetEnvironmentVariable("ELSALIN_PHOTO", photo);
             try
             {
-                using var p = LoggedIn(Phone.NewNo());
-                p.Do("tap 设备");
-                Bind(p);
-                Property(p, 0);
                 Assert.Contains("imgAvator ImageButton: app_icon_142.png", p.See("imgAvator"));
                 p.Do("tap 头像");
                 p.See("[从相册选择]");
@@ -204,6 +203,16 @@ namespace elsalin.Tests.Jobs.Devices
             {
                 Environment.SetEnvironmentVariable("ELSALIN_PHOTO", null);
             }
+        }
+
+        [Fact]
+        public void DevicePicture()
+        {
+            using var p = LoggedIn(Phone.NewNo());
+            p.Do("tap 设备");
+            Bind(p);
+            Property(p, 0);
+            PickPicture(p);
         }
 
         // the camera sees a picture of this text as a QR code

@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Threading;
+using elsalin.Tests.Jobs.Account;
 using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Data.Dev;
-using garsator.app.elsalin.Droid;
-using garsator.app.elsalin.ViewModel.Login;
-using garsator.app.elsalin.ViewModel.Regist;
 using Newtonsoft.Json.Linq;
 using ns.tellania.xdevdata.dev;
 using Plugin.BLE;
@@ -25,9 +23,10 @@ namespace elsalin.Tests.Jobs.Property
     }
 
     /// <summary>
-    /// The app started as the launcher starts it, a user logged in through the view models, and a
-    /// simulated B3100 (SwVer 21, customer 1) stored as bound through XDevManage, chosen for control
-    /// and working; the tests drive its SaBwPropertyPage on the text screen.
+    /// A phone (the app started as the launcher starts it, in a load context of its own) with a
+    /// simulated B3100 (SwVer 21, customer 1) in range and a user registered and logged in on its
+    /// screen. This assembly's copy in the phone's context stores the device as bound through
+    /// XDevManage, chooses it for control and runs the tests' bodies, which reach the app's objects.
     /// </summary>
     public class PropertyFixture : IDisposable
     {
@@ -35,9 +34,10 @@ namespace elsalin.Tests.Jobs.Property
         public readonly SimDevice Sim;
         XDevBasic dev;
         public XDevBasic Dev => dev;
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter printed, console = Console.Out;
-        int seen;
+        readonly Phone phone;
+        readonly object inApp;
+        readonly Action<string[]> @do;
+        readonly Func<string, string> see;
 
         public PropertyFixture() : this("")
         {
@@ -46,13 +46,18 @@ namespace elsalin.Tests.Jobs.Property
         PropertyFixture(string _, [CallerFilePath] string src = "")
         {
             string table = (string)JArray.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(src), "../../../stubs/Plugin.BLE/devices.example.json")))[0]["keyTable"];
-            var ble = new SimBluetoothLE(new[] { new SimDeviceInfo { GId = GId, Token = "0102030405060708", Model = 10, SwVer = 21, KeyTable = table, Rssi = -50, FlashId = "00112233445566778899aabbccddeeff" } });
-            CrossBluetoothLE.Current = ble;
-            Sim = ble.SimAdapter.Devices[0];
-            Console.SetOut(printed = TextWriter.Synchronized(log));
+            string devices = Path.Combine(Path.GetTempPath(), $"elsalin_dev_{Guid.NewGuid()}.json");
+            File.WriteAllText(devices, new JArray(new JObject { ["gid"] = GId, ["token"] = "0102030405060708", ["model"] = 10, ["swVer"] = 21, ["keyTable"] = table, ["rssi"] = -50, ["flashId"] = "00112233445566778899aabbccddeeff" }).ToString());
+            phone = new Phone(devices: devices);
             try
             {
-                Start();
+                phone.AcceptPolicy();
+                string no = Phone.NewNo();
+                phone.Register(no, "pw1234");
+                phone.Login(no, "pw1234");
+                phone.See("同步数据成功");
+                Type copy = phone.LoadFromAssemblyName(GetType().Assembly.GetName()).GetType(GetType().FullName);
+                inApp = Activator.CreateInstance(copy, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { (Action<string[]>)phone.Do, (Func<string, string>)phone.See }, null);
             }
             catch
             {
@@ -61,28 +66,12 @@ namespace elsalin.Tests.Jobs.Property
             }
         }
 
-        void Start()
+        // in the phone's context
+        PropertyFixture(Action<string[]> @do, Func<string, string> see)
         {
-            // DataContext is one per process and may have been made by an earlier test on a bare
-            // platform: the app's start makes it again, with the services MainActivity registers.
-            typeof(DataContext).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Host.Start(typeof(MainActivity));
-            if (Wait(() => Host.Show().Contains("== PrivatePolicyPage"), 3000))
-            {
-                Do("tap 我已阅读并接受该协议");
-            }
-
-            string no = Jobs.Account.Phone.NewNo();
-            var reg = new NoRegistViewModel { HasAcceptPrivatePolicy = true, No = no, Pwd = "pw1234", ConfirmPwd = "pw1234" };
-            Assert.True(reg.RequestSmsVerifyCode().Result.IsSuccess());
-            reg.VerCode = TestEnv.Server.LastSmsCode("86 " + no);
-            Assert.True(reg.NoRegist().Result.IsSuccess());
-            Assert.True(new LoginViewModel(Xamarin.Forms.DependencyService.Get<ns.lib.common.IMyLog>()) { HasAcceptPrivatePolicy = true, User = no, Pwd = "pw1234" }.Login().Result.IsSuccess());
-            if (Wait(() => Host.Show().Contains("== LoginPage"), 3000))
-            {
-                Do("tap 返回继续浏览");
-            }
-
+            this.@do = @do;
+            this.see = see;
+            Sim = ((SimBluetoothLE)CrossBluetoothLE.Current).SimAdapter.Devices[0];
             var dc = DataContext.Instance;
             Assert.True(dc.DevInfoMng.AddOrUpdateDevice(new XDev
             {
@@ -95,38 +84,34 @@ namespace elsalin.Tests.Jobs.Property
             See("Label: 运行中");
         }
 
+        /// <summary>Runs a test's body in the phone's context, where this assembly's copy of the test runs it.</summary>
+        public void Run(Action body, [CallerMemberName] string test = "")
+        {
+            if (null == phone)
+            {
+                body();
+                return;
+            }
+            Type copy = inApp.GetType().Assembly.GetType(typeof(PropertyJobTests).FullName);
+            try
+            {
+                copy.GetMethod(test).Invoke(Activator.CreateInstance(copy, inApp), null);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+        }
+
         public static bool Wait(Func<bool> cond, int ms = 15000)
         {
             return SpinWait.SpinUntil(() => { Thread.Sleep(50); return cond(); }, ms);
         }
 
-        public void Do(params string[] commands)
-        {
-            foreach (string c in commands)
-            {
-                string msg = Host.Command(c);
-                Assert.True(msg == null, c + ": " + msg);
-            }
-        }
+        public void Do(params string[] commands) => @do(commands);
 
-        /// <summary>Waits until a new printed line or the screen shows the text; gives the screen.</summary>
-        public string See(string text)
-        {
-            string screen = null;
-            Assert.True(Wait(() =>
-            {
-                string lines;
-                lock (printed)
-                {
-                    lines = log.ToString();
-                }
-                int at = lines.IndexOf(text, seen, StringComparison.Ordinal);
-                seen = at >= 0 ? at + text.Length : seen;
-                screen = Host.Show();
-                return at >= 0 || screen.Contains(text);
-            }), $"'{text}' not seen on:\n{screen}");
-            return screen;
-        }
+        /// <summary>Waits until a new printed line or the screen shows the text; gives what showed it.</summary>
+        public string See(string text) => see(text);
 
         /// <summary>From wherever the last test left it: back to the Control tab, then the config image.</summary>
         public string Open()
@@ -142,8 +127,8 @@ namespace elsalin.Tests.Jobs.Property
         public void Dispose()
         {
             dev?.StopBleConnector();
-            Host.Stop();
-            Console.SetOut(console);
+            (inApp as IDisposable)?.Dispose();
+            phone?.Dispose();
         }
     }
 }

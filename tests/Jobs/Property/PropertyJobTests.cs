@@ -36,7 +36,7 @@ namespace elsalin.Tests.Jobs.Property
         byte Cdn => dev.DevLockEmotorCdnInfo.Value.CurrCdn;
 
         [Fact]
-        public void LoadsTheInfo()
+        public void LoadsTheInfo() => fx.Run(() =>
         {
             fx.Open();
             Wait(() => dev.VbrtInfo.HasValue && dev.AutoLockMod.Cfg.HasValue);
@@ -49,10 +49,10 @@ namespace elsalin.Tests.Jobs.Property
             var vm = DevViewModelFactory.Create(dev);
             Assert.Equal($"{dev.VbrtInfo.Value.Lvl}", vm.VbrtSensLvlDesc);
             (vm as IDisposable)?.Dispose();
-        }
+        });
 
         [Fact]
-        public void SlidersSendAndShowTheReply()
+        public void SlidersSendAndShowTheReply() => fx.Run(() =>
         {
             fx.Open();
             Wait(() => dev.VbrtInfo.HasValue && dev.WhlMvInfo.HasValue && dev.SifInfo.HasValue);
@@ -63,18 +63,20 @@ namespace elsalin.Tests.Jobs.Property
             Assert.Contains("lbWhlMvSendLvl Label: 6", s);
             fx.Do("tap 默认");
             Wait(() => dev.VbrtInfo?.Lvl == dev.ArmVbrtSensLvlParam.Default);
-        }
+        });
 
         [Fact]
-        public void MotorLockSwitchWritesOnlyTheUsersChange()
+        public void MotorLockSwitchWritesOnlyTheUsersChange() => fx.Run(() =>
         {
             fx.Open();
             Wait(() => dev.DevLockEmotorCdnInfo.HasValue);
             if (2 == Cdn)
             {
+                fx.See("swLockEmotor Switch: on\n");
                 fx.Do("tap swLockEmotor");
                 Wait(() => 1 == Cdn);
             }
+            fx.See("swLockEmotor Switch: off\n");
             fx.Do("tap swLockEmotor");
             Wait(() => 2 == Cdn);
 
@@ -87,10 +89,10 @@ namespace elsalin.Tests.Jobs.Property
             Thread.Sleep(500);
             dev.LockEmotorCdnInfoUpdateEvent -= count;
             Assert.Equal(1, updates);
-        }
+        });
 
         [Fact]
-        public void WorkStateToneVolumes()
+        public void WorkStateToneVolumes() => fx.Run(() =>
         {
             var mod = (IWorkStateToneVolMod)dev;
             fx.Open();
@@ -105,10 +107,10 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("是否保存?");
             fx.Do("answer 保存");
             Wait(() => mod.WorkStateToneVol?.EnterArmVol == 0 && mod.WorkStateToneVol?.EnterDisarmVol == 0);
-        }
+        });
 
         [Fact]
-        public void LearnsRemoteKeysWithTheLearnKeys()
+        public void LearnsRemoteKeysWithTheLearnKeys() => fx.Run(() =>
         {
             dev.SendAppKey(DevSaBwAppKeyDef.Unlock, 0);
             Wait(() => fx.Sim.Logic.WorkState == (byte)DevSaBwWorkState.Disarm);
@@ -119,10 +121,10 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("[loading] 听到Bi~");
             Wait(() => fx.Sim.Logic.WorkState == (byte)DevSaBwWorkState.Learn);
             fx.See("[loading] end");
-        }
+        });
 
         [Fact]
-        public void ConfigPagesReadChangeSave()
+        public void ConfigPagesReadChangeSave() => fx.Run(() =>
         {
             fx.Open();
             Wait(() => ((IMKeyCfgMod)dev).MKeyCfg.HasValue && dev.OSKMod.Cfg.HasValue && dev.NfcMod.Cfg.HasValue && dev.AutoLockMod.Cfg.HasValue);
@@ -141,10 +143,10 @@ namespace elsalin.Tests.Jobs.Property
             fx.Open();
             fx.Do("tap 自动落锁配置");
             fx.See("Entry#1: 120");
-        }
+        });
 
         [Fact]
-        public void ResetsTheDevice()
+        public void ResetsTheDevice() => fx.Run(() =>
         {
             fx.Open();
             Wait(() => dev.VbrtInfo.HasValue);
@@ -154,10 +156,10 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("发送命令成功");
             fx.Open();
             fx.See("lbVbrtSendLvl Label: 5");
-        }
+        });
 
         [Fact]
-        public void PlaysCustomerWaves()
+        public void PlaysCustomerWaves() => fx.Run(() =>
         {
             fx.Open();
             fx.See("lbCustomerCode Label: 0001");
@@ -174,10 +176,10 @@ namespace elsalin.Tests.Jobs.Property
             fx.Do("tap long");
             fx.See("[loading] 命令已发送");
             fx.See("[loading] end");
-        }
+        });
 
         [Fact]
-        public void DiagnosticPages()
+        public void DiagnosticPages() => fx.Run(() =>
         {
             fx.Open();
             fx.Do("tap 坐垫锁控制参数测试", "type enOpenMs 1500", "tap Set Config", "tap Get Config");
@@ -194,16 +196,16 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("mv");
             fx.Do("tap Back", "tap 遥控器数据信息测试", "tap 获取Remote DB_3信息", "back");
             fx.See("== SaBwPropertyPage");
-        }
+        });
 
         // B3200 has the NFC and auto-lock configs but no OSK module (gaps/app.md §5.2 #6)
         [Fact]
-        public void B3200OffersNoOskConfig()
+        public void B3200OffersNoOskConfig() => fx.Run(() =>
         {
             var b3200 = XDevFactory.CreateXDev(DataContext.Instance.Logger, new XDev { GId = Guid.NewGuid().ToString(), Model = 9, SwVer = 21, Ext = new XDevExt() }, false, null);
             Assert.Null(b3200.OSKMod);
             Assert.NotNull(b3200.NfcMod);
             Assert.NotNull(b3200.AutoLockMod);
-        }
+        });
     }
 }

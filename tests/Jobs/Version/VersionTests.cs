@@ -1,11 +1,11 @@
 using System;
 using System.IO;
-using System.Threading.Tasks;
+using System.Text.RegularExpressions;
 using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Droid.Services;
 using garsator.app.elsalin.IService;
 using garsator.app.elsalin.ViewModel.Common;
-using garsator.app.elsalin.ViewModel.Me;
+using elsalin.Tests.Jobs.Account;
 using Xamarin.Forms;
 using Xunit;
 
@@ -15,7 +15,7 @@ namespace elsalin.Tests.Jobs.Version
     [Collection("App")]
     public class VersionTests : IDisposable
     {
-        const string Url = "http://127.0.0.1/elsalin.apk";
+        internal const string Url = "http://127.0.0.1/elsalin.apk";
 
         public VersionTests()
         {
@@ -27,7 +27,7 @@ namespace elsalin.Tests.Jobs.Version
             Environment.SetEnvironmentVariable("ELSALIN_VERSION_FILE", null);
         }
 
-        static void Serve(string version)
+        internal static void Serve(string version)
         {
             string file = Path.Combine(Path.GetTempPath(), $"elsalin_ver_{Guid.NewGuid()}.json");
             File.WriteAllText(file, $"{{\"version\":\"{version}\",\"forceUpdate\":1,\"feature\":\"f\",\"upgradeMethodDesc\":\"m\",\"browserUpgradePath\":\"{Url}\"}}");
@@ -54,17 +54,31 @@ namespace elsalin.Tests.Jobs.Version
             Environment.SetEnvironmentVariable("ELSALIN_VERSION_FILE", "/nonexistent/version.json");
             Assert.False(DataContext.Instance.AndroiGetNewVersionInfo(DataConfig.AndroidAppVerisonInfoUrl, ref info).IsSuccess());
         }
+    }
 
-        // VersionPage "升级": the newest version and its address are set when GetVersionInfo returns (gaps/app.md §5.2 #9)
-        [Fact]
-        public async Task ManualCheckHasNewestVersionOnReturn()
+    // Me tab, 版本信息, 升级 on the text screen: a newer version opens the browser, an older one does not
+    [Collection("Account")]
+    public class VersionJobTests : IDisposable
+    {
+        public void Dispose()
         {
-            Serve("1.0.40");
-            var vm = new VersionViewModel();
-            Assert.True((await vm.GetVersionInfo()).IsSuccess());
-            Assert.Equal("1.0.40", vm.NewestVersionDesc);
-            Assert.NotEqual(vm.CurrVersionDesc, vm.NewestVersionDesc);
-            Assert.Equal(Url, vm.AppNewVersionInfo.BrowserUpgradePath);
+            Environment.SetEnvironmentVariable("ELSALIN_VERSION_FILE", null);
+        }
+
+        [Fact]
+        public void ManualCheckOffersOnlyNewerVersion()
+        {
+            using var p = new Phone();
+            p.AcceptPolicy();
+            p.Do("tap 返回继续浏览", "tap 我", "tap 版本信息");
+            p.See("== VersionPage");
+            VersionTests.Serve("1.0.40");
+            p.Do("tap 升级");
+            p.See("[browser] " + VersionTests.Url);
+            VersionTests.Serve("1.0.30");
+            p.Do("tap 升级");
+            string log = p.See("当前已经是最新版本");
+            Assert.Single(Regex.Matches(log, Regex.Escape("[browser]")));
         }
     }
 }

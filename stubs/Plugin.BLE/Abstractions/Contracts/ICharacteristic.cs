@@ -16,6 +16,5 @@ namespace Plugin.BLE.Abstractions.Contracts
         Task<byte[]> ReadAsync(CancellationToken cancellationToken = default);
         Task<bool> WriteAsync(byte[] data, CancellationToken cancellationToken = default);
         Task StartUpdatesAsync();
-        Task StopUpdatesAsync();
     }
 }
