@@ -30,8 +30,7 @@ namespace elsalin.Tests.Jobs.Control
         // a new user with the (unbound) device bound, chosen for control and working, on the Control tab
         static Phone Chosen(string devices)
         {
-            var p = new Phone();
-            Environment.SetEnvironmentVariable("ELSALIN_BLE_DEVICES", devices);
+            var p = new Phone(devices: devices);
             string no = Phone.NewNo();
             p.AcceptPolicy();
             p.Register(no, "pw1234");
@@ -84,9 +83,8 @@ namespace elsalin.Tests.Jobs.Control
             b2110["token"] = string.Concat(dev["ext"]["tokenArr"].Select(b => ((byte)b).ToString("x2")));
             b2110["name"] = "B2110";
             b2110["adv"] = new JArray("fid");
-            using (var p = new Phone(prefs))
+            using (var p = new Phone(prefs, Devices(b2110)))
             {
-                Environment.SetEnvironmentVariable("ELSALIN_BLE_DEVICES", Devices(b2110));
                 p.See("Label: 运行中");
                 p.See("Label: 0.6V");
             }

@@ -31,8 +31,7 @@ namespace elsalin.Tests.Jobs.Devices
         // a phone with these devices in range, logged in as the number (registered first when new)
         static Phone LoggedIn(string no, string devices = null, bool register = true)
         {
-            var p = new Phone();
-            Environment.SetEnvironmentVariable("ELSALIN_BLE_DEVICES", devices ?? Example());
+            var p = new Phone(devices: devices);
             p.AcceptPolicy();
             if (register)
             {
