@@ -83,7 +83,7 @@ namespace garsator.app.elsalin.Droid.Services.AutoSens
         protected Notification CreateOrUpdateNotification(string title, string content, List<string> actions)
         {
             // The channel is created only once per service instance.
-            if(NotificationChnl is null)
+            if(NotificationChnl is null && Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 NotificationChnl = new NotificationChannel(NotificationChnlId, NotificationChannleName, NotificationImportance.Low);
                 NotificationChnl.Description = "garsator.app.elsalin.notificationchannel";
