@@ -46,7 +46,7 @@ namespace garsator.app.elsalin.Droid.Services
             // The installer reports status by sending to this sender, which starts context.Class
             // with the action and status extras attached.
             var pendingIntent = PendingIntent.GetActivity(context, 0,
-                    intent, 0);
+                    intent, Build.VERSION.SdkInt >= BuildVersionCodes.S ? PendingIntentFlags.Mutable : (PendingIntentFlags)0);
             var statusReceiver = pendingIntent.IntentSender;
 
             // commit通知系统创建了一个会话

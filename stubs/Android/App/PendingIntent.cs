@@ -13,7 +13,7 @@ namespace Android.App
             IntentSender = sender;
         }
 
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, int flags)
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
         {
             return new PendingIntent(new IntentSender(context, intent));
         }
