@@ -148,7 +148,7 @@ namespace ns.tellania.usermngcache.req
             tt = QueryUtil.FilterCollectionMatchFilters<T>(orgList, req.AndFilters, orgList.Count);
 
             // OrFilters filter second
-            tt = QueryUtil.FilterCollectionMatchAnyFilter<T>(tt, req.OrFilters, req.Query.Start + req.Query.Limit).ToList();
+            tt = QueryUtil.FilterCollectionMatchAnyFilter<T>(tt, req.OrFilters, tt.Count).ToList();
 
             // The total count in the result is the size of the list after both filter passes, not
             // the size of the source list.
