@@ -90,8 +90,8 @@ namespace ns.tellania.cmn.query
         }
 
         /// <summary>
-        /// Sorts the list in place, so the caller's list changes. Property values must implement
-        /// IComparable, and the value of x must not be null.
+        /// Sorts the list in place, so the caller's list changes. A null value, or one that is not
+        /// IComparable, counts as lower than any other.
         /// </summary>
         public void SortColletion<T>(List<T> orgList)
             where T : class
@@ -114,8 +114,8 @@ namespace ns.tellania.cmn.query
 
                // A Dir of 0 sorts descending by swapping the operands.
                return (this.Dir > 0) ?
-                comX.CompareTo(comY) :
-                comY.CompareTo(comX);
+                SSDLQuery.CompareValues(comX, comY) :
+                SSDLQuery.CompareValues(comY, comX);
            });
         }
 

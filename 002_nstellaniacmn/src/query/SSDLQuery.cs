@@ -106,9 +106,18 @@ namespace ns.tellania.cmn.query
                 IComparable comY = pi.GetValue(y) as IComparable;
 
                 return (this.Dir > 0)?
-                 comX.CompareTo(comY) :
-                 comY.CompareTo(comX);
+                 CompareValues(comX, comY) :
+                 CompareValues(comY, comX);
             });
+        }
+
+        internal static int CompareValues(IComparable a, IComparable b)
+        {
+            if (a == null)
+                return (b == null) ? 0 : -1;
+            if (b == null)
+                return 1;
+            return a.CompareTo(b);
         }
 
         /// <summary>
