@@ -52,7 +52,7 @@ namespace ns.tellania.cmn.service
 
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { return false; }
 
             return true;
         }
