@@ -183,9 +183,9 @@ namespace ns.tellania.usermng
 			{
 				return string.Empty;
 			}
-			// The trailing ";" is not stripped, so "Sms;" yields the head "Sms;", which will not
-			// match "Sms".
-			var head = from.Split(",")[0];
+			// The trailing ";" is stripped first, so "Sms;" yields the head "Sms".
+			var str = from.EndsWith(';') ? from.Remove(from.Length-1) : from;
+			var head = str.Split(",")[0];
 			return head;
 		}
 		///------------------------------------------------------------

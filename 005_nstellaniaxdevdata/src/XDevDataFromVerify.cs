@@ -186,8 +186,9 @@ namespace ns.tellania.xdevdata
             if (string.IsNullOrEmpty(from))
                 return string.Empty;
 
-            // The head is everything before the first comma. For "a,b,c;" it is "a".
-            var items = from.Split(",");
+            // The head is everything before the first comma, after one trailing ';' is stripped.
+            // For "a,b,c;" it is "a", and for "a;" it is "a".
+            var items = (from.EndsWith(';') ? from.Remove(from.Length - 1) : from).Split(",");
             return items[0];
         }
 
