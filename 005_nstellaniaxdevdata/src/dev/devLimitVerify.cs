@@ -52,20 +52,21 @@ namespace ns.tellania.xdevdata.dev
             }
             // The dictionary is replaced after parsing. A direct call swaps it for readers without
             // taking the lock.
-            _verifyDic = new Dictionary<string, XDevLimitVerifyItem>();
+            var dic = new Dictionary<string, XDevLimitVerifyItem>();
             foreach (var item in items)
             {
                 // When a name repeats, the later entry wins; a null Name would make ContainsKey
                 // throw.
-                if (_verifyDic.ContainsKey(item.Name))
+                if (dic.ContainsKey(item.Name))
                 {
-                    _verifyDic[item.Name] = item;
+                    dic[item.Name] = item;
                 }
                 else
                 {
-                    _verifyDic.Add(item.Name, item);
+                    dic.Add(item.Name, item);
                 }
             }
+            _verifyDic = dic;
         }
 
         public static bool IsLimitNameExists(string name)
