@@ -55,8 +55,9 @@ public class FileHelper
             // The stream must support Length and Seek.
             byte[] fileBytes = new byte[stream.Length];
 
-            // Reads from the current position, then rewinds to the start so callers can reuse the
+            // Reads from the start, then rewinds to the start again so callers can reuse the
             // stream.
+            stream.Seek(0, SeekOrigin.Begin);
             stream.Read(fileBytes, 0, fileBytes.Length);
             stream.Seek(0, SeekOrigin.Begin);
 
@@ -132,6 +133,7 @@ public class FileHelper
     {
         byte[] bytes = new byte[stream.Length];
 
+        stream.Seek(0, SeekOrigin.Begin);
         stream.Read(bytes, 0, bytes.Length);
         // Rewinds to the start afterwards, so the stream must be seekable.
         stream.Seek(0, SeekOrigin.Begin);
