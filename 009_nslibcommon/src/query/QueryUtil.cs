@@ -123,7 +123,7 @@ namespace ns.lib.common.query
         /// </summary>
         static public bool MatchObjWithFilters(object obj, List<IFilter> fltList)
         {
-            return !fltList.Where(f => !f.MatchObj(obj)).Take(1).Any();
+            return !fltList.Where(f => f == null || !f.MatchObj(obj)).Take(1).Any();
         }
 
 
@@ -179,7 +179,7 @@ namespace ns.lib.common.query
         {
             var f = ConvertToFilter(flt);
             return orgList.Where(t => {
-                return f.MatchObj(t);
+                return f != null && f.MatchObj(t);
             }).Take(matchCount);
         }
 
@@ -198,7 +198,7 @@ namespace ns.lib.common.query
             }
 
             return orgList.Where(t => {
-                return flts.Where(f => f.MatchObj(t)).Take(1).Any();
+                return flts.Where(f => f != null && f.MatchObj(t)).Take(1).Any();
             }).Take(matchCount);
         }
 
@@ -225,7 +225,7 @@ namespace ns.lib.common.query
             // records ends at the third match.
             foreach (T t in orgList)
             {
-                if (!flts.Where(f => !f.MatchObj(t)).Take(1).Any()) { 
+                if (!flts.Where(f => f == null || !f.MatchObj(t)).Take(1).Any()) { 
                     filterResults.Add(t);
                     if (filterResults.Count >= matchCount) {
                         break;
@@ -260,9 +260,9 @@ namespace ns.lib.common.query
             {
                 // With and-filters only and an empty or-list, the Any() on the right is false, so
                 // no record passes.
-                if (!andFlts.Where(af => !af.MatchObj(t)).Take(1).Any()
+                if (!andFlts.Where(af => af == null || !af.MatchObj(t)).Take(1).Any()
                     &&
-                    orFlts.Where(of => of.MatchObj(t)).Take(1).Any()
+                    orFlts.Where(of => of != null && of.MatchObj(t)).Take(1).Any()
                 ) {
                     filterResults.Add(t);
                     if (filterResults.Count >= matchCount) {
