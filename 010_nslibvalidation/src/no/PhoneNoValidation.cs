@@ -172,20 +172,21 @@ namespace ns.lib.validation.no
             {
                 // Replaces the whole table; a later entry with the same CR overwrites an earlier
                 // one.
-                _crValidationItemDic = new Dictionary<string, PhoneNoValidationItem>();
+                var dic = new Dictionary<string, PhoneNoValidationItem>();
 
                 foreach (var item in items)
                 {
-                    if (_crValidationItemDic.ContainsKey(item.CR))
+                    if (dic.ContainsKey(item.CR))
                     {
-                        _crValidationItemDic[item.CR] = item;
+                        dic[item.CR] = item;
                     }
                     else
                     {
-                        _crValidationItemDic.Add(item.CR, item);
+                        dic.Add(item.CR, item);
                     }
                 }
 
+                _crValidationItemDic = dic;
                 return;
             }
         }
@@ -207,20 +208,21 @@ namespace ns.lib.validation.no
                 // existing table is replaced.
                 lock (_lock)
                 {
-                    _crValidationItemDic = new Dictionary<string, PhoneNoValidationItem>();
+                    var dic = new Dictionary<string, PhoneNoValidationItem>();
 
                     foreach (var item in items)
                     {
-                        if (_crValidationItemDic.ContainsKey(item.CR))
+                        if (dic.ContainsKey(item.CR))
                         {
-                            _crValidationItemDic[item.CR] = item;
+                            dic[item.CR] = item;
                         }
                         else
                         {
-                            _crValidationItemDic.Add(item.CR, item);
+                            dic.Add(item.CR, item);
                         }
                     }
 
+                    _crValidationItemDic = dic;
                     return;
                 }
             }        
