@@ -200,10 +200,11 @@ namespace ns.proxy.cmn.http
                     return rslt;
                 }
 
-                HttpResponseMessage response = await invokeContext.Clnt.PostAsync(url, invokeContext.RequestContent);
-
-
-                rslt = await ProcessHttpResponseAsync(response, invokeContext.TransSvc, invokeContext.TransCtx);
+                using (invokeContext.Clnt)
+                using (HttpResponseMessage response = await invokeContext.Clnt.PostAsync(url, invokeContext.RequestContent))
+                {
+                    rslt = await ProcessHttpResponseAsync(response, invokeContext.TransSvc, invokeContext.TransCtx);
+                }
 
                 // Reports the final result code, including failures, back to the transform
                 // service.
@@ -248,9 +249,11 @@ namespace ns.proxy.cmn.http
                     return rslt;
                 }
 
-                HttpResponseMessage response = await invokeContext.Clnt.PostAsync(url, invokeContext.RequestContent);
-
-                rslt = await ProcessHttpResponseAsync<T>(response, invokeContext.TransSvc, invokeContext.TransCtx);
+                using (invokeContext.Clnt)
+                using (HttpResponseMessage response = await invokeContext.Clnt.PostAsync(url, invokeContext.RequestContent))
+                {
+                    rslt = await ProcessHttpResponseAsync<T>(response, invokeContext.TransSvc, invokeContext.TransCtx);
+                }
 
                 invokeContext.TransSvc?.ErrorCallback(rslt.C);
             }
@@ -307,6 +310,7 @@ namespace ns.proxy.cmn.http
             context.LastErr.No = createTransCtxRslt.C;
             if (!context.LastErr.IsSuccess())
             {
+                clntHandler.Dispose();
                 return context;
             }
             context.TransCtx = createTransCtxRslt.M;
@@ -316,6 +320,7 @@ namespace ns.proxy.cmn.http
             if(!err.IsSuccess())
             {
                 context.LastErr.No = err.No;
+                clntHandler.Dispose();
                 return context;
             }
 
@@ -336,7 +341,7 @@ namespace ns.proxy.cmn.http
 
         /// <summary>
         /// A non-success status returns -2 with the status name as text, and the body is not read.
-        /// Deserializing an empty body yields null, which the caller then dereferences.
+        /// A body that deserializes to null, such as an empty one, returns -999.
         /// </summary>
         protected async Task<XActionResult> ProcessHttpResponseAsync(HttpResponseMessage response, IXBasicTransClntCore transSvc, XBasicTransClntContext ctx)
         {
@@ -354,7 +359,7 @@ namespace ns.proxy.cmn.http
                 rslt = new XActionResult(errCnt.Err.No);
             }
             else
-                rslt = JsonConvert.DeserializeObject<XActionResult>(errCnt.Content ?? "");
+                rslt = JsonConvert.DeserializeObject<XActionResult>(errCnt.Content ?? "") ?? new XActionResult(-999);
 
             return rslt;
         }
@@ -377,7 +382,7 @@ namespace ns.proxy.cmn.http
                 rslt = new XActionResult<T>(errCnt.Err.No);
             }
             else
-                rslt = JsonConvert.DeserializeObject<XActionResult<T>>(errCnt.Content ?? "");
+                rslt = JsonConvert.DeserializeObject<XActionResult<T>>(errCnt.Content ?? "") ?? new XActionResult<T>(-999);
 
             return rslt;
         }
