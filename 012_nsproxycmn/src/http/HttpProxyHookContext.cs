@@ -50,14 +50,13 @@ namespace ns.proxy.cmn.http
 
         /// <summary>
         /// Braces in the content are doubled so the string can be passed to a format-based logger.
-        /// A non-null ReqInfo with a null En throws here, because only ReqInfo is null-checked
-        /// before EncodingName.
+        /// A null ReqInfo or a null En leaves the encoding empty.
         /// </summary>
         public override string ToString()
         {
             return "\r\n  Url:" + ReqInfo?.Url +
                 ";\r\n  Content:" + ReqInfo?.Content?.Replace("{", "{{").Replace("}", "}}") +
-                ";\r\n  Encoding:" + ReqInfo?.En.EncodingName +
+                ";\r\n  Encoding:" + ReqInfo?.En?.EncodingName +
                 ";\r\n  MediaType:" + ReqInfo?.MediaType +
                 ";\r\n  Method:" + ReqInfo?.Method + ";" +
                 (("\r\n  Hooks:" + (Hooks == null ? "null" : "not null")).Replace("{", "{{").Replace("}", "}}"));
