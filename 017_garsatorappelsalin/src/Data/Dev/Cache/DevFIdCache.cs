@@ -94,9 +94,9 @@ namespace garsator.app.elsalin.Data.Dev.Cache
             lock(objLock)
             {
                 IList<XDevFId> col = this.GetCol();
-                // This match is case-sensitive, unlike Get, so an id differing only in case is not
-                // removed and AddOrUpdate can leave a second entry.
-                var ens = col.Where(c => (devGId ?? "").Equals(c.DevGId)).ToList();
+                // This match ignores case, like Get, so an id differing only in case is also
+                // removed and AddOrUpdate keeps a single entry.
+                var ens = col.Where(c => (devGId ?? "").Equals(c.DevGId, StringComparison.OrdinalIgnoreCase)).ToList();
                 foreach (var en in ens)
                     col.Remove(en);
 
