@@ -20,7 +20,7 @@ namespace garsator.app.elsalin.Data.Dev
         /// This device always reports the same three action codes, 0, 1 and 2, ignoring the base
         /// class's list; a new list is built per call, so callers may modify it.
         /// </summary>
-        public override IList<byte> GetSuGetSupportCloseAct()
+        public override IList<byte> GetSupportCloseAct()
         {
             return new List<byte>
             {

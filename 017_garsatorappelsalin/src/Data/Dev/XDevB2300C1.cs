@@ -12,7 +12,7 @@ namespace garsator.app.elsalin.Data.Dev
         /// <summary>
         /// This model supports three lock-closing modes: normal, advance and delay.
         /// </summary>
-        public override IList<byte> GetSuGetSupportCloseAct()
+        public override IList<byte> GetSupportCloseAct()
         {
             // The enum values are cast to bytes to match the list type the method returns.
             return new List<byte> { (byte)GS.GsCloseAct.GsCloseAct_Normal, (byte)GS.GsCloseAct.GsCloseAct_Advance, (byte)GS.GsCloseAct.GsCloseAct_Delay };
