@@ -177,7 +177,7 @@ namespace garsator.app.elsalin.ViewModel
                     if (b)
                     {
                         Browser.OpenAsync(
-                            "http://appupdate.example/api/appupgrade/AppDownload/DownloadApp?appId=fengqishi"
+                            "https://appupdate.example/api/appupgrade/AppDownload/DownloadApp?appId=fengqishi"
                             , BrowserLaunchMode.SystemPreferred);
                     }
                 }

@@ -179,7 +179,7 @@ namespace garsator.app.elsalin.Pages.AddDev
                                 (useIt) => {
                                     if (useIt)
                                     {
-                                        Browser.OpenAsync("http://downloads.example/api/appupgrade/AppDownload/DownloadApp?appId=YOUR_APP_ID");
+                                        Browser.OpenAsync("https://downloads.example/api/appupgrade/AppDownload/DownloadApp?appId=YOUR_APP_ID");
                                     }
                                 }
                             );
