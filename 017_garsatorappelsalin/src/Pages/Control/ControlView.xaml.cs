@@ -45,6 +45,10 @@ namespace garsator.app.elsalin.Pages.Control
             DataContext.Instance.SystemConfigManage.ConcernDeviceChangedEvent += this.HandleConcernDevVmChangedEvent;
             var conDev = ViewModelContext.Instance.GetCurrConcertDeviceVm();
             this.BindingContext = conDev;
+            if (conDev != null)
+            {
+                conDev.DevInfo.DevFIdInfoUpdateEvent += this.HandleDevFIdUpdateEvent;
+            }
 
             // Returning true keeps the timer running for the life of the app; each tick is still
             // gated inside TimingGetVoltage.
