@@ -145,6 +145,11 @@ namespace garsator.app.elsalin.Pages.Property
                 rawWaveInfo.TUInUs = rawWave.TUInUs;
                 rawWaveInfo.LvlArr = new byte[10];
                 rawWaveInfo.LvlTUNumArr = new byte[80];
+                if(rawWave.LvlItemList.Count > rawWaveInfo.LvlArr.Length * 8)
+                {
+                    UiUtil.Toast("波形级数超出范围");
+                    return;
+                }
                 int i = 0;
                 foreach(var lvlItem in rawWave.LvlItemList)
                 {
