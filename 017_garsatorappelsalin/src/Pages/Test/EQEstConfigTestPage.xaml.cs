@@ -33,11 +33,12 @@ namespace garsator.app.elsalin.Pages.Test
 
         protected void onBtnSetEQEstConfigClicked(object sender, System.EventArgs e)
         {
-            // Convert.ToUInt16 throws on empty, non-numeric, negative or above-65535 text, and the
-            // exception escapes the click handler.
-            var sampleIntMs =
-                Convert.ToUInt16((FindByName("enSamIntMs") as Entry).Text);
-            var samplePoints = Convert.ToUInt16((FindByName("enSamPts") as Entry).Text);
+            // Empty, non-numeric, negative or above-65535 text is ignored and nothing is sent.
+            if (!ushort.TryParse((FindByName("enSamIntMs") as Entry).Text, out var sampleIntMs) ||
+                !ushort.TryParse((FindByName("enSamPts") as Entry).Text, out var samplePoints))
+            {
+                return;
+            }
 
             DevVm.DevInfo.SendSetBatEQEstConfigReq(sampleIntMs, samplePoints);
         }
