@@ -34,9 +34,11 @@ namespace garsator.app.elsalin.Pages.Test
 
 		protected void onBtnSetConfigClicked(object sender, EventArgs e)
 		{
-			// Text like "1500" sends 1500 ms; values above 65535 throw OverflowException and
-			// non-numeric text throws FormatException, out of this handler.
-			ushort openMs = Convert.ToUInt16((FindByName("enOpenMs") as Entry).Text);
+			// Text like "1500" sends 1500 ms; empty text, values above 65535 and
+			// non-numeric text send nothing.
+			ushort openMs;
+			if (!ushort.TryParse((FindByName("enOpenMs") as Entry).Text, out openMs))
+				return;
 			DevVm.DevInfo.SendSetSLCtrlConfigReq(openMs);
 		}
 
