@@ -118,10 +118,20 @@ namespace garsator.app.elsalin.Pages.XRawWaveTest
             Entry enSendData = FindByName("enSendData") as Entry;
             Entry enRepeatTimes = FindByName("enRepeatTimes") as Entry;
 
-            // The data is read as hex ("1A" is 26). Non-hex text or a value above FFFF throws
-            // here, and so does a repeat count outside 0..255.
-            UInt16 nSendData = UInt16.Parse(enSendData.Text, System.Globalization.NumberStyles.HexNumber);
-            byte nRepeatTimes = Convert.ToByte(enRepeatTimes.Text);
+            // The data is read as hex ("1A" is 26). Non-hex text, a value above FFFF or a repeat
+            // count outside 0..255 sends nothing.
+            UInt16 nSendData;
+            byte nRepeatTimes;
+            try
+            {
+                nSendData = UInt16.Parse(enSendData.Text, System.Globalization.NumberStyles.HexNumber);
+                nRepeatTimes = Convert.ToByte(enRepeatTimes.Text);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentNullException)
+            {
+                Console.WriteLine("invalid input: " + ex.Message);
+                return;
+            }
 
             WaveBitCodeRule rule = new WaveBitCodeRule();
 
