@@ -114,6 +114,7 @@ namespace garsator.app.elsalin.Process.Bind
                 // earlier run.
                 DevBscInfo = null;
                 OwnerInfo = null;
+                FlashUUID = null;
                 NewDevIdArr = null;
                 CreateTokenArr = null;
                 EnterStep(BindDevProcessStep.Start, err);
@@ -510,17 +511,25 @@ namespace garsator.app.elsalin.Process.Bind
                 Logger.Error($"set bind info res failed:{res.Rslt}");
                 err.No = -44165;
                 err.Desc = $"{res.Rslt}";
+                ToComplete(err);
                 return err;
             }
             Logger.Debug("set bind info success");
             EnterStep(BindDevProcessStep.Save, err);
             // This runs off the lock and off the message thread, so the 3 s delay does not block
-            // incoming messages. Its step changes happen without the lock.
+            // incoming messages. Its connector use and step changes take the lock.
             Task.Run(async () =>
             {
                 //检查通过，保存设备绑定结果
                 //发送绑定成功信息告诉设备
-                SendBindResultToDev(true);
+                lock (_lock)
+                {
+                    if (Disposing || Disposed)
+                    {
+                        return;
+                    }
+                    SendBindResultToDev(true);
+                }
                 //同一时间让设备存储结果降低设备存储瓶颈
                 await Task.Delay(3000);
 
@@ -529,15 +538,22 @@ namespace garsator.app.elsalin.Process.Bind
 
                 BindDevResult result = new BindDevResult(gid, DevBscInfo.Value.Model, DevBscInfo.Value.SwVer, customerId, CreateTokenArr, FlashUUID);
                 err = SaveXDevCallback(result);
-                if (!err.IsSuccess())
+                lock (_lock)
                 {
-                    ToComplete(new Error(-44162));
-                }
-                else
-                {
-                    //保存成功,设备进入完成状态
-                    Logger.Error($"Save success");
-                    ToComplete(new Error());
+                    if (Disposing || Disposed)
+                    {
+                        return;
+                    }
+                    if (!err.IsSuccess())
+                    {
+                        ToComplete(new Error(-44162));
+                    }
+                    else
+                    {
+                        //保存成功,设备进入完成状态
+                        Logger.Error($"Save success");
+                        ToComplete(new Error());
+                    }
                 }
             });
             // This returns before the save completes. The final outcome arrives only through the
