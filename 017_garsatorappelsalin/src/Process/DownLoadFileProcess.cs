@@ -21,6 +21,7 @@ namespace garsator.app.elsalin.Process
                 HttpClient httpClient = new HttpClient();
 
                 var response = await httpClient.GetAsync(url);
+                response.EnsureSuccessStatusCode();
 
                 // This is null when the server sends no Content-Length. The percentage then
                 // becomes null, and Convert.ToByte turns null into 0, so no progress is reported.
