@@ -15,6 +15,10 @@ namespace garsator.app.elsalin.Util
             var status = await permission.CheckPermissionStatusAsync();
             if (Device.RuntimePlatform == Device.iOS)
             {
+                if (status == PermissionStatus.Unknown)
+                {
+                    status = await permission.RequestPermissionAsync();
+                }
                 if (status == PermissionStatus.Denied || status == PermissionStatus.Unknown)
                 {
                     var title = XResource.RightsApplication;
