@@ -34,11 +34,18 @@ namespace garsator.app.elsalin.ViewModel.GetBackPwd
         {
             this.Logger = DataContext.Instance.Logger;
 
+            WeakReference<GetBackPwdByNoSmsVerifyCodeViewModel> weakSelf = new WeakReference<GetBackPwdByNoSmsVerifyCodeViewModel>(this);
             Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
+                GetBackPwdByNoSmsVerifyCodeViewModel self;
+                if (weakSelf.TryGetTarget(out self) == false)
+                {
+                    return false;
+                }
+
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                 {
-                    if (_disposed == true)
+                    if (self._disposed == true)
                     {
                         return;
                     }
@@ -46,27 +53,27 @@ namespace garsator.app.elsalin.ViewModel.GetBackPwd
                     long nowTms = TimeHelper.GetNowTimeStampInMs();
                     string errDesc = null;
 
-                    if (CanReqSmsVerifyCode(out errDesc) == true)
+                    if (self.CanReqSmsVerifyCode(out errDesc) == true)
                     {
                         if (nowTms > ViewModelContext.Instance.LastRequestSmsVerifyCodeTms + 60 * 1000)
                         {
-                            BtnVerCodeText = "获取验证码";
+                            self.BtnVerCodeText = "获取验证码";
                             return;
                         }
                         else
                         {
                             long remValidTms = (ViewModelContext.Instance.LastRequestSmsVerifyCodeTms / 1000 + 60 - (nowTms / 1000));
 
-                            this.BtnVerCodeText = String.Format("等待{0}秒", remValidTms);
+                            self.BtnVerCodeText = String.Format("等待{0}秒", remValidTms);
                         }
                     }
                     else
                     {
-                        BtnVerCodeText = "获取验证码";
+                        self.BtnVerCodeText = "获取验证码";
                     }
                 });
 
-                return !_disposed;
+                return !self._disposed;
             });
         }
 
