@@ -86,6 +86,7 @@ namespace garsator.app.elsalin.ViewModel.Property
                 if (!ushort.TryParse(value, out ushort tmp)){
                     UiUtil.Toast(string.Format("时长必须是数字，范围:{0}-{1}", this.SecMin, this.SecMax), null, true);
                     _sec = string.Format("{0}", SecDft);
+                    RaisePropertyChanged("Sec");
 
                     return;
                 }
