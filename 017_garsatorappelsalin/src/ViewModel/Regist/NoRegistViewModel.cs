@@ -33,33 +33,39 @@ namespace garsator.app.elsalin.ViewModel.Regist
         public NoRegistViewModel()
         {
             this.Logger = DataContext.Instance.Logger;
+            WeakReference<NoRegistViewModel> weakSelf = new WeakReference<NoRegistViewModel>(this);
             Device.StartTimer(TimeSpan.FromSeconds(1), delegate {
+                NoRegistViewModel self;
+                if (!weakSelf.TryGetTarget(out self) || self._disposed)
+                {
+                    return false;
+                }
                 Device.BeginInvokeOnMainThread(delegate () {
-                    if (_disposed)
+                    if (self._disposed)
                     {
                         return;
                     }
                     long now = TimeHelper.GetNowTimeStampInMs();
                     string errDesc = null;
-                    if (this.CanReqSmsVerifyCode(ref errDesc))
+                    if (self.CanReqSmsVerifyCode(ref errDesc))
                     {
                         
                         if(now> ViewModelContext.Instance.LastRequestSmsVerifyCodeTms+60000)
                         {
-                            this.BtnVerCodeText = "获取验证码";
+                            self.BtnVerCodeText = "获取验证码";
                             return;
                         }
                         long justNow = ViewModelContext.Instance.LastRequestSmsVerifyCodeTms;
                         long wait = justNow / 1000 + 60 - now / 1000;
-                        this.BtnVerCodeText = string.Format("等待{0}秒", wait);
+                        self.BtnVerCodeText = string.Format("等待{0}秒", wait);
                     }
                     else
                     {
-                        this.BtnVerCodeText = "获取验证码";
+                        self.BtnVerCodeText = "获取验证码";
                     }
                 });
 
-                return !_disposed;
+                return !self._disposed;
             });
         }
 
