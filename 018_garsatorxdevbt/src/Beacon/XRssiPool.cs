@@ -43,7 +43,7 @@ namespace garsator.xdev.bt.Beacon
 
                 // Fixed-size window: once Depth is reached the oldest item is dropped. With a
                 // Depth of 0 or less the list still holds one item.
-                if(this.RssiItemList.Count >= this.Depth)
+                if(this.RssiItemList.Count >= this.Depth && this.RssiItemList.Count > 0)
                 {
                     this.RssiItemList.RemoveAt(0);
                 }
@@ -122,7 +122,7 @@ namespace garsator.xdev.bt.Beacon
 
             lock(_lock)
             {
-                List<XRssiItem> itemList = GetLastestItems(startTms, ascByTms);
+                List<XRssiItem> itemList = GetLastestItems(startTms, false);
 
                 foreach(XRssiItem item in itemList)
                 {
@@ -132,6 +132,8 @@ namespace garsator.xdev.bt.Beacon
                     // startTms comes back.
                     if((byte)gotStep == item.GotStep) break;
                 }
+
+                if(ascByTms) retItemList.Reverse();
             }
 
             return retItemList;
