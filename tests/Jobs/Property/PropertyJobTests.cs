@@ -134,7 +134,10 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("发送成功");
             fx.Do("tap NFC配置", "tap 解锁模式", "tap 保存");
             fx.See("发送成功");
-            fx.Do("tap 自动落锁配置", "type Entry#1 120", "tap 保存");
+            // a duration that is not a number shows the default that replaces it
+            fx.Do("tap 自动落锁配置", "type Entry#1 abc");
+            fx.See($"Entry#1: {dev.AutoLockMod.SecRange.Default}\n");
+            fx.Do("type Entry#1 120", "tap 保存");
             fx.See("发送成功");
             Wait(() => ((IMKeyCfgMod)dev).MKeyCfg?.MKOffToState == 2 && dev.OSKMod.Cfg?.DisarmEfctSec == 30
                 && dev.NfcMod.Cfg?.OffToWorkState == 2 && dev.AutoLockMod.Cfg?.Sec == 120);
@@ -182,7 +185,8 @@ namespace elsalin.Tests.Jobs.Property
         public void DiagnosticPages() => fx.Run(() =>
         {
             fx.Open();
-            fx.Do("tap 坐垫锁控制参数测试", "type enOpenMs 1500", "tap Set Config", "tap Get Config");
+            // text that is not a number sends nothing instead of ending the app
+            fx.Do("tap 坐垫锁控制参数测试", "type enOpenMs abc", "tap Set Config", "type enOpenMs 1500", "tap Set Config", "tap Get Config");
             fx.See("lbOpenMs Label: 1500");
             fx.Do("tap Back", "tap FlashId测试", "tap Get flash id");
             fx.See("lbFlashId Label: 00 11 22 33 44 55 66 77 88 99 AA BB CC DD EE FF");
@@ -192,7 +196,7 @@ namespace elsalin.Tests.Jobs.Property
             Wait(() => 2 == Cdn);
             fx.Do("tap Disable Lock Emotor", "tap Get Lock Emotor");
             Wait(() => 1 == Cdn);
-            fx.Do("tap Back", "tap 电量估算参数测试", "type enSamIntMs 200", "type enSamPts 16", "tap Set EQEst config", "tap swRefreshVol");
+            fx.Do("tap Back", "tap 电量估算参数测试", "type enSamIntMs abc", "tap Set EQEst config", "type enSamIntMs 200", "type enSamPts 16", "tap Set EQEst config", "tap swRefreshVol");
             fx.See("mv");
             fx.Do("tap Back", "tap 遥控器数据信息测试", "tap 获取Remote DB_3信息", "back");
             fx.See("== SaBwPropertyPage");
