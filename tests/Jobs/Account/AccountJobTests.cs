@@ -3,7 +3,7 @@ using Xunit;
 
 namespace elsalin.Tests.Jobs.Account
 {
-    // Each job from the start, on the text screen, as a user does it (issue 9).
+    // Each job from the start, on the text screen, as a user does it.
     [Collection("Account")]
     public class AccountJobTests
     {

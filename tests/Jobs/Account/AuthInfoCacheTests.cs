@@ -10,7 +10,7 @@ namespace elsalin.Tests.Jobs.Account
 {
     public class AuthInfoCacheTests
     {
-        // a login with an expiry (ms) is valid only while more than an hour is left (gaps/app.md §5.2 #16)
+        // a login with an expiry (ms) is valid only while more than an hour is left
         [Fact]
         public void LoginValidNeedsMoreThanAnHourLeft()
         {

@@ -9,7 +9,7 @@ using Xunit;
 namespace elsalin.Tests.Jobs.Control
 {
     // Vehicle control and the proximity settings on the text screen, against a simulated device
-    // bound and chosen through the app (issue 11).
+    // bound and chosen through the app.
     [Collection("Account")]
     public class ControlJobTests
     {

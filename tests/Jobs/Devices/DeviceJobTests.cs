@@ -12,7 +12,7 @@ using ZXing.Common;
 
 namespace elsalin.Tests.Jobs.Devices
 {
-    // The device jobs from the start, on the text screen, as a user does them (issue 10).
+    // The device jobs from the start, on the text screen, as a user does them.
     [Collection("Account")]
     public class DeviceJobTests
     {

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace elsalin.Tests.Jobs.Property
 {
-    // the device's properties and diagnostic pages (issue 12), one job a test
+    // the device's properties and diagnostic pages, one job a test
     [Collection("Property")]
     public class PropertyJobTests
     {
@@ -44,7 +44,7 @@ namespace elsalin.Tests.Jobs.Property
             Assert.Contains("Label: B3100\n  Label: 软件版本\n  Label: 1.5", s);
             Assert.Contains("Label: 蓝牙状态\n  Label: 运行中", s);
             Assert.Contains($"lbVbrtSendLvl Label: {dev.VbrtInfo.Value.Lvl}", s);
-            // a read marks the vibration info loaded, so a view model built later shows it (protocol §4 #1)
+            // a read marks the vibration info loaded, so a view model built later shows it
             Assert.True(dev.VbrtInfoLoadTms > 0);
             var vm = DevViewModelFactory.Create(dev);
             Assert.Equal($"{dev.VbrtInfo.Value.Lvl}", vm.VbrtSensLvlDesc);
@@ -80,7 +80,7 @@ namespace elsalin.Tests.Jobs.Property
             fx.Do("tap swLockEmotor");
             Wait(() => 2 == Cdn);
 
-            // a page opened on a locked motor shows it and sends nothing back (gaps/app.md §5.2 #18)
+            // a page opened on a locked motor shows it and sends nothing back
             int updates = 0;
             EventHandler<DevGIdTStruEventArgs<DevLockEmotorCdnInfo>> count = (o, e) => updates++;
             dev.LockEmotorCdnInfoUpdateEvent += count;
@@ -170,7 +170,7 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("[loading] 命令已发送");
             fx.See("[loading] end");
 
-            // a raw wave of more than 40 levels (gaps/app.md §5.2 #26)
+            // a raw wave of more than 40 levels
             var levels = Enumerable.Range(0, 48).Select(i => new DevXRawWaveLvlItem((byte)(i % 2), 3)).ToList();
             var waves = new List<Action_T_Wave<XRawWave>> { new Action_T_Wave<XRawWave> { Action = "long", Wave = new XRawWave(1000, levels) } };
             Device.BeginInvokeOnMainThread(() => Application.Current.MainPage.Navigation.PushModalAsync(
@@ -202,7 +202,7 @@ namespace elsalin.Tests.Jobs.Property
             fx.See("== SaBwPropertyPage");
         });
 
-        // B3200 has the NFC and auto-lock configs but no OSK module (gaps/app.md §5.2 #6)
+        // B3200 has the NFC and auto-lock configs but no OSK module
         [Fact]
         public void B3200OffersNoOskConfig() => fx.Run(() =>
         {
