@@ -107,24 +107,24 @@ namespace ns.tellania.usermng
 			var head = UserFromVerifyItem.FetchHead(from);
 			var body = UserFromVerifyItem.FetchBodyItems(from)??new List<string>{};
 			// Several entries may share one head; any single one that matches is enough.
-			var item = VerifyItemList.Where(item => item.Head.Equals(head));
-			if(!item.Any())
+			var matchedItems = VerifyItemList.Where(item => item.Head.Equals(head));
+			if(!matchedItems.Any())
 			{
 				return false;
 			}
 			//来源(from) 检查头部符合定义,判断"from"剩余的可选项是否与item一致
-			foreach(var itemE in item)
+			foreach(var item in matchedItems)
 			{
 				// An entry with null or empty items accepts any body for that head.
-				if(itemE.Items == null)
+				if(item.Items == null)
 				{
 					return true;
 				}
-				if(itemE.Items.Count == 0)
+				if(item.Items.Count == 0)
 				{
 					return true;
 				}
-				if(AContainsB(body,itemE.Items))
+				if(AContainsB(body,item.Items))
 				{
 					return true;
 				}
@@ -196,9 +196,9 @@ namespace ns.tellania.usermng
 			//去除末尾分号
 			var str = from.EndsWith(';') ? from.Remove(from.Length-1) : from;
 			//第一项是head
-			var a = str.Split(",").ToList<string>();
-			a.RemoveAt(0);
-			return a;
+			var items = str.Split(",").ToList<string>();
+			items.RemoveAt(0);
+			return items;
 		}
 		///------------------------------------------------------------
 		///构建一个 from

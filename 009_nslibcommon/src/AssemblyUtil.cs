@@ -31,32 +31,32 @@ public class AssemblyUtil
 
         foreach (var fiItem in fiArr)
         {
-            System.Reflection.Assembly ss = null;
+            System.Reflection.Assembly assembly = null;
 
             // Files that cannot be loaded as assemblies are skipped silently; only load failures
             // are caught here.
             try
             {
-                ss = System.Reflection.Assembly.LoadFile(fiItem.FullName);
+                assembly = System.Reflection.Assembly.LoadFile(fiItem.FullName);
             }
             catch
             {
             }
 
-            if (null == ss)
+            if (null == assembly)
             {
                 continue;
             }
 
             // GetTypes is outside the try, so a loadable assembly whose types fail to resolve
             // still throws out of this method.
-            foreach (var type in ss.GetTypes())
+            foreach (var type in assembly.GetTypes())
             {
                 // A type seen in an earlier file is kept with its first assembly; later duplicates
                 // are ignored.
                 if (!classes.ContainsKey(type))
                 {
-                    classes.Add(type, ss);
+                    classes.Add(type, assembly);
                 }
             }
         }
@@ -89,22 +89,22 @@ public class AssemblyUtil
 
         foreach (var fiItem in fiArr)
         {
-            System.Reflection.Assembly ss = null;
+            System.Reflection.Assembly assembly = null;
 
             try
             {
-                ss = System.Reflection.Assembly.LoadFile(fiItem.FullName);
+                assembly = System.Reflection.Assembly.LoadFile(fiItem.FullName);
             }
             catch
             {
             }
 
-            if (null == ss)
+            if (null == assembly)
             {
                 continue;
             }
 
-            foreach (var type in ss.GetTypes())
+            foreach (var type in assembly.GetTypes())
             {
                 // Only types deriving from or implementing baseCls are kept; baseCls itself is
                 // excluded.
@@ -112,7 +112,7 @@ public class AssemblyUtil
                 {
                     if (!classes.ContainsKey(type))
                     {
-                        classes.Add(ss.GetType(type.FullName), ss);
+                        classes.Add(assembly.GetType(type.FullName), assembly);
                     }
                 }
             }
@@ -170,28 +170,28 @@ public class AssemblyUtil
     /// </summary>
     public static System.Reflection.PropertyInfo GetProperty<T>(string path) where T : class
     {
-        var tt = typeof(T);
+        var type = typeof(T);
 
         // A dotted path such as "A.B" resolves A on T, then B on A's property type.
         var attrNames = path.Split('.');
 
-        System.Reflection.PropertyInfo rets = null;
+        System.Reflection.PropertyInfo prop = null;
 
         foreach (var name in attrNames)
         {
-            rets = tt.GetProperty(name);
+            prop = type.GetProperty(name);
 
             // Stops at the first missing segment and returns null; on success returns the last
             // segment's property.
-            if (null == rets)
+            if (null == prop)
             {
                 break;
             }
 
-            tt = rets.PropertyType;
+            type = prop.PropertyType;
         }
 
-        return rets;
+        return prop;
     }
 
 }

@@ -37,8 +37,8 @@ namespace ns.garsator.encrypt
             cipherArr[1] = random;
             for (int i = 0; i<plainArr.Length; i++)
             {
-                byte olderFactor = keyArr[i % keyArr.Length];
-                cipherArr[i + 2] = Convert.ToByte(plainArr[i] ^ olderFactor);
+                byte cipherFactor = keyArr[i % keyArr.Length];
+                cipherArr[i + 2] = Convert.ToByte(plainArr[i] ^ cipherFactor);
             }
             return cipherArr;
         }

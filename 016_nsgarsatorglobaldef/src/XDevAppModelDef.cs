@@ -34,11 +34,11 @@ namespace ns.garsator.@global.def
 
 public const ushort B1100 = 2;
 
-public const ushort RSVsdfasd = 3;
+public const ushort Reserved3 = 3;
 
-public const ushort Rsvdasdfsdf = 4;
+public const ushort Reserved4 = 4;
 
-public const ushort RSVsdfas = 5;
+public const ushort Reserved5 = 5;
 
 public const ushort B2100 = 6;
 

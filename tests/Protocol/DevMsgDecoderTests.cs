@@ -73,7 +73,7 @@ namespace elsalin.Tests.Protocol
             Assert.Equal(-70, s.StartFlt.AvgRssi);
             Assert.Equal(0xFFEE, ((DevSaBwSetOSKCfgReq)got[1].Msg).Cfg.DisarmEfctSec);
             var bind = (DevSaBwSetBindInfoV2Req)got[2].Msg;
-            Assert.Equal(0xA1B2C3D4, bind.A0);
+            Assert.Equal(0xA1B2C3D4, bind.FIdSummary);
             Assert.Equal(new byte[] { 9, 8, 0 }, bind.SecureKeyArr.Take(3));
             Assert.Equal((byte)DevSaBwAppKeyDef.Unlock, ((DevSaBwSendKeyReq)got[3].Msg).Key);
         }

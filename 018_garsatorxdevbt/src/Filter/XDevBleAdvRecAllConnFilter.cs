@@ -42,14 +42,14 @@ namespace garsator.xdev.bt.Filter
             this.Filters.Add(beaconFilter);
 
             // 连接前，验证第一个 DevSaBwBindConnAdvPack
-            var connLegalA = new byte[maskUuidArr.Length / 2];
-            var halfFlg = (int)(maskUuidArr.Length / 2);
-            for (var i = 0; i < connLegalA.Length; i++)
+            var idHalvesXorArr = new byte[maskUuidArr.Length / 2];
+            var halfLen = maskUuidArr.Length / 2;
+            for (var i = 0; i < idHalvesXorArr.Length; i++)
             {
-                connLegalA[i] = Convert.ToByte(maskUuidArr[i] ^ maskUuidArr[halfFlg + i]);
+                idHalvesXorArr[i] = Convert.ToByte(maskUuidArr[i] ^ maskUuidArr[halfLen + i]);
             }
 
-            var bindConnComparasion = new XDevAdvRecBindConnComparasion((ushort)DevSaBwBleConst.ConnectPackFlag, connLegalA);
+            var bindConnComparasion = new XDevAdvRecBindConnComparasion(DevSaBwBleConst.ConnectPackFlag, idHalvesXorArr);
             var bindConnFilter = new XDevBleAdvRecBindConnFilter(logger, bindConnComparasion);
             this.Filters.Add(bindConnFilter);
         }

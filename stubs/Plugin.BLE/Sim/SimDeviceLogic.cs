@@ -244,7 +244,7 @@ namespace Plugin.BLE.Sim
                     break;
                 case (int)DevSaBwMsgId.SetBindInfoV2Req:
                     var v2 = (DevSaBwSetBindInfoV2Req)req;
-                    if (!v2.A1Arr.SequenceEqual(Enumerable.Range(0, 8).Select(i => (byte)(flashIdArr[i] ^ flashIdArr[8 + i]))))
+                    if (!v2.FIdXorArr.SequenceEqual(Enumerable.Range(0, 8).Select(i => (byte)(flashIdArr[i] ^ flashIdArr[8 + i]))))
                     {
                         rslt = (sbyte)DevSaBwProtoErr.paramInvalid;
                         break;

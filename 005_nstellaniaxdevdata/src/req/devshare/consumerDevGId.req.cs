@@ -18,9 +18,9 @@ namespace ns.tellania.xdevdata.req.devshare
         {
         }
 
-        public ConsumerDevGIdReq(string scmgid, string dgid)
+        public ConsumerDevGIdReq(string csmgid, string dgid)
         {
-            this.ConsumerGId = scmgid;
+            this.ConsumerGId = csmgid;
             this.DevGId = dgid;
         }
 

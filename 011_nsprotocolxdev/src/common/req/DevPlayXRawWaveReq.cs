@@ -17,13 +17,13 @@ namespace ns.protocol.xdev.common.req
         public UInt32 RptTms;
         public DevXRawWaveInfo Info;
 
-        public static DevPlayXRawWaveReq Encode(byte sequenceNum, byte nextPackage, UInt32 utus, DevXRawWaveInfo xRawWaveInfo)
+        public static DevPlayXRawWaveReq Encode(byte seq, byte type, UInt32 rptTms, DevXRawWaveInfo xRawWaveInfo)
         {
             DevPlayXRawWaveReq req;
             req.MsgHead = DevHead.Create((UInt16)MsgId.En.DevPlayXRawWaveReq, typeof(DevPlayXRawWaveReq));
-            req.Seq = sequenceNum;
-            req.Type = nextPackage;
-            req.RptTms = utus;
+            req.Seq = seq;
+            req.Type = type;
+            req.RptTms = rptTms;
             req.Info = xRawWaveInfo;
             return req;
         }

@@ -5,8 +5,8 @@ using ns.lib.common;
 namespace ns.protocol.xdev.sabw.req
 {
     /// <summary>
-    /// The masked id and token (zero-padded to 26), the flash-id summary A0 and the 8-byte
-    /// flash-id xor A1Arr.
+    /// The masked id and token (zero-padded to 26), the flash-id summary FIdSummary and the 8-byte
+    /// flash-id xor FIdXorArr.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct DevSaBwSetBindInfoV2Req
@@ -15,26 +15,26 @@ namespace ns.protocol.xdev.sabw.req
         public byte Seq;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 26)]
         public byte[] SecureKeyArr;
-        public UInt32 A0;
+        public UInt32 FIdSummary;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
-        public byte[] A1Arr;
+        public byte[] FIdXorArr;
 
-        public static DevSaBwSetBindInfoV2Req Encode(byte seq, byte[] secureKeyArr, UInt32 a0, byte[] a1Arr)
+        public static DevSaBwSetBindInfoV2Req Encode(byte seq, byte[] secureKeyArr, UInt32 fIdSummary, byte[] fIdXorArr)
         {
             DevSaBwSetBindInfoV2Req req;
             req.MsgHead = DevHead.Create((UInt16)DevSaBwMsgId.SetBindInfoV2Req, typeof(DevSaBwSetBindInfoV2Req));
             req.Seq = seq;
             req.SecureKeyArr = new byte[26];
             Array.Copy(secureKeyArr, req.SecureKeyArr, Math.Min(secureKeyArr.Length, 26));
-            req.A0 = a0;
-            req.A1Arr = new byte[8];
-            Array.Copy(a1Arr, req.A1Arr, Math.Min(a1Arr.Length, 8));
+            req.FIdSummary = fIdSummary;
+            req.FIdXorArr = new byte[8];
+            Array.Copy(fIdXorArr, req.FIdXorArr, Math.Min(fIdXorArr.Length, 8));
             return req;
         }
 
-        public static byte[] ToBin(byte seq, byte[] secureKeyArr, UInt32 a0, byte[] a1Arr)
+        public static byte[] ToBin(byte seq, byte[] secureKeyArr, UInt32 fIdSummary, byte[] fIdXorArr)
         {
-            return Convertor.StructToBytes(Encode(seq, secureKeyArr, a0, a1Arr));
+            return Convertor.StructToBytes(Encode(seq, secureKeyArr, fIdSummary, fIdXorArr));
         }
     }
 }

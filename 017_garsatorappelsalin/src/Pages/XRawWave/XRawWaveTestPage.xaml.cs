@@ -136,8 +136,8 @@ namespace garsator.app.elsalin.Pages.XRawWaveTest
             WaveBitCodeRule rule = new WaveBitCodeRule();
 
             DevXRawWaveInfo info = XRawWaveTestUtil.Encode(rule, nSendData);
-            // The repeat count is carried in the utus field.
-            DevPlayXRawWaveReq devPlayReq = DevPlayXRawWaveReq.Encode(sequenceNum:1, nextPackage:1, utus: nRepeatTimes, xRawWaveInfo: info);
+            // The repeat count is carried in the rptTms field.
+            DevPlayXRawWaveReq devPlayReq = DevPlayXRawWaveReq.Encode(seq:1, type:1, rptTms: nRepeatTimes, xRawWaveInfo: info);
 
             Console.WriteLine("play xraw wave:\r\n" + JsonConvert.SerializeObject(devPlayReq));
 

@@ -50,10 +50,10 @@ namespace garsator.xdev.bt.Filter.Basic.AdvRec
 
             // The manufacturer id and pack flag stay unmasked at the front; only the rest is
             // masked.
-            var const0Len = DevSaBwBleConst.ManufactureIdLen + DevSaBwBleConst.BindPackFlagLen;
+            var plainHeadLen = DevSaBwBleConst.ManufactureIdLen + DevSaBwBleConst.BindPackFlagLen;
             // At least one masked byte must follow the header, so a header-only record is
             // rejected.
-            if (rec.Data.Length <= const0Len) { return false; }
+            if (rec.Data.Length <= plainHeadLen) { return false; }
 
             // Both values are little-endian, so the bytes 0x34 0x12 read as 0x1234.
             var man = ((rec.Data[1] << 8) | rec.Data[0]);
@@ -61,17 +61,17 @@ namespace garsator.xdev.bt.Filter.Basic.AdvRec
             var packFlag = ((rec.Data[3] << 8) | rec.Data[2]);
             if (DevSaBwBleConst.BindPackFlag != packFlag) { return false; }
 
-            var cryptData = new byte[rec.Data.Length - const0Len];
-            Array.Copy(rec.Data, const0Len, cryptData, 0, cryptData.Length);
+            var cryptData = new byte[rec.Data.Length - plainHeadLen];
+            Array.Copy(rec.Data, plainHeadLen, cryptData, 0, cryptData.Length);
             var plainData = EncryptSvc.Unmask(cryptData);
 
-            var packPlainLen = Marshal.SizeOf(typeof(DevSaBwBindAdvPack)) - const0Len;
+            var packPlainLen = Marshal.SizeOf(typeof(DevSaBwBindAdvPack)) - plainHeadLen;
             // A wrong unmasked length means the record is not this pack type.
             if (plainData.Length != packPlainLen) { return false; }
 
-            var packAll = new byte[const0Len + packPlainLen];
-            Array.Copy(rec.Data, 0, packAll, 0, const0Len);
-            Array.Copy(plainData, 0, packAll, const0Len, packPlainLen);
+            var packAll = new byte[plainHeadLen + packPlainLen];
+            Array.Copy(rec.Data, 0, packAll, 0, plainHeadLen);
+            Array.Copy(plainData, 0, packAll, plainHeadLen, packPlainLen);
 
             // The result is discarded; this call only proves that the bytes map onto the struct,
             // and any failure is caught in IsMatch.

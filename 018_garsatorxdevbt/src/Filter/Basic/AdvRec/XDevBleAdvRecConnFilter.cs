@@ -63,8 +63,8 @@ namespace garsator.xdev.bt.Filter.Basic.AdvRec
             if (null == rec.Data) { return false; }
 
             // 确定我们自己的广播包
-            var const0Len = DevSaBwBleConst.ManufactureIdLen + DevSaBwBleConst.BindPackFlagLen;
-            if (rec.Data.Length <= const0Len) { return false; }
+            var plainHeadLen = DevSaBwBleConst.ManufactureIdLen + DevSaBwBleConst.BindPackFlagLen;
+            if (rec.Data.Length <= plainHeadLen) { return false; }
 
             var man = ((rec.Data[1] << 8) | rec.Data[0]);
             if (comparision.ManualfactureId != null)
@@ -80,18 +80,18 @@ namespace garsator.xdev.bt.Filter.Basic.AdvRec
             }
 
             // 解码
-            var cryptData = new byte[rec.Data.Length - const0Len];
-            Array.Copy(rec.Data, const0Len, cryptData, 0, cryptData.Length);
+            var cryptData = new byte[rec.Data.Length - plainHeadLen];
+            Array.Copy(rec.Data, plainHeadLen, cryptData, 0, cryptData.Length);
             var plainData = EncryptSvc.Unmask(cryptData);
 
             // The unmasked part must fill the struct exactly after the header.
-            var packPlainLen = Marshal.SizeOf(typeof(DevSaBwConnAdvPack)) - const0Len;
+            var packPlainLen = Marshal.SizeOf(typeof(DevSaBwConnAdvPack)) - plainHeadLen;
             if (plainData.Length != packPlainLen) { return false; }
 
             // 拼接解密
-            var packAll = new byte[const0Len + packPlainLen];
-            Array.Copy(rec.Data, 0, packAll, 0, const0Len);
-            Array.Copy(plainData, 0, packAll, const0Len, packPlainLen);
+            var packAll = new byte[plainHeadLen + packPlainLen];
+            Array.Copy(rec.Data, 0, packAll, 0, plainHeadLen);
+            Array.Copy(plainData, 0, packAll, plainHeadLen, packPlainLen);
 
             var pack = (DevSaBwConnAdvPack)Convertor.BytesToStruct(packAll, typeof(DevSaBwConnAdvPack));
             // The decoded pack is logged before filtering, so rejected packs appear in the log
