@@ -102,14 +102,14 @@ namespace ns.tellania.xdevdata.dev
             // Only these models are accepted, and each needs exactly 8 token bytes; any other
             // model returns false whatever the token.
             if(
-                1 == model || // 烟感
-                2 == model || // 门磁
-                6 == model || // 智能终端
-                7 == model || // 设防器（发射器）
-                8 == model || // 布防器（RF）
-                10 == model || // 电池管理器
-                9 == model // 布撤防器（RF）
-                || 11 == model) // 门磁v3
+                XDevAppModelDef.S1100 == model || // 烟感
+                XDevAppModelDef.B1100 == model || // 门磁
+                XDevAppModelDef.B2100 == model || // 智能终端
+                XDevAppModelDef.B2110 == model || // 设防器（发射器）
+                XDevAppModelDef.B2220 == model || // 布防器（RF）
+                XDevAppModelDef.B3100 == model || // 电池管理器
+                XDevAppModelDef.B3200 == model // 布撤防器（RF）
+                || XDevAppModelDef.S3661 == model) // 门磁v3
             {
                 if(8 == token.Count)
                 {

@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ns.tellania.cmn.actionResult;
 using ns.tellania.cmn.error;
+using ns.tellania.xpfapi.cmn;
 using ns.tellania.xpfapi.cmn.trans.basic;
 using ns.lib.common;
 using Newtonsoft.Json;
@@ -349,7 +350,7 @@ namespace ns.proxy.cmn.http
             {
                 Logger?.Error($"http response failed, status code:{response.StatusCode};");
                 
-                return new XActionResult(-2, $"{response.StatusCode}");
+                return new XActionResult((int)CmnErrCode.HttpFailed, $"{response.StatusCode}");
             }
 
             ErrContent errCnt = await HandleResponseAsync(response, transSvc, ctx);
@@ -371,7 +372,7 @@ namespace ns.proxy.cmn.http
                 
                 Logger?.Error($"http response failed, status code:{response.StatusCode};");
 
-                return new XActionResult <T>(-2, $"{response.StatusCode}");
+                return new XActionResult <T>((int)CmnErrCode.HttpFailed, $"{response.StatusCode}");
             }
 
             ErrContent errCnt =await HandleResponseAsync(response, transSvc, ctx);
@@ -403,17 +404,17 @@ namespace ns.proxy.cmn.http
             string basicTransHeadContent = GetBasicTransformHeadContent(response);
             if (string.IsNullOrEmpty(basicTransHeadContent))
             {
-                return new ErrContent(-37192);
+                return new ErrContent((int)GarsatorApiCmnErrCode.ApiTransSchProxyNotSurpport);
             }
 
             if (ctx == null)
             {
-                return new ErrContent(-37190);
+                return new ErrContent((int)GarsatorApiCmnErrCode.ProxyTransContextNull);
             }
 
             if (transSvc == null)
             {
-                return new ErrContent(-37191);
+                return new ErrContent((int)GarsatorApiCmnErrCode.ProxyTransSvcIsNull);
             }
 
             string plainContent = null;
