@@ -47,21 +47,21 @@ namespace garsator.xdev.bt.Filter.Basic.AdvRec
             if (21 != beacon.LeftDataLen) { return false; }
             if (BeaconComparision.CompanyId != null)
             {
-                if ((int?)BeaconComparision.CompanyId != beacon.CompanyId)
+                if (BeaconComparision.CompanyId != beacon.CompanyId)
                 {
                     Logger.Error($"dev beacon adv companyId {beacon.CompanyId}!={BeaconComparision.CompanyId}"); return false;
                 }
             }
             if (BeaconComparision.Major != null)
             {
-                if ((int?)BeaconComparision.Major != beacon.Major)
+                if (BeaconComparision.Major != beacon.Major)
                 {
                     Logger.Error($"dev beacon adv major {beacon.Major}!={BeaconComparision.Major}"); return false;
                 }
             }
             if (BeaconComparision.Minor != null)
             {
-                if ((int?)BeaconComparision.Minor != beacon.Minor)
+                if (BeaconComparision.Minor != beacon.Minor)
                 {
                     Logger.Error($"dev beacon adv major {beacon.Minor}!={BeaconComparision.Minor}"); return false;
                 }

@@ -56,28 +56,28 @@ namespace garsator.xdev.bt.Filter.Basic.AdvRec
             var pack = (DevSaBwBindConnAdvPack)Convertor.BytesToStruct(rec.Data, typeof(DevSaBwBindConnAdvPack));
             if (Comparasion.Ver != null)
             {
-                if ((int?)Comparasion.Ver != pack.Ver)
+                if (Comparasion.Ver != pack.Ver)
                 {
                     return false;
                 }
             }
             if (Comparasion.PackFlag != null)
             {
-                if ((int?)Comparasion.PackFlag != pack.PackFlag)
+                if (Comparasion.PackFlag != pack.PackFlag)
                 {
                     return false;
                 }
             }
             if (Comparasion.Model != null)
             {
-                if ((int?)Comparasion.Model != pack.Model)
+                if (Comparasion.Model != pack.Model)
                 {
                     return false;
                 }
             }
             if (Comparasion.SwVer != null)
             {
-                if ((int?)Comparasion.SwVer != pack.SwVer)
+                if (Comparasion.SwVer != pack.SwVer)
                 {
                     return false;
                 }

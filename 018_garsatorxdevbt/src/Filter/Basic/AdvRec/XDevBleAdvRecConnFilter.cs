@@ -113,15 +113,15 @@ namespace garsator.xdev.bt.Filter.Basic.AdvRec
             #region 过滤
             if (comparision.Ver != null)
             {
-                if ((int?)comparision.Ver != pack.Ver) { Logger?.Error($"ver {pack.Ver} in pack != {comparision.Ver} in comparision"); return false; }
+                if (comparision.Ver != pack.Ver) { Logger?.Error($"ver {pack.Ver} in pack != {comparision.Ver} in comparision"); return false; }
             }
             if (comparision.AppModel != null)
             {
-                if ((int?)comparision.AppModel != pack.DevBscInfo.Model) { Logger?.Error($"model {pack.DevBscInfo.Model} in pack != {comparision.AppModel} in comparision"); return false; }
+                if (comparision.AppModel != pack.DevBscInfo.Model) { Logger?.Error($"model {pack.DevBscInfo.Model} in pack != {comparision.AppModel} in comparision"); return false; }
             }
             if (comparision.SwVer != null)
             {
-                if ((int?)comparision.SwVer != pack.DevBscInfo.SwVer) { Logger?.Error($"sw ver {pack.DevBscInfo.SwVer} in pack != {comparision.SwVer} in comparision"); return false; }
+                if (comparision.SwVer != pack.DevBscInfo.SwVer) { Logger?.Error($"sw ver {pack.DevBscInfo.SwVer} in pack != {comparision.SwVer} in comparision"); return false; }
             }
 
             if (comparision.IdArr != null)
