@@ -185,8 +185,7 @@ namespace ns.tellania.usermng
 			}
 			// The trailing ";" is stripped first, so "Sms;" yields the head "Sms".
 			var str = from.EndsWith(';') ? from.Remove(from.Length-1) : from;
-			var head = str.Split(",")[0];
-			return head;
+			return str.Split(",")[0];
 		}
 		///------------------------------------------------------------
 		/// 从参数 from 中解析出 "from" 的 body items部分

@@ -188,8 +188,7 @@ namespace ns.tellania.xdevdata
 
             // The head is everything before the first comma, after one trailing ';' is stripped.
             // For "a,b,c;" it is "a", and for "a;" it is "a".
-            var items = (from.EndsWith(';') ? from.Remove(from.Length - 1) : from).Split(",");
-            return items[0];
+            return (from.EndsWith(';') ? from.Remove(from.Length - 1) : from).Split(",")[0];
         }
 
         /// <summary>

@@ -131,9 +131,7 @@ namespace ns.tellania.cmn.query
 
             int lmt = ll.Count >= query.Start + query.Limit ? query.Limit : ll.Count - query.Start;
 
-            var tt = ll.GetRange(query.Start, lmt);
-
-            return tt;
+            return ll.GetRange(query.Start, lmt);
         }
 
 

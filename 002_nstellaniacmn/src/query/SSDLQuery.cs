@@ -131,9 +131,7 @@ namespace ns.tellania.cmn.query
 
             int lmt = ll.Count >= query.Start + query.Limit ? query.Limit : ll.Count - query.Start;
 
-            var tt = ll.GetRange(query.Start, lmt);
-
-            return tt;
+            return ll.GetRange(query.Start, lmt);
         }
 
         /// <summary>
@@ -154,9 +152,7 @@ namespace ns.tellania.cmn.query
                 query.SortColletion<T>(orgList);
             }
 
-            List<T> tt = SSDLQuery.Fetch<T>(query, orgList);
-
-            return tt;
+            return SSDLQuery.Fetch<T>(query, orgList);
         }
     }
 }

@@ -77,8 +77,6 @@ namespace ns.tellania.cmn.req
         public static PageQueryRslt<List<T>> FilterCollection<T>(FiltersPageQueryReq req, List<T> orgList)
             where T : class
         {
-            PageQueryRslt<List<T>> rslt = null;
-
             if (orgList == null)
                 return new PageQueryRslt<List<T>>(0, null);
 
@@ -99,9 +97,7 @@ namespace ns.tellania.cmn.req
             if (req.Query.Start >= ll.Count)
                 return new PageQueryRslt<List<T>>(ll.Count, null);
 
-            rslt = PageQuery.Query<T>(req.Query, ll);
-
-            return rslt;
+            return PageQuery.Query<T>(req.Query, ll);
         }
     }
 }

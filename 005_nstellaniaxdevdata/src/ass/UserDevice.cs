@@ -77,8 +77,7 @@ namespace ns.tellania.xdevdata.ass
             {
                 return null;
             }
-            var array = udgid.Split('_');
-            return array[0];
+            return udgid.Split('_')[0];
         }
 
 
@@ -91,8 +90,7 @@ namespace ns.tellania.xdevdata.ass
             {
                 return null;
             }
-            var array = udgid.Split('_');
-            return array[1];
+            return udgid.Split('_')[1];
         }
     }
 }

@@ -21,8 +21,7 @@ namespace ns.tellania.xdevdata.fid
         {
             // A null action is compared as an empty string, which matches no entry and so returns
             // false.
-            var take1 = recordActionList.Where(act => act.Equals(action ?? "", StringComparison.OrdinalIgnoreCase)).Take(1);
-            return take1.Any();
+            return recordActionList.Where(act => act.Equals(action ?? "", StringComparison.OrdinalIgnoreCase)).Take(1).Any();
         }
     }
 }

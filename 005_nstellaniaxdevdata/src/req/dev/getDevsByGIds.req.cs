@@ -42,8 +42,7 @@ namespace ns.tellania.xdevdata.req.dev
             // Take(1) stops at the first bad GId, so the scan ends early; an empty list passes
             // because nothing fails.
             var notLegalList = req.DevGIds.Where(gid => !IsLegalGuid(gid)).Take(1);
-            var isGidValid = !notLegalList.Any();
-            return isGidValid;
+            return !notLegalList.Any();
         }
     }
 }

@@ -82,8 +82,7 @@ namespace ns.lib.common.query.filter
         /// </summary>
         public bool CanFilter<TObj>() where TObj : class
         {
-            var s = AssemblyUtil.GetProperty<TObj>(Field);
-            return s != null;
+            return AssemblyUtil.GetProperty<TObj>(Field) != null;
         }
 
     }

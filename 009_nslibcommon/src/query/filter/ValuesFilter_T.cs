@@ -91,8 +91,7 @@ namespace ns.lib.common.query.filter
         /// </summary>
         public bool CanFilter<TObj>() where TObj : class
         {
-            var s = AssemblyUtil.GetProperty<TObj>(Field);
-            return s != null;
+            return AssemblyUtil.GetProperty<TObj>(Field) != null;
         }
     }
 }

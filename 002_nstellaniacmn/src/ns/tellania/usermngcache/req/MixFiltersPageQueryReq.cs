@@ -121,8 +121,6 @@ namespace ns.tellania.usermngcache.req
         public static PageQueryRslt<List<T>> FilterCollection<T>(MixFiltersPageQueryReq req, List<T> orgList)
             where T : class
         {
-            PageQueryRslt<List<T>> rslt = null;
-
             if (orgList == null)
                 return new PageQueryRslt<List<T>>(0, null);
 
@@ -142,20 +140,15 @@ namespace ns.tellania.usermngcache.req
                 }
             }
 
-            List<T> tt = orgList;
-
             // AndFilters filter first
-            tt = QueryUtil.FilterCollectionMatchFilters<T>(orgList, req.AndFilters, orgList.Count);
+            List<T> tt = QueryUtil.FilterCollectionMatchFilters<T>(orgList, req.AndFilters, orgList.Count);
 
             // OrFilters filter second
             tt = QueryUtil.FilterCollectionMatchAnyFilter<T>(tt, req.OrFilters, tt.Count).ToList();
 
             // The total count in the result is the size of the list after both filter passes, not
             // the size of the source list.
-            rslt = PageQuery.Query<T>(req.Query, tt);
-
-
-            return rslt;
+            return PageQuery.Query<T>(req.Query, tt);
         }
     }
 }
