@@ -252,10 +252,10 @@ namespace garsator.app.elsalin.Data.Dev
                 }
             }
 
-            // Fast login plus requests 2047 and 64 are packed into one write, in that order.
+            // Fast login plus requests GetSens3CfgReq and 64 are packed into one write, in that order.
             var reqbin = GenerateFastLoginBinReq();
 
-            var chgst_req = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin(2047, ns.protocol.xdev.DevU8SeqUtil.Seq);
+            var chgst_req = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin((UInt16)ns.protocol.xdev.sabw.DevSaBwMsgId.GetSens3CfgReq, ns.protocol.xdev.DevU8SeqUtil.Seq);
             var batst_req = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin(64, ns.protocol.xdev.DevU8SeqUtil.Seq);
 
             int total = 0;
@@ -288,7 +288,7 @@ namespace garsator.app.elsalin.Data.Dev
                 }
 
                 Logger?.Debug($"HandleFastLoginRes, dev fid ilegal, get from dev");
-                var reqpak = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin(2067, Seq);
+                var reqpak = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin((UInt16)ns.protocol.xdev.sabw.DevSaBwMsgId.GetFlashIdReq, Seq);
                 var err = SendToBleConnector(reqpak);
                 if (!err.IsSuccess())
                 {

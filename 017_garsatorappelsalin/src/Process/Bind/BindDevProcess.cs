@@ -278,19 +278,19 @@ namespace garsator.app.elsalin.Process.Bind
                     {
                         switch (msgAny.MsgId)
                         {
-                            case 2068:
-                                // The message ID pairs with request 2067 in SendGetSomeInfoReq.
+                            case ((int)DevSaBwMsgId.GetFlashIdRes):
+                                // The message ID pairs with request GetFlashIdReq in SendGetSomeInfoReq.
                                 // The cast throws if the payload type differs, and the catch below
                                 // turns that into -999.
                                 HandleGetFlashIdRes((DevSaBwGetFlashIdRes)msgAny.Msg);
                                 break;
-                            case 59:
+                            case ((int)MsgId.En.DevGetBasicInfoRes):
                                 HandleGetDevBasicInfoRes((DevGetDevBasicInfoRes)msgAny.Msg);
                                 break;
-                            case 2036:
+                            case ((int)DevSaBwMsgId.GetOwnerInfoRes):
                                 HandleGetOwnerRes((DevSaBwGetOwnerRes)msgAny.Msg);
                                 break;
-                            case 2008:
+                            case ((int)DevSaBwMsgId.SetBindInfoRes):
                                 HandleSetBindInfoRes((DevU8SeqS8RsltRes)msgAny.Msg);
                                 break;
                             default:
@@ -313,9 +313,9 @@ namespace garsator.app.elsalin.Process.Bind
             // The three requests go out in a single write, in this order: flash ID, owner, basic
             // info. The basic info response triggers the bind, so the flash ID and owner should
             // arrive first.
-            byte[] fidGuidData = DevU8SeqReq.ToBin(2067, DevU8SeqUtil.Seq);
-            byte[] ownerReq = DevU8SeqReq.ToBin(2035, DevU8SeqUtil.Seq);
-            byte[] basicInfo = DevU8SeqReq.ToBin(58, DevU8SeqUtil.Seq);
+            byte[] fidGuidData = DevU8SeqReq.ToBin((UInt16)DevSaBwMsgId.GetFlashIdReq, DevU8SeqUtil.Seq);
+            byte[] ownerReq = DevU8SeqReq.ToBin((UInt16)DevSaBwMsgId.GetOwnerInfoReq, DevU8SeqUtil.Seq);
+            byte[] basicInfo = DevU8SeqReq.ToBin((UInt16)MsgId.En.DevGetBasicInfoReq, DevU8SeqUtil.Seq);
             byte[] data = new byte[ownerReq.Length + basicInfo.Length+fidGuidData.Length];
             int sPos = 0;
             Array.Copy(fidGuidData, 0, data, sPos, fidGuidData.Length);
@@ -345,7 +345,7 @@ namespace garsator.app.elsalin.Process.Bind
         protected Error SendBindResultToDev(bool success)
         {
             Logger?.Debug($"send bind result {success} to dev");
-            byte[] sbrReqData = DevU8SeqU8ParamReq.ToBin(2055, DevU8SeqUtil.Seq,(byte)(success?1:0));
+            byte[] sbrReqData = DevU8SeqU8ParamReq.ToBin((UInt16)DevSaBwMsgId.InfoBindResultReq, DevU8SeqUtil.Seq,(byte)(success?1:0));
             if (!Connector.Send(sbrReqData))
             {
                 return new Error(-44166);

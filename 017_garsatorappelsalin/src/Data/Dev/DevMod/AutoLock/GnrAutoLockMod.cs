@@ -1,6 +1,7 @@
 using ns.tellania.cmn.error;
 using ns.lib.common;
 using ns.protocol.xdev.common.req;
+using ns.protocol.xdev.sabw;
 using ns.protocol.xdev.sabw.AutoLock;
 using ns.protocol.xdev.sabw.req;
 using ns.protocol.xdev.sabw.res;
@@ -93,7 +94,7 @@ namespace garsator.app.elsalin.Data.Dev.DevMod.AutoLock
 
         public virtual Error SendGetAutoLockCfgReq(byte seq)
         {
-            byte[] data = DevU8SeqReq.ToBin((ushort)0x0827, seq);
+            byte[] data = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetAutoLockCfgReq, seq);
             return this.xdev.SendToBleConnector(data);
         }
 

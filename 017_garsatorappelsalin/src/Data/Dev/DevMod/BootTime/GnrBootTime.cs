@@ -1,5 +1,6 @@
 using ns.tellania.cmn.error;
 using ns.lib.common;
+using ns.protocol.xdev;
 using ns.protocol.xdev.common.req;
 using ns.protocol.xdev.common.res;
 using ns.protocol.xdev.sabw.res;
@@ -43,8 +44,8 @@ namespace garsator.app.elsalin.Data.Dev.DevMod.BootTime
 
         public Error SendGetBootTimeReq(byte seq)
         {
-            // This command id is written in decimal, unlike the hex ids in the sibling modules.
-            byte[] data = DevU8SeqReq.ToBin((ushort)60, seq);
+            // This command id comes from MsgId.En, unlike the DevSaBwMsgId ids in the sibling modules.
+            byte[] data = DevU8SeqReq.ToBin((ushort)MsgId.En.DevGetBootTimeReq, seq);
             return this.XDev.SendToBleConnector(data);
         }
     }

@@ -1,6 +1,7 @@
 using ns.tellania.cmn.error;
 using ns.lib.common;
 using ns.protocol.xdev.common.req;
+using ns.protocol.xdev.sabw;
 using ns.protocol.xdev.sabw.nfc;
 using ns.protocol.xdev.sabw.req;
 using ns.protocol.xdev.sabw.res;
@@ -96,7 +97,7 @@ namespace garsator.app.elsalin.Data.Dev.DevMod.Nfc
 
         public virtual Error SendGetNfcCfgReq(byte seq)
         {
-            byte[] data = DevU8SeqReq.ToBin((ushort)0x0823, seq);
+            byte[] data = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetNfcCfgReq, seq);
             return this.xdev.SendToBleConnector(data);
         }
 

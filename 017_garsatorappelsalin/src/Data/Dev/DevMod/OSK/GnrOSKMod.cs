@@ -1,6 +1,7 @@
 using ns.tellania.cmn.error;
 using ns.lib.common;
 using ns.protocol.xdev.common.req;
+using ns.protocol.xdev.sabw;
 using ns.protocol.xdev.sabw.osk;
 using ns.protocol.xdev.sabw.req;
 using ns.protocol.xdev.sabw.res;
@@ -157,7 +158,7 @@ namespace garsator.app.elsalin.Data.Dev.DevMod.OSK
 
         public Error SendGetOSKCfgReq(byte seq)
         {
-            byte[] data = DevU8SeqReq.ToBin((ushort)0x081F, seq);
+            byte[] data = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetOSKCfgReq, seq);
             return this.xdev.SendToBleConnector(data);
         }
 
