@@ -1,6 +1,7 @@
 using ns.tellania.cmn.actionResult;
 using ns.tellania.cmn.error;
 using ns.proxy.cmn.http;
+using ns.tellania.xplatformauth;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -15,14 +16,14 @@ namespace garsator.app.elsalin.Service
     {
         protected static Dictionary<int, string> ShouldLoginErrDic = new Dictionary<int, string>
         {
-            { -31394, string.Empty },
-            { -31393, string.Empty },
-            { -31392, string.Empty },
-            { -31391, string.Empty },
-            { -31390, string.Empty },
-            { -31389, string.Empty },
-            { -31388, string.Empty },
-            { -31387, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.NoJwtTokenInHeader, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.JwtTokenSessionClaimMiss, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.SidCacheNotExists, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.JwtTokenIssureErr, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.JwtTokenAudErr, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.JwtTokenNbfErr, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.JwtTokenExipred, string.Empty },
+            { (int)XPlatformAuthSvrErrCode.JwtTokenInfoErr, string.Empty },
         };
         protected static List<string> DirectToLoginExceptList = new List<string>()
         {

@@ -18,6 +18,7 @@ using ns.protocol.xdev.sabw.req;
 using ns.protocol.xdev.common.req;
 using System.Threading.Tasks;
 using garsator.app.elsalin.IService;
+using garsator.app.elsalin.Data;
 
 namespace garsator.app.elsalin.Process.Bind
 {
@@ -381,7 +382,7 @@ namespace garsator.app.elsalin.Process.Bind
             if(!Xamarin.Forms.DependencyService.Get<IApplicationService>().IsSupportDevice(DevBscInfo.Value.Model))
             {
                 Logger.Error($"device model {DevBscInfo.Value.Model} not support by current version");
-                err.No = -44156;
+                err.No = (int)Err.ELSALIN_NONSUPPORT_DEVICE;
                 ToComplete(err);
                 return err;
             }

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using ns.tellania.cmn;
 using ns.tellania.cmn.actionResult;
 using ns.tellania.cmn.error;
+using ns.tellania.xpfapi.cmn;
 using ns.tellania.xpfapi.cmn.req;
 using ns.tellania.xpfapi.cmn.res;
 using ns.tellania.xpfapi.cmn.trans.basic;
@@ -90,7 +91,7 @@ namespace garsator.shareclass
 
             if ( string.IsNullOrEmpty(transedHead) )
             {
-                rslt.No = -37189;
+                rslt.No = (int)GarsatorApiCmnErrCode.TransHeaderIlegal;
                 return rslt;
             }
 
@@ -99,13 +100,13 @@ namespace garsator.shareclass
             var head = JsonConvert.DeserializeObject<XBasicTransHeader>(revData);
             if (!XBasicTransHeader.IsLegal(head))
             {
-                rslt.No = -37189;
+                rslt.No = (int)GarsatorApiCmnErrCode.TransHeaderIlegal;
                 return rslt;
             }
 
             if (!ctx.HeaderInfoSig.Equals(head.InfoSig, StringComparison.OrdinalIgnoreCase))
             {
-                rslt.No = -37187;
+                rslt.No = (int)GarsatorApiCmnErrCode.TransHeaderInfoSigNotMatch;
                 return rslt;
             }
 
@@ -114,7 +115,7 @@ namespace garsator.shareclass
                 string transedContentMd5 = Md5Encrypt.Md5Encrypt64(transedContent);
                 if (!transedContentMd5.Equals(head.CntSig ?? "", StringComparison.OrdinalIgnoreCase))
                 {
-                    rslt.No = -37186;
+                    rslt.No = (int)GarsatorApiCmnErrCode.TransBodySigNotMatch;
                     return rslt;
                 }
 
@@ -199,7 +200,7 @@ namespace garsator.shareclass
                 {
                     Logger?.Error($"get trans info failed, status code:{httpResponse.StatusCode}");
 
-                    return new XActionResult<XBasicTransClntContext>(-2);
+                    return new XActionResult<XBasicTransClntContext>((int)CmnErrCode.HttpFailed);
                 }
 
                 var postRsltAsStr = await httpResponse.Content.ReadAsStringAsync();
@@ -251,7 +252,7 @@ namespace garsator.shareclass
 
         public void ErrorCallback(int errNo)
         {
-            if (-37188 == errNo)
+            if ((int)GarsatorApiCmnErrCode.TransHeaderPubKeySumNotMatch == errNo)
             {
                 this.Logger?.Error($"rec error {errNo} callback, set public key null");
 
