@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Threading;
 using Xamarin.Forms;
 using ns.lib.common;
+using ns.garsator.global.def;
 using ns.protocol.xdev;
 using garsator.app.elsalin.ViewModel.Dev;
 using garsator.app.elsalin.Util;
@@ -54,7 +55,7 @@ namespace garsator.app.elsalin
 
                 // Model 2 skips the teardown, so that device keeps its Bluetooth link while the
                 // app is in the background. OnResume makes the same check.
-                if (2 == devViewModel.DevInfo.Model)
+                if (XDevAppModelDef.B1100 == devViewModel.DevInfo.Model)
                 {
                     return;
                 }
@@ -79,7 +80,7 @@ namespace garsator.app.elsalin
                 return;
             }
 
-            if (2 == devViewModel.DevInfo.Model)
+            if (XDevAppModelDef.B1100 == devViewModel.DevInfo.Model)
             {
                 return;
             }

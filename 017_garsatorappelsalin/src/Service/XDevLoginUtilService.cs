@@ -1,6 +1,7 @@
 using ns.tellania.xdevdata.dev;
 using ns.protocol.xdev;
 using ns.protocol.xdev.common.req;
+using ns.garsator.global.def;
 using System;
 using garsator.app.elsalin.IService;
 using garsator.xdev.bt.Connector;
@@ -24,7 +25,7 @@ namespace garsator.app.elsalin.Service
 
             var gid = Guid.Parse(Dev.GId);
             var gidArr = gid.ToByteArray();
-            if (1 == Dev.Model && Dev.SwVer < 17)
+            if (XDevAppModelDef.S1100 == Dev.Model && Dev.SwVer < 17)
             {
                 var plainBuf = new byte[16 +8];
                 Array.Clear(plainBuf, 0, plainBuf.Length);

@@ -20,6 +20,7 @@ using garsator.app.elsalin.Data.Dev.Args;
 using garsator.app.elsalin.Data.Dev.Control.Sens3;
 
 using ns.lib.common;
+using ns.garsator.global.def;
 using ns.tellania.cmn.error;
 using ns.proxy.xdevdata;
 using ns.tellania.xdevdata.dev;
@@ -130,7 +131,7 @@ namespace garsator.app.elsalin.Data.Dev
             {
                 // Model 6 on firmware below 18 has a narrower 1–2 range. Everything else uses 1–3
                 // with default 2.
-                if (6 == Model && SwVer < 18)
+                if (XDevAppModelDef.B2100 == Model && SwVer < 18)
                 {
                     return new VaRangeAlm_T<byte>()
                     {
@@ -158,7 +159,7 @@ namespace garsator.app.elsalin.Data.Dev
             {
                 // The ranges do not overlap. Old model 6 uses 1–2, while newer firmware uses 4–5,
                 // so a value stored under one cannot fall in the other's range.
-                if (6 == Model && SwVer < 18)
+                if (XDevAppModelDef.B2100 == Model && SwVer < 18)
                 {
                     return new VaRangeAlm_T<byte>()
                     {
@@ -406,7 +407,7 @@ namespace garsator.app.elsalin.Data.Dev
             {
                 // Same gate as VbrtSensLvlItem: model 6 on firmware below 18 gets the older range
                 // and defaults.
-                if (6 == Model && SwVer < 18)
+                if (XDevAppModelDef.B2100 == Model && SwVer < 18)
                 {
                     return new VaRangeAlm_T<byte>()
                     {
@@ -432,7 +433,7 @@ namespace garsator.app.elsalin.Data.Dev
         {
             get
             {
-                if (6 == Model && SwVer < 18)
+                if (XDevAppModelDef.B2100 == Model && SwVer < 18)
                 {
                     return new VaRangeAlm_T<byte>()
                     {

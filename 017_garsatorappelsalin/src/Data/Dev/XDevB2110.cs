@@ -18,6 +18,8 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
+using ns.garsator.global.def;
+
 using garsator.app.elsalin.Data.Dev.DevMod.AutoLock;
 using garsator.app.elsalin.Data.Dev.DevMod.Bat;
 using garsator.app.elsalin.Data.Dev.DevMod.OSK;
@@ -90,7 +92,7 @@ namespace garsator.app.elsalin.Data.Dev
         {
             // Models 7 and 8 need software version 18 or later, while models 9 and 10 always
             // qualify.
-            if (Model == 7 && SwVer >= 18 || Model == 8 && SwVer >= 18 || Model == 10 || Model == 9)
+            if (Model == XDevAppModelDef.B2110 && SwVer >= 18 || Model == XDevAppModelDef.B2220 && SwVer >= 18 || Model == XDevAppModelDef.B3100 || Model == XDevAppModelDef.B3200)
             {
                 return true;
             }

@@ -16,11 +16,11 @@ namespace garsator.app.elsalin.Data.Dev
             , bool isShared
             , ns.tellania.xdevdata.dev.control.DevCtrlSensLockCfg slCfg)
         {
-            if (1 == xd.Model)
+            if (XDevAppModelDef.S1100 == xd.Model)
             {
                 return new XDevS1100(logger, xd, isShared);
             }
-            else if (2 == xd.Model)
+            else if (XDevAppModelDef.B1100 == xd.Model)
             {
                 // Only this model takes a sense-lock config, and an illegal or missing one is
                 // replaced by the default so the device never starts with an invalid lock setting.
@@ -30,15 +30,15 @@ namespace garsator.app.elsalin.Data.Dev
                 }
                 return new XDevB1100(logger, xd, slCfg, isShared);
             }
-            else if (6 == xd.Model)
+            else if (XDevAppModelDef.B2100 == xd.Model)
             {
                 return new XDevB2100(logger, xd, isShared);
             }
-            else if (7 == xd.Model)
+            else if (XDevAppModelDef.B2110 == xd.Model)
             {
                 return new XDevB2110(logger, xd, isShared);
             }
-            else if (8 == xd.Model)
+            else if (XDevAppModelDef.B2220 == xd.Model)
             {
                 return new XDevB2220(logger, xd, isShared);
             }
