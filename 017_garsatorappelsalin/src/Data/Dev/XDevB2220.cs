@@ -19,7 +19,7 @@ namespace garsator.app.elsalin.Data.Dev
         //------------------------------
         public override IList<byte> GetSupportCloseAct()
         {
-            return new List<byte> { 0, 1 };
+            return new List<byte> { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksMvFire) };
         }
 
     }

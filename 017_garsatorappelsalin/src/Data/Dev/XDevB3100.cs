@@ -32,14 +32,14 @@ namespace garsator.app.elsalin.Data.Dev
         {
             if (SwVer < 21)
             {
-                return new List<byte> { 0, 1 };
+                return new List<byte> { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksMvFire) };
             }
-            return new List<byte> { 0, 1, 2 };
+            return new List<byte> { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksMvFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksOSKFire) };
         }
         //------------------------------
         public override IList<byte> GetSupportAwayAct()
         {
-            return new List<byte> { 0, 1 };
+            return new List<byte> { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3AwayAct.Arm), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3AwayAct.Disarm) };
         }
         //------------------------------
         public override uint? BatVoltageInMv

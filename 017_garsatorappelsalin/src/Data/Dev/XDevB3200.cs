@@ -34,9 +34,9 @@ namespace garsator.app.elsalin.Data.Dev
             // Close action 2 is offered only on software version 21 or later.
             if (SwVer < 21)
             {
-                return new List<byte> { 0, 1 };
+                return new List<byte> { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksMvFire) };
             }
-            return new List<byte> { 0, 1, 2 };
+            return new List<byte> { (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksMvFire), (byte)(ns.protocol.xdev.sabw.sens3.DevSaBwSens3CloseAct.OksOSKFire) };
         }
     }
 }

@@ -37,11 +37,11 @@ namespace garsator.app.elsalin.Data.Dev.Control.SensLock
                 VbrtInact = 0x01,
                 WhlStill = 0x01,
                 AutoLock = 0x00,
-                RssiTh = -80,
+                RssiTh = DefaultRssiTh,
                 VbrtSensLvl = 0x01,
                 VbrtSamPeroidMs = 900,
                 WhlMvSensLvl = 0x02,
-                CheckStopTmoSec = 0x03,
+                CheckStopTmoSec = DefaultStopTmoSec,
                 BleDisAlarmIntMs = 3000,
             };
         }
