@@ -33,16 +33,16 @@ namespace garsator.app.elsalin.Service
         {
             if (ShouldLoginErrDic.ContainsKey(rsltCode))
             {
-                var bDirectToLogin = false;
+                var isExceptUrl = false;
                 foreach(var exceptUrl in DirectToLoginExceptList)
                 {
                     if(info.ReqInfo.Url.EndsWith(exceptUrl,StringComparison.OrdinalIgnoreCase))
                     {
-                        bDirectToLogin = true;
+                        isExceptUrl = true;
                         break;
                     }
                 }
-                if(!bDirectToLogin)
+                if(!isExceptUrl)
                 {
                     UiUtil.Confirm($@"登录信息失效，请重新登录", "确定", () =>
                     {

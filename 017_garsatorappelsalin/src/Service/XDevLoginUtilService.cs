@@ -32,8 +32,8 @@ namespace garsator.app.elsalin.Service
                 Array.Copy(gidArr, 0, plainBuf, 0, 16);
                 Array.Copy(Dev.Ext.TokenArr.ToArray(), 0, plainBuf, 16, 8);
 
-                var unmaskBlArr = EncryptSvc.Mask(plainBuf);
-                loginReq = DevLoginReq.ToBin(DevU8SeqUtil.Seq, unmaskBlArr);
+                var maskedArr = EncryptSvc.Mask(plainBuf);
+                loginReq = DevLoginReq.ToBin(DevU8SeqUtil.Seq, maskedArr);
             }
             else
             {
@@ -46,8 +46,8 @@ namespace garsator.app.elsalin.Service
                     var t = Dev.Ext.TokenArr[i % 8];
                     plainBuf[i] = Convert.ToByte(g ^ t);
                 }
-                var unmaskBlArr = EncryptSvc.Mask(plainBuf);
-                loginReq = DevFastLoginReq.ToBin(DevU8SeqUtil.Seq, unmaskBlArr);
+                var maskedArr = EncryptSvc.Mask(plainBuf);
+                loginReq = DevFastLoginReq.ToBin(DevU8SeqUtil.Seq, maskedArr);
             }
 
             return loginReq;

@@ -199,75 +199,75 @@ namespace garsator.app.elsalin.Data.Dev
                         return err;
                     }
 
-                    var MeasId = fid.FIdArr.ToArray();
+                    var fidArr = fid.FIdArr.ToArray();
 
                     // Checksum over the full flash id array, sent as the a0 field.
-                    UInt32 DataSummation = garsator.app.elsalin.Data.Dev.Control.Sens3.Sens3ConfigRule.CalcDevGIdSummary(fid.FIdArr.ToArray());
+                    UInt32 fidSummary = garsator.app.elsalin.Data.Dev.Control.Sens3.Sens3ConfigRule.CalcDevGIdSummary(fid.FIdArr.ToArray());
 
-                    byte[] MeasIdSwap = new byte[8];
+                    byte[] fidXorArr = new byte[8];
                     // The loop reads indices 0 to 15, so the flash id must be at least 16 bytes
                     // long. Each output byte is id[i] XOR id[i+8].
                     for (int i = 0; i < 8; i++)
                     {
-                        MeasIdSwap[i] = Convert.ToByte(MeasId[i] ^ MeasId[(8 + i)]);
+                        fidXorArr[i] = Convert.ToByte(fidArr[i] ^ fidArr[(8 + i)]);
                     }
 
                     // Layout is the 16-byte GUID bytes followed by the token. The token must be at
                     // most 8 bytes, or Array.Copy throws.
-                    byte[] Ar_MeasIDInver = new byte[24];
-                    var txt_Ar_GId = System.Guid.Parse(this.GId);
+                    byte[] gidTokenArr = new byte[24];
+                    var gid = System.Guid.Parse(this.GId);
                     // Guid.ToByteArray uses mixed-endian order, meaning the first three groups are
                     // little-endian. This means GId must parse as a GUID.
-                    byte[] Ar_GId = txt_Ar_GId.ToByteArray();
-                    var ar_token = this.Dev.Ext.TokenArr.ToArray();
-                    Array.Copy(Ar_GId, 0, Ar_MeasIDInver, 0, 16);
-                    Array.Copy(ar_token, 0, Ar_MeasIDInver, 16, ar_token.Length);
+                    byte[] gidArr = gid.ToByteArray();
+                    var tokenArr = this.Dev.Ext.TokenArr.ToArray();
+                    Array.Copy(gidArr, 0, gidTokenArr, 0, 16);
+                    Array.Copy(tokenArr, 0, gidTokenArr, 16, tokenArr.Length);
 
 
-                    byte[] Dis = DataContext.Instance.XDevTableMaskSvc.Mask(Ar_MeasIDInver);
+                    byte[] maskedGIdTokenArr = DataContext.Instance.XDevTableMaskSvc.Mask(gidTokenArr);
 
 
                     StringBuilder sb = new StringBuilder();
                     sb.Append($"\r\n>>>>>>>>>send bind info v2>>>>>>>");
                     sb.Append($"\r\nflash id as follow:\r\n");
-                    foreach (var itm in MeasId)
+                    foreach (var itm in fidArr)
                     {
                         sb.Append(string.Format("{0:X2} ", itm));
                     }
                     sb.Append($"\r\n");
                     sb.Append($"\r\ndevice id as follow:\r\n");
-                    foreach (var itm in Ar_GId)
+                    foreach (var itm in gidArr)
                     {
                         sb.Append(string.Format("{0:X2} ", itm));
                     }
                     sb.Append($"\r\n");
-                    sb.Append(string.Format("\r\n>a0:{0:X4}", DataSummation));
+                    sb.Append(string.Format("\r\n>a0:{0:X4}", fidSummary));
                     sb.Append($"\r\n>a1:");
-                    foreach (var itm in MeasIdSwap)
+                    foreach (var itm in fidXorArr)
                     {
                         sb.Append(string.Format("{0:X2} ", itm));
                     }
                     Logger?.Debug($"{sb.ToString()}");
                     // The masked GId and token, the checksum and the swapped id replace the fast
                     // login request.
-                    return SendBindInfoV2Req(Seq, Dis, DataSummation, MeasIdSwap);
+                    return SendBindInfoV2Req(Seq, maskedGIdTokenArr, fidSummary, fidXorArr);
                 }
             }
 
             // Fast login plus requests GetSens3CfgReq and 64 are packed into one write, in that order.
             var reqbin = GenerateFastLoginBinReq();
 
-            var chgst_req = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin((UInt16)ns.protocol.xdev.sabw.DevSaBwMsgId.GetSens3CfgReq, ns.protocol.xdev.DevU8SeqUtil.Seq);
+            var sens3CfgReq = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin((UInt16)ns.protocol.xdev.sabw.DevSaBwMsgId.GetSens3CfgReq, ns.protocol.xdev.DevU8SeqUtil.Seq);
             var batst_req = ns.protocol.xdev.common.req.DevU8SeqReq.ToBin(64, ns.protocol.xdev.DevU8SeqUtil.Seq);
 
             int total = 0;
-            var reqpak = new Byte[reqbin.Length + chgst_req.Length + batst_req.Length];
+            var reqpak = new Byte[reqbin.Length + sens3CfgReq.Length + batst_req.Length];
 
             Array.Copy(reqbin, reqpak, reqbin.Length);
             total += reqbin.Length;
 
-            Array.Copy(chgst_req, 0, reqpak, total, chgst_req.Length);
-            total += chgst_req.Length;
+            Array.Copy(sens3CfgReq, 0, reqpak, total, sens3CfgReq.Length);
+            total += sens3CfgReq.Length;
 
             Array.Copy(batst_req, 0, reqpak, total, batst_req.Length);
             total += batst_req.Length;

@@ -1493,9 +1493,9 @@ namespace garsator.app.elsalin.Data.Dev
         #endregion
 
         #region bind_info_v2
-        public Error SendBindInfoV2Req(byte seq, byte[] secureKeyArr, UInt32 a0, byte[] a1Arr)
+        public Error SendBindInfoV2Req(byte seq, byte[] secureKeyArr, UInt32 fIdSummary, byte[] fIdXorArr)
         {
-            byte[] binMsg = DevSaBwSetBindInfoV2Req.ToBin(seq, secureKeyArr, a0, a1Arr);
+            byte[] binMsg = DevSaBwSetBindInfoV2Req.ToBin(seq, secureKeyArr, fIdSummary, fIdXorArr);
             return SendToBleConnector(binMsg);
         }
         protected virtual void HandleSetBindInfoV2Res(DevU8SeqS8RsltRes res)

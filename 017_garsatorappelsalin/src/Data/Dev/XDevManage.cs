@@ -111,18 +111,18 @@ namespace garsator.app.elsalin.Data.Dev
             List<XDev> delDevCol = new List<XDev>();
             foreach (var dev in devCol)
             {
-                var c1 = assCol.Where(ass =>
+                var ownerAss = assCol.Where(ass =>
                 {
                     return ass.DevGId.Equals(dev.GId, StringComparison.OrdinalIgnoreCase);
                 })
                     .Take(1);
-                var c2 = dsCol.Where(ds =>
+                var devShares = dsCol.Where(ds =>
                 {
                     return ds.DevGId.Equals(dev.GId, StringComparison.OrdinalIgnoreCase);
                 })
                     .Take(1);
-                if (false == c1.Any() 
-                    && false == c2.Any())
+                if (false == ownerAss.Any() 
+                    && false == devShares.Any())
                 {
                     delDevCol.Add(dev);
                 }
@@ -293,7 +293,7 @@ namespace garsator.app.elsalin.Data.Dev
 
                     foreach (var dev in eliminatedDevList)
                     {
-                        var dsEL = eliminatedUdList.Where(ass =>
+                        var ownerAss = eliminatedUdList.Where(ass =>
                         {
                             return ass.DevGId.Equals(dev.GId, StringComparison.OrdinalIgnoreCase);
                         })
@@ -302,7 +302,7 @@ namespace garsator.app.elsalin.Data.Dev
                         var sensLockCfg = DevSensLockCache.Get(DevSensLockCache.MakeKey(dev.GId));
                         // A device is marked shared when no owner association exists for it; one
                         // reached only through a share is therefore treated as shared.
-                        XDevBasic xdBasic = XDevFactory.CreateXDev(Logger, dev, !dsEL.Any(), sensLockCfg);
+                        XDevBasic xdBasic = XDevFactory.CreateXDev(Logger, dev, !ownerAss.Any(), sensLockCfg);
                         // GIds are matched case-insensitively elsewhere but the dictionary key is
                         // exact, so the first record for a key wins and later duplicates are
                         // ignored.
@@ -420,7 +420,7 @@ namespace garsator.app.elsalin.Data.Dev
                         RaiseDeviceDeletedEvent(dev.GId);
                     }
 
-                    var tmpList = AssCache.GetCol()
+                    var ownerAss = AssCache.GetCol()
                         .Where(ass =>
                         {
                             return ass.DevGId.Equals(dev.GId, StringComparison.OrdinalIgnoreCase);
@@ -430,7 +430,7 @@ namespace garsator.app.elsalin.Data.Dev
                     var sensLockCfg = DevSensLockCache.Get(DevSensLockCache.MakeKey(dev.GId));
                     // Shared status uses the association cache as it currently stands, so
                     // SaveBindDevRes stores the association before calling this.
-                    XDevBasic xdBasic = XDevFactory.CreateXDev(Logger, newDev, !tmpList.Any(), sensLockCfg);
+                    XDevBasic xdBasic = XDevFactory.CreateXDev(Logger, newDev, !ownerAss.Any(), sensLockCfg);
                     if (null != xdBasic)
                     {
                         DevInfoDic.Add(newDev.GId, xdBasic);

@@ -73,9 +73,9 @@ namespace garsator.shareclass
             var decoded = Convert.FromBase64String(body);
             for (int i = 0; i < decoded.Length; i++)
             {
-                var idx = (byte)(kArr[i % kArr.Count]);
+                var k = kArr[i % kArr.Count];
 
-                decoded[i] = Convert.ToByte(decoded[i] ^ idx);
+                decoded[i] = Convert.ToByte(decoded[i] ^ k);
             }
 
             return Encoding.UTF8.GetString(decoded);
@@ -134,9 +134,9 @@ namespace garsator.shareclass
             var encoded = System.Text.Encoding.UTF8.GetBytes(plainContent);
             for (int i=0;i< encoded.Length; i++)
             {
-                var idx = (byte)(kArr[i % kArr.Count]);
+                var k = kArr[i % kArr.Count];
 
-                encoded[i] = Convert.ToByte(encoded[i] ^ idx);
+                encoded[i] = Convert.ToByte(encoded[i] ^ k);
             }
 
             return Convert.ToBase64String(encoded);
