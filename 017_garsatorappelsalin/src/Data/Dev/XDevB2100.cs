@@ -606,8 +606,7 @@ namespace garsator.app.elsalin.Data.Dev
 
             // Matching requires the exact generated name: minimum and maximum length both equal
             // its length.
-            var f = new XDevBtNameFilter(Logger, new XDevBleNameComparision(devBleName, true, null, false, devBleName.Length, devBleName.Length, states));//暂时在iOS/android都用该规则
-            return f;
+            return new XDevBtNameFilter(Logger, new XDevBleNameComparision(devBleName, true, null, false, devBleName.Length, devBleName.Length, states));//暂时在iOS/android都用该规则
         }
         /// <summary>
         /// Login, the work-state tone-volume get and the characteristic get go out as one buffer in

@@ -64,7 +64,7 @@ namespace garsator.app.elsalin.Data.Dev
                 // ADC count scaled by 76 * 3000 / 1023 plus a 650 mV offset. For example, a raw
                 // value of 100 gives 100*76*3000/1023 = 22287, plus 650 = 22937 mV. The product
                 // stays within uint for any raw value up to 18837.
-                return ((uint)Convert.ToUInt32(dnmcV3.Value.InputVolRtAdVa)) * 76U * 3000 / 1023 + 650;
+                return Convert.ToUInt32(dnmcV3.Value.InputVolRtAdVa) * 76U * 3000 / 1023 + 650;
             }
         }
         //---------------------------------
@@ -79,7 +79,7 @@ namespace garsator.app.elsalin.Data.Dev
 
                 // Uses the same scaling as BatVoltageInMv, applied to the estimated EQ battery ADC
                 // value.
-                return ((uint)Convert.ToUInt32(dnmcV3.Value.InputBatEQEstAdVa)) * 76U * 3000 / 1023 + 650;
+                return Convert.ToUInt32(dnmcV3.Value.InputBatEQEstAdVa) * 76U * 3000 / 1023 + 650;
             }
         }
         //------------------------------
@@ -272,8 +272,7 @@ namespace garsator.app.elsalin.Data.Dev
             Array.Copy(batst_req, 0, reqpak, total, batst_req.Length);
             total += batst_req.Length;
 
-            var rslt = SendToBleConnector(reqpak);
-            return rslt;
+            return SendToBleConnector(reqpak);
         }
         //--------------------------------------------------
         protected override void HandleFastLoginRes(ns.protocol.xdev.common.res.DevU8SeqS8RsltRes res)

@@ -77,7 +77,7 @@ namespace garsator.app.elsalin.Data.Dev
                 }
                 // Uses the same scaling as BatVoltageInMv but with no 650 mV offset. For example,
                 // raw 100 gives 24516 mV.
-                return (uint)Convert.ToUInt32(DnmcV3.Value.AccVolRtAdVa) * 3300U * 76 / 1023;
+                return Convert.ToUInt32(DnmcV3.Value.AccVolRtAdVa) * 3300U * 76 / 1023;
             }
         }
 

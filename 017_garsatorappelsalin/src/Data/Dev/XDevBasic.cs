@@ -880,9 +880,7 @@ namespace garsator.app.elsalin.Data.Dev
         {
             var secureKey = GetEncryptLoginSecureKey();
 
-            var binMsg = DevLoginReq.ToBin(DevU8SeqUtil.Seq, secureKey);
-
-            return binMsg;
+            return DevLoginReq.ToBin(DevU8SeqUtil.Seq, secureKey);
         }
 
         /// <summary>
@@ -905,8 +903,7 @@ namespace garsator.app.elsalin.Data.Dev
         protected byte[] GenerateFastLoginBinReq()
         {
             var secureKey = GetEncryptFastLoginSecureKey();            
-            var binMsg = DevFastLoginReq.ToBin(DevU8SeqUtil.Seq, secureKey);
-            return binMsg;
+            return DevFastLoginReq.ToBin(DevU8SeqUtil.Seq, secureKey);
         }
 
         protected Error SendFastLoginReq()
@@ -935,8 +932,7 @@ namespace garsator.app.elsalin.Data.Dev
 
             Array.Copy(this.Dev.Ext.TokenArr.ToArray(), 0, srcKey, guidArr.Length, 8);
 
-            var encryptKey = DataContext.Instance.XDevTableMaskSvc.Mask(srcKey);
-            return encryptKey;
+            return DataContext.Instance.XDevTableMaskSvc.Mask(srcKey);
         }
 
         /// <summary>
@@ -956,9 +952,7 @@ namespace garsator.app.elsalin.Data.Dev
                 srcKey[i] = Convert.ToByte(guidArr[i] ^ this.Dev.Ext.TokenArr[i]);
             }
 
-            var encryptKey = DataContext.Instance.XDevTableMaskSvc.Mask(srcKey);
-
-            return encryptKey;
+            return DataContext.Instance.XDevTableMaskSvc.Mask(srcKey);
         }
         protected virtual void HandleNormalLoginRes(DevU8SeqS8RsltRes res)
         {
@@ -1658,7 +1652,7 @@ namespace garsator.app.elsalin.Data.Dev
         public Error SendGetMkeyCfgReq()
         {
             var binMsg = DevU8SeqReq.ToBin(
-                System.Convert.ToUInt16(ns.protocol.xdev.sabw.DevSaBwMsgId.GetMKeyCfgReq),
+                (UInt16)DevSaBwMsgId.GetMKeyCfgReq,
                 Seq);
             return SendToBleConnector(binMsg);
         }

@@ -146,7 +146,7 @@ namespace garsator.app.elsalin.Data.Dev.Control.Sens3
             DevSaBwSens3Cfg.DecomposeExitOksSndCnd(devCfg.Combine1,
                 ref exitOksSndTms);
 
-            Sens3Config cfg = new Sens3Config
+            return new Sens3Config
             {
                 // ----------------
                 WhlStill = Convert.ToByte(
@@ -177,8 +177,6 @@ namespace garsator.app.elsalin.Data.Dev.Control.Sens3
                 // -----------------
                 ExitOksSndCnt = exitOksSndTms,
             };
-
-            return cfg;
         }
 
         /// <summary>
