@@ -487,7 +487,6 @@ namespace garsator.app.elsalin.Process.Bind
                 NewDevIdArr = DevBscInfo.Value.Id;
             }
             Array.Copy(NewDevIdArr, 0, orgSecureKeyArr, 0, 16);
-            TimeHelper.GetNowTimeStampInMs();
             CreateTokenArr = new byte[8];
             using (var rng = RandomNumberGenerator.Create())
             {
