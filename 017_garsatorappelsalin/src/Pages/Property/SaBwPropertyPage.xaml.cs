@@ -263,16 +263,16 @@ namespace garsator.app.elsalin.Pages.Property
         {
             // Each request takes a fresh value from DevU8SeqUtil.Seq. All ten are packed into one
             // buffer so they go out in a single SendToBleConnector call.
-            var cmdArr1 = DevU8SeqReq.ToBin(2011, DevU8SeqUtil.Seq);
-            var cmdArr2 = DevU8SeqReq.ToBin(2023, DevU8SeqUtil.Seq);
-            var cmdArr3 = DevU8SeqReq.ToBin(2013, DevU8SeqUtil.Seq);
-            var cmdArr4 = DevU8SeqReq.ToBin(2051, DevU8SeqUtil.Seq);
-            var cmdArr5 = DevU8SeqReq.ToBin(2035, DevU8SeqUtil.Seq);
-            var cmdArr6 = DevU8SeqReq.ToBin(2019, DevU8SeqUtil.Seq);
-            var cmdArr7 = DevU8SeqReq.ToBin(2075, DevU8SeqUtil.Seq);
-            var cmdArr8 = DevU8SeqReq.ToBin(2079, DevU8SeqUtil.Seq);
-            var cmdArr9 = DevU8SeqReq.ToBin(2083, DevU8SeqUtil.Seq);
-            var cmdArr10 = DevU8SeqReq.ToBin(2087, DevU8SeqUtil.Seq);
+            var cmdArr1 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetVbrtInfoReq, DevU8SeqUtil.Seq);
+            var cmdArr2 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetWhlMvInfoReq, DevU8SeqUtil.Seq);
+            var cmdArr3 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetSifInfoReq, DevU8SeqUtil.Seq);
+            var cmdArr4 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetWorkStateVolReq, DevU8SeqUtil.Seq);
+            var cmdArr5 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetOwnerInfoReq, DevU8SeqUtil.Seq);
+            var cmdArr6 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetLockEmotorCdnReq, DevU8SeqUtil.Seq);
+            var cmdArr7 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetMKeyCfgReq, DevU8SeqUtil.Seq);
+            var cmdArr8 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetOSKCfgReq, DevU8SeqUtil.Seq);
+            var cmdArr9 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetNfcCfgReq, DevU8SeqUtil.Seq);
+            var cmdArr10 = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetAutoLockCfgReq, DevU8SeqUtil.Seq);
             // The buffer length is the sum of the ten parts, so adding or removing a request means
             // changing both this sum and the copy chain below.
             byte[] cmdArr = new byte[cmdArr1.Length + cmdArr2.Length + cmdArr3.Length + cmdArr4.Length + cmdArr5.Length
