@@ -6,6 +6,7 @@ using ns.tellania.cmn.error;
 using ns.tellania.xdevdata.req.wave;
 using ns.tellania.xdevdata.wave;
 using ns.lib.common;
+using ns.garsator.global.def;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -394,7 +395,7 @@ namespace garsator.app.elsalin.Pages.Property
                 var fmSystemDebug = FindByName("fmSystemDebug") as Frame;
                 // Model 1 uses square waves, and every other model uses raw waves.
                 // onSlSystemDebugTapped must branch on the same test to read the list filled here.
-                if (1 == DevVm.DevInfo.Model)
+                if (XDevAppModelDef.S1100 == DevVm.DevInfo.Model)
                 {
                     // The flag covers only the awaited call. If the call throws, the flag stays
                     // true and later owner-info events are ignored.
@@ -444,7 +445,7 @@ namespace garsator.app.elsalin.Pages.Property
             // Mirrors the model test in HandleOwnerInfoUpdateEvent. The list is assumed to be
             // loaded because the debug frame only becomes visible after a non-empty list is
             // stored.
-            if (1 != DevVm.DevInfo.Model)
+            if (XDevAppModelDef.S1100 != DevVm.DevInfo.Model)
             {
                 var actRawWavesList = CustomerActRawWaveList!;
                 Navigation.PushModalAsync(new CustomerWavePage(DevVm, actRawWavesList));

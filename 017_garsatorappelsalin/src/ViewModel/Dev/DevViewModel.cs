@@ -11,6 +11,7 @@ using ns.protocol.xdev;
 using ns.protocol.xdev.sabw.sif;
 using ns.protocol.xdev.sabw.vbrt;
 using ns.protocol.xdev.common.res;
+using ns.garsator.global.def;
 
 namespace garsator.app.elsalin.ViewModel.Dev
 {
@@ -554,7 +555,7 @@ namespace garsator.app.elsalin.ViewModel.Dev
         /// <summary>
         /// Only model 1 reports music connect.
         /// </summary>
-        public virtual bool SupportMusicConnect => 1 == DevInfo.Model;
+        public virtual bool SupportMusicConnect => XDevAppModelDef.S1100 == DevInfo.Model;
 
         public virtual bool SupportOpenSaddleLock => false;
 

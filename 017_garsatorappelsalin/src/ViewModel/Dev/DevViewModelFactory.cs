@@ -6,7 +6,7 @@ namespace garsator.app.elsalin.ViewModel.Dev
         {
             // Model 11 is checked before any type test. The `as` cast hands the constructor null
             // when the object is not an XDevB3101.
-            if(11 == xd.Model)
+            if(ns.garsator.global.def.XDevAppModelDef.S3661 == xd.Model)
             {
                 return new B3101ViewModel(xd as Data.Dev.XDevB3101);
             }

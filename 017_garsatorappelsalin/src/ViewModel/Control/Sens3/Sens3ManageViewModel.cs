@@ -18,6 +18,7 @@ using nc=ns.tellania;
 using nd=ns.tellania.xdevdata;
 using np=ns.protocol;
 using ns.tellania.xdevdata.dev.control;
+using ns.garsator.global.def;
 
 using garsator.app.elsalin.ViewModel.Dev;
 using garsator.app.elsalin.Data.Dev.Bt;
@@ -159,7 +160,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
         protected void GenerateSensOpenDesc3()
         {
             //10或9:软硬件2A0
-            if(10 == DevVm.DevInfo.Model ||9 == DevVm.DevInfo.Model)
+            if(XDevAppModelDef.B3100 == DevVm.DevInfo.Model ||XDevAppModelDef.B3200 == DevVm.DevInfo.Model)
             {
                 if(DisarmNoSense)
                 {
