@@ -173,7 +173,7 @@ namespace garsator.app.elsalin.Pages.AddDev
                         this.BindProcess.Dispose();
                         this.BindProcess = null;
                         // This error number is the only one that offers the app update download.
-                        if (-44156 == e?.Error?.No)
+                        if ((int)Err.ELSALIN_NONSUPPORT_DEVICE == e?.Error?.No)
                         {
                             UiUtil.Confirm("当前App版本不支持该设备类型，可以尝试下载更新版本App", "去下载", "取消",
                                 (useIt) => {

@@ -42,7 +42,7 @@ namespace garsator.app.elsalin.Pages.Login
 
             // -31192 is the unregistered-number case, handled before the general failure branch so
             // it gets the leave-this-page prompt instead of the server text.
-            if (-31192==err.No)
+            if ((int)XRespErr.USERAPI_SERVER_NO_NOT_EXISTS==err.No)
             {
                 var cc = new ConfirmConfig();
                 cc.SetMessage("手机号码未注册，请前往注册界面注册用户。");
@@ -97,7 +97,7 @@ namespace garsator.app.elsalin.Pages.Login
             UiUtil.HideLoading();
 
             // Same unregistered-number handling as for the code request.
-            if (-31192 == err.No)
+            if ((int)XRespErr.USERAPI_SERVER_NO_NOT_EXISTS == err.No)
             {
                 var cc = new ConfirmConfig();
                 cc.SetMessage("手机号码未注册，请前往注册界面注册用户。");

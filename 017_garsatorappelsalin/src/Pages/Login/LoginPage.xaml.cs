@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using ns.tellania.cmn.error;
 using ns.lib.common;
+using ns.tellania.usermng;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using garsator.app.elsalin.IService;
@@ -90,7 +91,7 @@ namespace garsator.app.elsalin.Pages.Login
 
             // For an unregistered number, confirming the dialog closes this login page instead of
             // leaving the user on it.
-            if(-31183 == error.No)
+            if((int)UserMngSvrErrCode.NoLinkInfoNotExist == error.No)
             {
                 ConfirmConfig msgCfg = new ConfirmConfig();
 
@@ -109,7 +110,7 @@ namespace garsator.app.elsalin.Pages.Login
                 UserDialogs.Instance.Confirm(msgCfg);
 
             }
-            else if(-31184 == error.No)
+            else if((int)UserMngSvrErrCode.UserInfoNotExist == error.No)
             {
                 ConfirmConfig msgCfg = new ConfirmConfig();
 
@@ -123,7 +124,7 @@ namespace garsator.app.elsalin.Pages.Login
 
                 UserDialogs.Instance.Confirm(msgCfg);
             }
-            else if (-31191 == error.No)
+            else if ((int)UserMngSvrErrCode.PasswordNotMatch == error.No)
             {
                 ConfirmConfig msgCfg = new ConfirmConfig();
 
@@ -153,7 +154,7 @@ namespace garsator.app.elsalin.Pages.Login
                 Error syncDevError = await DataContext.Instance.SyncDevData();
                 UiUtil.HideLoading();
 
-                if (-31192 == syncDevError.No)
+                if ((int)XRespErr.USERAPI_SERVER_NO_NOT_EXISTS == syncDevError.No)
                 {
                     ConfirmConfig msgCfg = new ConfirmConfig();
                     msgCfg.SetMessage($"未获取到用户缓存信息，请重新登录。");

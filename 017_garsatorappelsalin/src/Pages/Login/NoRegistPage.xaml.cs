@@ -4,6 +4,7 @@ using Acr.UserDialogs;
 
 using ns.tellania.cmn;
 using ns.tellania.cmn.error;
+using ns.tellania.usermng;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -50,7 +51,7 @@ namespace garsator.app.elsalin.Pages.Login
 
             // This code is tested before IsSuccess so that it gets its own dialog offering a
             // return to login, not the generic error dialog.
-            if (-31193 == error.No)
+            if ((int)UserMngSvrErrCode.NoAlreadyUsed == error.No)
             {
                 var confCfg = new ConfirmConfig();
                 confCfg.SetMessage("号码已注册，请直接登录，忘记密码请使用密码找回功能。");
@@ -102,7 +103,7 @@ namespace garsator.app.elsalin.Pages.Login
             UiUtil.HideLoading();
 
             // Same handling as for the SMS code request; only the OK text differs.
-            if (-31193 == error.No)
+            if ((int)UserMngSvrErrCode.NoAlreadyUsed == error.No)
             {
                 var confCfg = new ConfirmConfig();
                 confCfg.SetMessage("号码已注册，请直接登录，忘记密码请使用密码找回功能。");

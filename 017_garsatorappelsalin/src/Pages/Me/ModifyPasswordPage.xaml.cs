@@ -5,6 +5,7 @@ using garsator.app.elsalin.Util;
 
 using garsator.app.elsalin.ViewModel.ModifyPassword;
 using garsator.app.elsalin.Data;
+using ns.tellania.usermng;
  
 
 
@@ -63,7 +64,7 @@ namespace garsator.app.elsalin.Pages.Me
 
             if (!error.IsSuccess())
             {
-                if(-31191 == error.No)
+                if((int)UserMngSvrErrCode.PasswordNotMatch == error.No)
                     UiUtil.Toast("密码错误");
                 else
                     UiUtil.Toast($"修改密码失败，错误码：{error.No}");

@@ -16,6 +16,7 @@ using garsator.app.elsalin.Util;
 using Xamarin.Forms;
 using ns.tellania.cmn.actionResult;
 using ns.tellania.thirdsms.res;
+using ns.tellania.usermng;
 using ns.proxy.userapi.http;
 using ns.garsator.encrypt;
 
@@ -120,7 +121,7 @@ namespace garsator.app.elsalin.ViewModel.Regist
                 string errDesc = null;
                 if (!CanReqSmsVerifyCode(ref errDesc))
                 {
-                    err.No = -998;
+                    err.No = (int)XRespErr.INNER_ILLEGAL_PARAM;
                     err.Desc = errDesc;
                     Logger.Error(string.Format("can not request sms verify code, some param ilegal"));
 
@@ -144,7 +145,7 @@ namespace garsator.app.elsalin.ViewModel.Regist
                 }
                 if(isUsed.M>0)
                 {
-                    err.No = -31193;
+                    err.No = (int)UserMngSvrErrCode.NoAlreadyUsed;
                     err.Desc = string.Format("此号码已经注册，可以直接登录");
                     Logger.Error(string.Format("no {0} has registed", fullNo));
 
@@ -208,7 +209,7 @@ namespace garsator.app.elsalin.ViewModel.Regist
             }
             catch (Exception)
             {
-                err.No = -999;
+                err.No = (int)XRespErr.INNER_EXCEPTION;
                 err.Desc = string.Format(@"发生异常，请输入正确信息，稍后重试");
 
                 return err;
@@ -257,7 +258,7 @@ namespace garsator.app.elsalin.ViewModel.Regist
             string errDesc = null;
             if (!CanRegist(ref errDesc))
             {
-                err.No = -998;
+                err.No = (int)XRespErr.INNER_ILLEGAL_PARAM;
                 err.Desc = errDesc;
 
                 return err;
@@ -292,7 +293,7 @@ namespace garsator.app.elsalin.ViewModel.Regist
                 return err;
             }
             catch (Exception ex) {
-                err.No = -999;
+                err.No = (int)XRespErr.INNER_EXCEPTION;
                 Logger.Error(ex);
 
                 return err;
