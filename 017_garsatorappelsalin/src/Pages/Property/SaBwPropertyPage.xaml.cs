@@ -208,7 +208,7 @@ namespace garsator.app.elsalin.Pages.Property
                     // Only CurrCdn 2 shows as locked; any other value shows as unlocked. Setting
                     // IsToggled here also raises onLockEmotorSwToggled, which sends nothing when
                     // the switch matches the device's condition.
-                    if (2 == DevVm.DevInfo.DevLockEmotorCdnInfo.Value.CurrCdn)
+                    if ((byte)DevLockEmotorCdnDef.VbrtAlmOrWhlMove == DevVm.DevInfo.DevLockEmotorCdnInfo.Value.CurrCdn)
                     {
                         swLockEmotor.IsEnabled = true;
                         swLockEmotor.IsToggled = true;
@@ -228,7 +228,7 @@ namespace garsator.app.elsalin.Pages.Property
             // The switch set from the device's reply, or put back below, already shows the
             // device's condition: nothing is sent back.
             var cdn = DevVm.DevInfo.DevLockEmotorCdnInfo;
-            if (cdn.HasValue && (2 == cdn.Value.CurrCdn) == e.Value)
+            if (cdn.HasValue && ((byte)DevLockEmotorCdnDef.VbrtAlmOrWhlMove == cdn.Value.CurrCdn) == e.Value)
             {
                 return;
             }
@@ -244,7 +244,7 @@ namespace garsator.app.elsalin.Pages.Property
             // Toggling on sends condition 2 and toggling off sends 1, the same value that
             // HandleLockEmotorCdnInfoUpdateEvent reads back as "on", so the two mappings must stay
             // in step.
-            var rslt = DevVm.DevInfo.SendSetLockEmotorCdnReq((e.Value ? (byte)2 : (byte)1));
+            var rslt = DevVm.DevInfo.SendSetLockEmotorCdnReq((e.Value ? (byte)DevLockEmotorCdnDef.VbrtAlmOrWhlMove : (byte)DevLockEmotorCdnDef.Forbiden));
             if (!rslt.IsSuccess())
             {
                 UiUtil.Toast(string.Format("发送消息失败:{0}", rslt.No));

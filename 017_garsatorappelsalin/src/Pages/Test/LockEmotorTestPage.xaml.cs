@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ns.protocol.xdev.sabw.emotor;
 
 using garsator.app.elsalin.ViewModel.Dev;
 
@@ -28,12 +29,12 @@ namespace garsator.app.elsalin.Pages.Test
 		protected void onBtnEnableLockEmotorClicked(object sender, EventArgs e)
 		{
 			// Sending 2 enables the motor lock; the disable handler sends 1.
-			DevVm.DevInfo.SendSetLockEmotorCdnReq(2);
+			DevVm.DevInfo.SendSetLockEmotorCdnReq((byte)DevLockEmotorCdnDef.VbrtAlmOrWhlMove);
 		}
 
 		protected void onBtnDisableLockEmotorClicked(object sender, EventArgs e)
 		{
-			DevVm.DevInfo.SendSetLockEmotorCdnReq(1);
+			DevVm.DevInfo.SendSetLockEmotorCdnReq((byte)DevLockEmotorCdnDef.Forbiden);
 		}
 
 		protected void onBtnBackClicked(object sender, EventArgs e)

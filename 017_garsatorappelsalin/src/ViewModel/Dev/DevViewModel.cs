@@ -8,6 +8,7 @@ using System.ComponentModel;
 using ns.tellania.cmn.error;
 using garsator.app.elsalin.Data.Args;
 using ns.protocol.xdev;
+using ns.protocol.xdev.sabw;
 using ns.protocol.xdev.sabw.sif;
 using ns.protocol.xdev.sabw.vbrt;
 using ns.protocol.xdev.common.res;
@@ -88,14 +89,14 @@ namespace garsator.app.elsalin.ViewModel.Dev
         /// through UpdateWorkStateDesc.
         /// </summary>
         protected Dictionary<byte, String> WorkStateDescDic = new Dictionary<byte, string> {
-            {(byte)1, "锁车(布防)"},
-            {(byte)2, "解锁(撤防)"},
-            {(byte)3, "启动"},
-            {(byte)4, XResource.CallMode},
-            {(byte)5, XResource.LearnKeyMode},
-            {(byte)8, "待启动" },
-            {(byte)7, XResource.BindMode},
-            {(byte)9, XResource.MKTofMode}
+            {(byte)DevSaBwWorkState.Arm, "锁车(布防)"},
+            {(byte)DevSaBwWorkState.Disarm, "解锁(撤防)"},
+            {(byte)DevSaBwWorkState.OKS, "启动"},
+            {(byte)DevSaBwWorkState.Call, XResource.CallMode},
+            {(byte)DevSaBwWorkState.Learn, XResource.LearnKeyMode},
+            {(byte)DevSaBwWorkState.SensWaitOks, "待启动" },
+            {(byte)DevSaBwWorkState.Bind, XResource.BindMode},
+            {(byte)DevSaBwWorkState.MKTof, XResource.MKTofMode}
         };
 
         public void UpdateStaticInfo(object sender, XDevStaticInfoEventArgs e)

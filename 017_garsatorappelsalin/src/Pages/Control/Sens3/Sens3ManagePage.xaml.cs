@@ -340,7 +340,7 @@ namespace garsator.app.elsalin.Pages.Control.Sens3
             }
             // WhlStill and NotChkVbrt are derived only from CloseAct, so any values the view model
             // put in them are overwritten here.
-            if (0x02 == cfg.CloseAct)
+            if ((byte)DevSaBwSens3CloseAct.OksOSKFire == cfg.CloseAct)
             {
                 cfg.WhlStill = 0;
                 cfg.NotChkVbrt = 1;

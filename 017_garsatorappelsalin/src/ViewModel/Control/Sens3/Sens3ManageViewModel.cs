@@ -19,6 +19,7 @@ using nd=ns.tellania.xdevdata;
 using np=ns.protocol;
 using ns.tellania.xdevdata.dev.control;
 using ns.garsator.global.def;
+using ns.protocol.xdev.sabw.sens3;
 
 using garsator.app.elsalin.ViewModel.Dev;
 using garsator.app.elsalin.Data.Dev.Bt;
@@ -223,9 +224,9 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
         /// </summary>
         public static IList<Sens3ActNameDesc> CloseActDescList = new List<Sens3ActNameDesc>()
         {
-            new Sens3ActNameDesc(0, "启动车辆", "靠近车辆时，车辆直接启动(仪表点亮)，可直接骑走；"),
-            new Sens3ActNameDesc(1, "移动点火", "靠近车辆时，车辆解除设防，拍打或推动车辆，车子才会启动；适合车主经常将车子停在店门口且人在车子附近的场景；"),
-            new Sens3ActNameDesc(2, "按钮启动", "靠近车辆时，车辆解除设防，短按一键启动按钮(0.5秒以上)启动车辆，在启动状态短按按钮下电；"),
+            new Sens3ActNameDesc((byte)DevSaBwSens3CloseAct.OksFire, "启动车辆", "靠近车辆时，车辆直接启动(仪表点亮)，可直接骑走；"),
+            new Sens3ActNameDesc((byte)DevSaBwSens3CloseAct.OksMvFire, "移动点火", "靠近车辆时，车辆解除设防，拍打或推动车辆，车子才会启动；适合车主经常将车子停在店门口且人在车子附近的场景；"),
+            new Sens3ActNameDesc((byte)DevSaBwSens3CloseAct.OksOSKFire, "按钮启动", "靠近车辆时，车辆解除设防，短按一键启动按钮(0.5秒以上)启动车辆，在启动状态短按按钮下电；"),
         };
         /// <summary>
         /// Copies the selected item's Act into CloseAct. If several items are selected the last one
@@ -267,7 +268,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                 _closeAct = value;
                 RaisePropertyChanged("CloseAct");
                 
-                if(2 == _closeAct)
+                if((byte)DevSaBwSens3CloseAct.OksOSKFire == _closeAct)
                 {
                     ShowOSKPart = true;
                     ShowSensPart = false;
@@ -385,8 +386,8 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
         /// </summary>
         public static IList<Sens3ActNameDesc> AwayActDescList = new List<Sens3ActNameDesc>()
         {
-            new Sens3ActNameDesc(0, "进入锁车模式", "锁车模式下车辆熄火并开启防盗，检测到车轮转动或车辆异动会发出报警音并锁电机；"),
-            new Sens3ActNameDesc(1, "进入解锁模式", "解锁模式下车辆熄火，注意该模式不会开启防盗；"),
+            new Sens3ActNameDesc((byte)DevSaBwSens3AwayAct.Arm, "进入锁车模式", "锁车模式下车辆熄火并开启防盗，检测到车轮转动或车辆异动会发出报警音并锁电机；"),
+            new Sens3ActNameDesc((byte)DevSaBwSens3AwayAct.Disarm, "进入解锁模式", "解锁模式下车辆熄火，注意该模式不会开启防盗；"),
         };
         public void HandleAwayActSelectionChanged()
         {
@@ -457,7 +458,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
             foreach (byte act in orgActList)
             {
                 //1==act && disarmNoSens时无法解锁布防
-                if(1 == act && disarmNoSens)
+                if((byte)DevSaBwSens3AwayAct.Disarm == act && disarmNoSens)
                 {
                     //Nothing 
                 }
@@ -957,7 +958,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
             
             // StopAvgRssi is the start threshold minus StartStopHys: -65 with a hysteresis of 5
             // gives -70. Convert.ToSByte throws OverflowException below -128.
-            if(2 == CloseAct)
+            if((byte)DevSaBwSens3CloseAct.OksOSKFire == CloseAct)
             {
                return new nd.dev.control.Sens3Config()
                 {
