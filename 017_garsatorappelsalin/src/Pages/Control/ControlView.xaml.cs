@@ -65,8 +65,8 @@ namespace garsator.app.elsalin.Pages.Control
                     Task.Delay(3000).Wait();
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        bool pa = await PermissionAndStatusCheck.CheckBeforeStartBleConnector();
-                        if (pa == false)
+                        bool granted = await PermissionAndStatusCheck.CheckBeforeStartBleConnector();
+                        if (granted == false)
                         {
                             UiUtil.Toast("未授予运行所需的全部权限");
                         }

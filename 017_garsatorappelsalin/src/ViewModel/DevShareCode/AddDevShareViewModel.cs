@@ -70,7 +70,7 @@ namespace garsator.app.elsalin.ViewModel.DevShareCode
                 end = end.AddHours(EndTime.Hours);
                 end = end.AddMinutes(EndTime.Minutes);
                 var endS = TimeHelper.GetTimeStamp(end) * 1000;
-                var sender = new ns.tellania.xdevdata.req.devshare.AddDevShareInfo
+                var shareInfo = new ns.tellania.xdevdata.req.devshare.AddDevShareInfo
                 {
                     DevGId = DevVm.GId,
                     Name = Name,
@@ -80,7 +80,7 @@ namespace garsator.app.elsalin.ViewModel.DevShareCode
                     End = endS,
                     Rights = new List<String>()
                 };
-                var req = new ns.tellania.xdevdata.req.devshare.AddDevShareReq(xuserGid, sender);
+                var req = new ns.tellania.xdevdata.req.devshare.AddDevShareReq(xuserGid, shareInfo);
 
                 var r = await DataContext.Instance.NetHostSite.XDevDataSvc.AddDevShareAsync(req);
                 // The server code is copied into the result whether it signals success or failure.

@@ -258,17 +258,17 @@ namespace garsator.app.elsalin.ViewModel.GetBackPwd
 
                 ns.proxy.userapi.http.UserApiSvrProxy proxy = DataContext.Instance.NetHostSite.UserApiSvrProxy;
 
-                XActionResult<int> checkNock = await proxy.IsPhoneNoUsedAsync(fullNo);
-                if (checkNock.C < 0)
+                XActionResult<int> isUsed = await proxy.IsPhoneNoUsedAsync(fullNo);
+                if (isUsed.C < 0)
                 {
-                    err.No = checkNock.C;
+                    err.No = isUsed.C;
 
-                    this.Logger.Error(String.Format("check no {0} existance failed {1}", fullNo, checkNock.C));
+                    this.Logger.Error(String.Format("check no {0} existance failed {1}", fullNo, isUsed.C));
 
-                    err.Desc = String.Format("检查号码失败 请保持网络畅通，稍后重试，错误码:{0}", checkNock.C);
+                    err.Desc = String.Format("检查号码失败 请保持网络畅通，稍后重试，错误码:{0}", isUsed.C);
                     return err;
                 }
-                else if (checkNock.M == 0)
+                else if (isUsed.M == 0)
                 {
                     // 未注册
                     err.No = (int)XRespErr.USERAPI_SERVER_NO_NOT_EXISTS;

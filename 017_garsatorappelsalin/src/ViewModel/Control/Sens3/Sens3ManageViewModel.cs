@@ -951,10 +951,10 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
             byte vbrtSensLvl = System.Convert.ToByte(System.Math.Floor(VbrtSensLvlPercent * 1000));
             byte whlMvSensLvl = System.Convert.ToByte(System.Math.Floor(WhlMvSensLvlPercent * 1000));
 
-            byte action_disarmOKS = System.Convert.ToByte(DisarmNoSense ? 1 : 0);
+            byte disarmNoSense = System.Convert.ToByte(DisarmNoSense ? 1 : 0);
             // For example, 0.065 gives 65, sent as -65.
             sbyte rss = System.Convert.ToSByte(0 - System.Convert.ToByte(System.Math.Floor(RssiPercent * 1000)));
-            byte sens2ExitOksSndTms = System.Convert.ToByte(System.Math.Floor(Sens3ExitOksSndTmsPer * 1000));
+            byte exitOksSndCnt = System.Convert.ToByte(System.Math.Floor(Sens3ExitOksSndTmsPer * 1000));
             
             // StopAvgRssi is the start threshold minus StartStopHys: -65 with a hysteresis of 5
             // gives -70. Convert.ToSByte throws OverflowException below -128.
@@ -964,7 +964,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                 {
                     WhlStill = 0,
                     NotChkVbrt = (byte)1,
-                    DisarmNoSense = (byte)action_disarmOKS,
+                    DisarmNoSense = (byte)disarmNoSense,
                     CloseAct = CloseAct,
                     VbrtSensLvl = (byte)vbrtSensLvl,
                     WhlMvSensLvl = (byte)whlMvSensLvl,
@@ -976,7 +976,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                     StopAvgWndMs = Sens3Mod.StopAvgWndMsItem.Default,
                     StopTailWndMs = Sens3Mod.StopTailWndMsItem.Default,
                     AwayAct = AwayAct,
-                    ExitOksSndCnt = sens2ExitOksSndTms
+                    ExitOksSndCnt = exitOksSndCnt
                 };
             }
             else
@@ -985,7 +985,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                 {
                     WhlStill = 1,
                     NotChkVbrt = (byte)0,
-                    DisarmNoSense = (byte)action_disarmOKS,
+                    DisarmNoSense = (byte)disarmNoSense,
                     CloseAct = CloseAct,
                     VbrtSensLvl = (byte)vbrtSensLvl,
                     WhlMvSensLvl = (byte)whlMvSensLvl,
@@ -997,7 +997,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                     StopAvgWndMs = Sens3Mod.StopAvgWndMsItem.Default,
                     StopTailWndMs = Sens3Mod.StopTailWndMsItem.Default,
                     AwayAct = AwayAct,
-                    ExitOksSndCnt = sens2ExitOksSndTms
+                    ExitOksSndCnt = exitOksSndCnt
                 };
             }
         }
