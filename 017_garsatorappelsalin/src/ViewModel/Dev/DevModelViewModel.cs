@@ -58,8 +58,6 @@ namespace garsator.app.elsalin.ViewModel.Dev
         {
             Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
             {
-                DevSaBwDnmc_V2? dev = e.Data;
-
                 byte curState = e.Data.HasValue ? e.Data.Value.WorkState : (byte)0;
 
                 UpdateWorkStateDesc(curState);
@@ -180,8 +178,6 @@ namespace garsator.app.elsalin.ViewModel.Dev
         {
             Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
             {
-                DevSaBwDnmc_V3? dev = e.Data;
-
                 byte curState = e.Data.HasValue ? e.Data.Value.WorkState : (byte)0;
 
                 UpdateWorkStateDesc(curState);

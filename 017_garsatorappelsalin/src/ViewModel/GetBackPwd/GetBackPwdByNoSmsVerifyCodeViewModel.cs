@@ -254,8 +254,6 @@ namespace garsator.app.elsalin.ViewModel.GetBackPwd
                 string orgNo = this.No;
                 string fullNo = DataContext.Instance.GetFullPhoneNo(null, this.No);
 
-                string pwd = this.Pwd;
-
                 ns.proxy.userapi.http.UserApiSvrProxy proxy = DataContext.Instance.NetHostSite.UserApiSvrProxy;
 
                 XActionResult<int> isUsed = await proxy.IsPhoneNoUsedAsync(fullNo);
