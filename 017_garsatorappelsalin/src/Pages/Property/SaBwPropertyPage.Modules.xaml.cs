@@ -290,7 +290,7 @@ namespace garsator.app.elsalin.Pages.Property
             // volume 80.
             var lvl = Convert.ToByte(Math.Floor(sldOverspdVol!.Value * 1000));
             lbOverspdVol!.Text = $"{lvl}";
-            DevVm.DevInfo.SendSetOverSpdVolReq(Convert.ToByte(lvl));
+            DevVm.DevInfo.SendSetOverSpdVolReq(lvl);
         }
 
 

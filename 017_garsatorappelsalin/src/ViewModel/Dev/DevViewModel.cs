@@ -329,8 +329,7 @@ namespace garsator.app.elsalin.ViewModel.Dev
             var minAmount = leftSec2 / 60;
             var secAmount = leftSec2 % 60;
             var ussAmount = us / 1000;
-            var s = $"{dayAmount} {hourAmount}:{minAmount}:{secAmount}.{ussAmount}";
-            return s;
+            return $"{dayAmount} {hourAmount}:{minAmount}:{secAmount}.{ussAmount}";
         }
 
         private String _bootTimeDesc { get; set; } = "";

@@ -78,11 +78,11 @@ namespace garsator.app.elsalin.ViewModel.DevMng
         protected void HandleDeviceDeletedEvent(object sender, string devGId)
         {
             devGId = devGId ?? "";
-            var list = DevItemVmList.Where(vm => devGId.Equals(vm.GId, System.StringComparison.OrdinalIgnoreCase));
-            var listList = list.Take(1);
-            if (listList.Any())
+            var list = DevItemVmList.Where(vm => devGId.Equals(vm.GId, System.StringComparison.OrdinalIgnoreCase))
+                .Take(1);
+            if (list.Any())
             {
-                DevViewModel target = listList.First();
+                DevViewModel target = list.First();
                 DevItemVmList.Remove(target);
                 if (target.Selected)
                 {

@@ -963,11 +963,11 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                return new nd.dev.control.Sens3Config()
                 {
                     WhlStill = 0,
-                    NotChkVbrt = (byte)1,
-                    DisarmNoSense = (byte)disarmNoSense,
+                    NotChkVbrt = 1,
+                    DisarmNoSense = disarmNoSense,
                     CloseAct = CloseAct,
-                    VbrtSensLvl = (byte)vbrtSensLvl,
-                    WhlMvSensLvl = (byte)whlMvSensLvl,
+                    VbrtSensLvl = vbrtSensLvl,
+                    WhlMvSensLvl = whlMvSensLvl,
                     CheckStopTmoSec = Sens3Mod.CheckStopTmoSecItem.Default,
                     StartAvgRssi = rss,
                     StartAvgWndMs = Sens3Mod.StartAvgWndMsItem.Default,
@@ -984,11 +984,11 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                 return new nd.dev.control.Sens3Config()
                 {
                     WhlStill = 1,
-                    NotChkVbrt = (byte)0,
-                    DisarmNoSense = (byte)disarmNoSense,
+                    NotChkVbrt = 0,
+                    DisarmNoSense = disarmNoSense,
                     CloseAct = CloseAct,
-                    VbrtSensLvl = (byte)vbrtSensLvl,
-                    WhlMvSensLvl = (byte)whlMvSensLvl,
+                    VbrtSensLvl = vbrtSensLvl,
+                    WhlMvSensLvl = whlMvSensLvl,
                     CheckStopTmoSec = Sens3Mod.CheckStopTmoSecItem.Default,
                     StartAvgRssi = rss,
                     StartAvgWndMs = Sens3Mod.StartAvgWndMsItem.Default,

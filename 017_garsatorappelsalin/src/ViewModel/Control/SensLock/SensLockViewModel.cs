@@ -94,8 +94,7 @@ namespace garsator.app.elsalin.ViewModel.Control.SensLock
             get => _autoChkStopSec;
             set
             {
-                byte v = value;
-                this._autoChkStopSec = v;
+                this._autoChkStopSec = value;
                 this.RaisePropertyChanged("AutoChkStopSec");
                 ChkStopTmoSecDesc = $"{_autoChkStopSec}{XResource.Second}";
             }
@@ -257,20 +256,18 @@ namespace garsator.app.elsalin.ViewModel.Control.SensLock
         /// </summary>
         public DevCtrlSensLockCfg GetConfig()
         {
-            var cfg = new DevCtrlSensLockCfg()
+            return new DevCtrlSensLockCfg()
             {
                 AutoLock = (byte)(AutoLock? 1: 0),
                 VbrtInact = (byte)(VbrtInact?1:0),
-                VbrtSamPeroidMs = (ushort)900,
-                VbrtSensLvl = (byte) 1,
+                VbrtSamPeroidMs = 900,
+                VbrtSensLvl = 1,
                 WhlStill = (byte)(WhlStill?1:0),
-                WhlMvSensLvl = (byte)2,
+                WhlMvSensLvl = 2,
                 CheckStopTmoSec = Convert.ToByte(StopTmoPercent * 100),
-                BleDisAlarmIntMs = (ushort)3000,
+                BleDisAlarmIntMs = 3000,
                 RssiTh = RssiTh
             };
-            
-            return cfg;
         }
 
         
