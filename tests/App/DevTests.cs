@@ -2,6 +2,7 @@ using System;
 using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Data.Dev;
 using garsator.app.elsalin.Data.Dev.Control.Sens3;
+using ns.garsator.global.def;
 using ns.lib.common;
 using ns.tellania.xdevdata.dev;
 using ns.tellania.xdevdata.dev.control;
@@ -23,21 +24,21 @@ namespace elsalin.Tests.App
         [Fact]
         public void FactoryPicksTheClassOfEachModel()
         {
-            Assert.IsType<XDevS1100>(Create(1));
-            Assert.IsType<XDevB1100>(Create(2));
-            Assert.IsType<XDevB2100>(Create(6));
-            Assert.IsType<XDevB2110>(Create(7));
-            Assert.IsType<XDevB2220>(Create(8));
-            Assert.IsType<XDevB3200>(Create(9));
-            Assert.IsType<XDevB3100>(Create(10));
-            Assert.IsType<XDevB3101>(Create(11));
+            Assert.IsType<XDevS1100>(Create(XDevAppModelDef.S1100));
+            Assert.IsType<XDevB1100>(Create(XDevAppModelDef.B1100));
+            Assert.IsType<XDevB2100>(Create(XDevAppModelDef.B2100));
+            Assert.IsType<XDevB2110>(Create(XDevAppModelDef.B2110));
+            Assert.IsType<XDevB2220>(Create(XDevAppModelDef.B2220));
+            Assert.IsType<XDevB3200>(Create(XDevAppModelDef.B3200));
+            Assert.IsType<XDevB3100>(Create(XDevAppModelDef.B3100));
+            Assert.IsType<XDevB3101>(Create(XDevAppModelDef.S3661));
             Assert.Null(Create(3));
         }
 
         [Fact]
         public void Sens3ConfigConvertsBothWaysAndAdjusts()
         {
-            ISens3Module mod = (ISens3Module)Create(6);
+            ISens3Module mod = (ISens3Module)Create(XDevAppModelDef.B2100);
             var cfg = new Sens3Config
             {
                 WhlStill = 1, CloseAct = mod.DefaultCloseAct, AwayAct = mod.DefaultAwayAct, VbrtSensLvl = 2, WhlMvSensLvl = 4,

@@ -11,6 +11,7 @@ using garsator.xdev.bt.Filter.Basic.Name;
 using garsator.xdev.bt.Filter.Comparison.AdvRec;
 using garsator.xdev.bt.Filter.Comparison.Name;
 using ns.garsator.encrypt;
+using ns.garsator.global.def;
 using ns.lib.common;
 using ns.protocol.xdev;
 using ns.protocol.xdev.common.req;
@@ -90,7 +91,7 @@ namespace elsalin.Tests.Ble
         [Fact]
         public void ReadyConnectorCarriesRequestsAndReplies()
         {
-            Install(6, GId);
+            Install(XDevAppModelDef.B2100, GId);
             using (var run = new Run(new XDevBleConnectorParam(), ConnFilter()))
             {
                 Assert.True(WaitFor(() => run.Steps.Contains(XDevBleConnectorStep.ConnectorReady)));
@@ -116,7 +117,7 @@ namespace elsalin.Tests.Ble
         [Fact]
         public void SendIsRefusedBeforeReady()
         {
-            Install(6, GId);
+            Install(XDevAppModelDef.B2100, GId);
             var conn = new XDevBleConnector(Log);
             Assert.False(conn.Send(new byte[] { 1 }));
             Assert.False(conn.Start(new XDevBleConnectorParam(), new List<IXDevBtLeFilter_T<IList<AdvertisementRecord>>>(), null));
@@ -124,9 +125,9 @@ namespace elsalin.Tests.Ble
         }
 
         [Theory]
-        [InlineData(1, "conn")]
-        [InlineData(2, "beacon")]
-        [InlineData(7, "uuid128")]
+        [InlineData(XDevAppModelDef.S1100, "conn")]
+        [InlineData(XDevAppModelDef.B1100, "beacon")]
+        [InlineData(XDevAppModelDef.B2110, "uuid128")]
         public void BoundDeviceFoundByEachConnForm(ushort model, string form)
         {
             var dev = Install(model, GId, form);
@@ -139,7 +140,7 @@ namespace elsalin.Tests.Ble
         [InlineData("uuid128")]
         public void UnboundDeviceFoundByBindFilter(string form)
         {
-            var dev = Install(2, null, form);
+            var dev = Install(XDevAppModelDef.B1100, null, form);
             Assert.True(new XDevBleAdvRecAllBindFilter(Log, Enc).IsMatch(dev.AdvertisementRecords));
             Assert.False(ConnFilter().IsMatch(dev.AdvertisementRecords));
         }
@@ -147,7 +148,7 @@ namespace elsalin.Tests.Ble
         [Fact]
         public void B2100FoundByGapNameAlone()
         {
-            Install(6, GId, "none");
+            Install(XDevAppModelDef.B2100, GId, "none");
             var name = "GY1" + CalcSummary(Guid.Parse(GId).ToByteArray());
             var filter = new XDevBtNameFilter(Log, new XDevBleNameComparision(name, true, null, false, name.Length, name.Length,
                 new List<DeviceState> { DeviceState.Limited, DeviceState.Disconnected, DeviceState.Connected }));
@@ -164,7 +165,7 @@ namespace elsalin.Tests.Ble
         public void DeviceFoundFilterIsTheListElementThatMatched()
         {
             // XDevB2110's list: the all-conn filter first, then the flash id filter
-            Install(7, GId, "fid");
+            Install(XDevAppModelDef.B2110, GId, "fid");
             var fidFilter = new XDevBleAdvRecConnFilter(Log, Enc, new XDevAdvRecConnComparasion
             {
                 ManualfactureId = DevSaBwBleConst.ManafactureId,
@@ -181,7 +182,7 @@ namespace elsalin.Tests.Ble
         [Fact]
         public void WeakDeviceIsNotPicked()
         {
-            Install(1, GId).Rssi = -90;
+            Install(XDevAppModelDef.S1100, GId).Rssi = -90;
             using (var run = new Run(new XDevBleConnectorParam(), ConnFilter()))
             {
                 Thread.Sleep(300);
@@ -192,7 +193,7 @@ namespace elsalin.Tests.Ble
         [Fact]
         public void LostLinkGivesNetworkErrorThenNewSearch()
         {
-            var dev = Install(1, GId);
+            var dev = Install(XDevAppModelDef.S1100, GId);
             using (var run = new Run(new XDevBleConnectorParam { ErrorRestart = true }, ConnFilter()))
             {
                 Assert.True(WaitFor(() => run.Steps.Contains(XDevBleConnectorStep.ConnectorReady)));
@@ -207,7 +208,7 @@ namespace elsalin.Tests.Ble
         [Fact]
         public void LostLinkWithoutRestartStaysInError()
         {
-            var dev = Install(2, GId);
+            var dev = Install(XDevAppModelDef.B1100, GId);
             using (var run = new Run(new XDevBleConnectorParam { ErrorRestart = false }, ConnFilter()))
             {
                 Assert.True(WaitFor(() => run.Steps.Contains(XDevBleConnectorStep.ConnectorReady)));

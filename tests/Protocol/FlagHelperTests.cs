@@ -1,3 +1,4 @@
+using ns.garsator.global.def;
 using ns.protocol.xdev;
 using ns.protocol.xdev.sabw.AutoLock;
 using ns.protocol.xdev.sabw.mkey;
@@ -66,7 +67,7 @@ namespace elsalin.Tests.Protocol
         public void SeqAdvancesOnEachReadAndModelNamesComeFromTheTable()
         {
             Assert.NotEqual(DevU8SeqUtil.Seq, DevU8SeqUtil.Seq);
-            Assert.Equal("B2110", DevModelInfo.GetModelName(7));
+            Assert.Equal("B2110", DevModelInfo.GetModelName(XDevAppModelDef.B2110));
             Assert.Null(DevModelInfo.GetModelName(3));
         }
     }

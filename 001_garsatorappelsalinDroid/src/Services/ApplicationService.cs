@@ -29,7 +29,7 @@ namespace garsator.app.elsalin.Droid.Services
         public bool IsSupportDevice(ushort devModel)
         {
             // The models XDevFactory.CreateXDev builds.
-            return 1 == devModel || 2 == devModel || 6 == devModel || 7 == devModel || 8 == devModel
+            return ns.garsator.global.def.XDevAppModelDef.S1100 == devModel || ns.garsator.global.def.XDevAppModelDef.B1100 == devModel || ns.garsator.global.def.XDevAppModelDef.B2100 == devModel || ns.garsator.global.def.XDevAppModelDef.B2110 == devModel || ns.garsator.global.def.XDevAppModelDef.B2220 == devModel
                 || ns.garsator.global.def.XDevAppModelDef.B3100 == devModel
                 || ns.garsator.global.def.XDevAppModelDef.B3200 == devModel
                 || ns.garsator.global.def.XDevAppModelDef.S3661 == devModel;

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using ns.garsator.encrypt;
+using ns.garsator.global.def;
 using ns.lib.common;
 using ns.protocol.xdev;
 using ns.protocol.xdev.ble;
@@ -86,7 +87,7 @@ namespace Plugin.BLE.Sim
             {
                 lock (objLock)
                 {
-                    if (!string.IsNullOrEmpty(info.Name) || info.Model < 6 || null == gidArr) return info.Name;
+                    if (!string.IsNullOrEmpty(info.Name) || info.Model < XDevAppModelDef.B2100 || null == gidArr) return info.Name;
                     return "GY1" + Crc32(gidArr);
                 }
             }
@@ -367,7 +368,7 @@ namespace Plugin.BLE.Sim
         // the dnmc notification of the model's version
         protected byte[] DnmcNtf()
         {
-            var id = 2 == info.Model ? DevSaBwMsgId.Dnmc_V2_Ntf : (info.Model >= 6 ? DevSaBwMsgId.Dnmc_V3_Ntf : DevSaBwMsgId.DnmcNtf);
+            var id = XDevAppModelDef.B1100 == info.Model ? DevSaBwMsgId.Dnmc_V2_Ntf : (info.Model >= XDevAppModelDef.B2100 ? DevSaBwMsgId.Dnmc_V3_Ntf : DevSaBwMsgId.DnmcNtf);
             return Convertor.StructToBytes(Build(MsgTypes.Of((int)id), (ushort)id, 0, 0));
         }
 

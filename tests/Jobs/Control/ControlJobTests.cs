@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using elsalin.Tests.Jobs.Account;
 using Newtonsoft.Json.Linq;
+using ns.garsator.global.def;
 using Xunit;
 
 namespace elsalin.Tests.Jobs.Control
@@ -52,7 +53,7 @@ namespace elsalin.Tests.Jobs.Control
         public void ConnectAndStop()
         {
             // an S1100 below SwVer 17 logs in with the normal login
-            using var p = Chosen(Devices(Dev(1, 16)));
+            using var p = Chosen(Devices(Dev(XDevAppModelDef.S1100, 16)));
             p.Do("tap btnStartNetWork");
             Assert.Contains("Label: 停止", p.See("Button: 连接设备"));
             p.Do("tap btnStartNetWork");
@@ -63,7 +64,7 @@ namespace elsalin.Tests.Jobs.Control
         public void KeysChangeTheDeviceState()
         {
             string prefs;
-            var b2110 = Dev(7, 18);
+            var b2110 = Dev(XDevAppModelDef.B2110, 18);
             b2110["flashId"] = "00112233445566778899aabbccddeeff";
             using (var p = Chosen(Devices(b2110)))
             {
@@ -93,7 +94,7 @@ namespace elsalin.Tests.Jobs.Control
         [Fact]
         public void Sens3Settings()
         {
-            using var p = Chosen(Devices(Dev(7, 18)));
+            using var p = Chosen(Devices(Dev(XDevAppModelDef.B2110, 18)));
             p.Do("tap 设置");
             p.See("获取配置数据成功");
             p.Do("tap 打开自动感应");
@@ -136,7 +137,7 @@ namespace elsalin.Tests.Jobs.Control
         public void SensLockSettings()
         {
             // a B1100 logs in with the fast login
-            using var p = Chosen(Devices(Dev(2, 18)));
+            using var p = Chosen(Devices(Dev(XDevAppModelDef.B1100, 18)));
             p.Do("tap 设置", "tap Switch#1");
             Assert.Contains("定位服务为 高精度", p.See("Slider#2"));
             p.Do("slide Slider#1 0.05", "tap 默认", "slide Slider#2 0.9", "tap back.png");

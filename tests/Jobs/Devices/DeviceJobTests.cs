@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using elsalin.Tests.Jobs.Account;
 using Newtonsoft.Json.Linq;
+using ns.garsator.global.def;
 using Xunit;
 using ZXing;
 using ZXing.Common;
@@ -135,7 +136,7 @@ namespace elsalin.Tests.Jobs.Devices
         public void ChooseDeviceToControl()
         {
             string prefs, chosen;
-            using (var p = LoggedIn(Phone.NewNo(), Devices(2, 7)))
+            using (var p = LoggedIn(Phone.NewNo(), Devices(XDevAppModelDef.B1100, XDevAppModelDef.B2110)))
             {
                 prefs = p.Prefs;
                 p.Do("tap 设备");
@@ -160,7 +161,7 @@ namespace elsalin.Tests.Jobs.Devices
         [Fact]
         public void RenameAndDelete()
         {
-            using var p = LoggedIn(Phone.NewNo(), Devices(2, 7));
+            using var p = LoggedIn(Phone.NewNo(), Devices(XDevAppModelDef.B1100, XDevAppModelDef.B2110));
             p.Do("tap 设备");
             Bind(p);
             Bind(p);

@@ -9,6 +9,7 @@ using elsalin.Tests.Jobs.Account;
 using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Data.Dev;
 using Newtonsoft.Json.Linq;
+using ns.garsator.global.def;
 using ns.tellania.xdevdata.dev;
 using Plugin.BLE;
 using Plugin.BLE.Sim;
@@ -47,7 +48,7 @@ namespace elsalin.Tests.Jobs.Property
         {
             string table = (string)JArray.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(src), "../../../stubs/Plugin.BLE/devices.example.json")))[0]["keyTable"];
             string devices = Path.Combine(Path.GetTempPath(), $"elsalin_dev_{Guid.NewGuid()}.json");
-            File.WriteAllText(devices, new JArray(new JObject { ["gid"] = GId, ["token"] = "0102030405060708", ["model"] = 10, ["swVer"] = 21, ["keyTable"] = table, ["rssi"] = -50, ["flashId"] = "00112233445566778899aabbccddeeff" }).ToString());
+            File.WriteAllText(devices, new JArray(new JObject { ["gid"] = GId, ["token"] = "0102030405060708", ["model"] = XDevAppModelDef.B3100, ["swVer"] = 21, ["keyTable"] = table, ["rssi"] = -50, ["flashId"] = "00112233445566778899aabbccddeeff" }).ToString());
             phone = new Phone(devices: devices);
             try
             {
@@ -75,7 +76,7 @@ namespace elsalin.Tests.Jobs.Property
             var dc = DataContext.Instance;
             Assert.True(dc.DevInfoMng.AddOrUpdateDevice(new XDev
             {
-                GId = GId, OGId = Guid.NewGuid().ToString(), Model = 10, SwVer = 21, Name = "B3100", From = "App,elsalin;",
+                GId = GId, OGId = Guid.NewGuid().ToString(), Model = XDevAppModelDef.B3100, SwVer = 21, Name = "B3100", From = "App,elsalin;",
                 Ext = new XDevExt { TokenArr = new List<byte> { 1, 2, 3, 4, 5, 6, 7, 8 } }
             }).IsSuccess());
             dev = dc.DevInfoMng.GetDevice(GId);

@@ -9,6 +9,7 @@ using garsator.app.elsalin.Data.Dev.DevMod;
 using garsator.app.elsalin.Pages.Property;
 using garsator.app.elsalin.ViewModel;
 using garsator.app.elsalin.ViewModel.Dev;
+using ns.garsator.global.def;
 using ns.protocol.xdev.sabw;
 using ns.protocol.xdev.sabw.emotor;
 using ns.tellania.xdevdata.dev;
@@ -206,7 +207,7 @@ namespace elsalin.Tests.Jobs.Property
         [Fact]
         public void B3200OffersNoOskConfig() => fx.Run(() =>
         {
-            var b3200 = XDevFactory.CreateXDev(DataContext.Instance.Logger, new XDev { GId = Guid.NewGuid().ToString(), Model = 9, SwVer = 21, Ext = new XDevExt() }, false, null);
+            var b3200 = XDevFactory.CreateXDev(DataContext.Instance.Logger, new XDev { GId = Guid.NewGuid().ToString(), Model = XDevAppModelDef.B3200, SwVer = 21, Ext = new XDevExt() }, false, null);
             Assert.Null(b3200.OSKMod);
             Assert.NotNull(b3200.NfcMod);
             Assert.NotNull(b3200.AutoLockMod);
