@@ -380,7 +380,7 @@ namespace Plugin.BLE.Sim
             store[typeof(DevSaBwVbrtInfo)] = new DevSaBwVbrtInfo { Lvl = 5, MinLvl = 1, MaxLvl = 10 };
             store[typeof(DevSaBwSifInfo)] = new DevSaBwSifInfo { SifProto = 0, OverSpdVol = 5, OverSpdMinVol = 1, OverSpdMaxVol = 10 };
             store[typeof(DevSaBwWhlMvInfo)] = new DevSaBwWhlMvInfo { Lvl = 5 };
-            store[typeof(DevLockEmotorCdnInfo)] = new DevLockEmotorCdnInfo { First = 1, Last = 2, CurrCdn = 1, DftCdn = 1 };
+            store[typeof(DevLockEmotorCdnInfo)] = new DevLockEmotorCdnInfo { First = 1, Last = 2, CurrCdn = (byte)DevLockEmotorCdnDef.Forbiden, DftCdn = (byte)DevLockEmotorCdnDef.Forbiden };
             store[typeof(DevSaBwOwnerInfo)] = new DevSaBwOwnerInfo { ManualfactureId = info.ManufactureId, CustomerId = info.CustomerId };
             store[typeof(DevBtPairSummary)] = new DevBtPairSummary { Capacity = 8 };
             rctlKeys = new DevRCtlHL3COneSetKey[2];

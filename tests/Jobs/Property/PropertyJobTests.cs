@@ -71,15 +71,15 @@ namespace elsalin.Tests.Jobs.Property
         {
             fx.Open();
             Wait(() => dev.DevLockEmotorCdnInfo.HasValue);
-            if (2 == Cdn)
+            if ((byte)DevLockEmotorCdnDef.VbrtAlmOrWhlMove == Cdn)
             {
                 fx.See("swLockEmotor Switch: on\n");
                 fx.Do("tap swLockEmotor");
-                Wait(() => 1 == Cdn);
+                Wait(() => (byte)DevLockEmotorCdnDef.Forbiden == Cdn);
             }
             fx.See("swLockEmotor Switch: off\n");
             fx.Do("tap swLockEmotor");
-            Wait(() => 2 == Cdn);
+            Wait(() => (byte)DevLockEmotorCdnDef.VbrtAlmOrWhlMove == Cdn);
 
             // a page opened on a locked motor shows it and sends nothing back
             int updates = 0;
@@ -194,9 +194,9 @@ namespace elsalin.Tests.Jobs.Property
             fx.Do("tap Back", "tap 用户遥控器按键测试", "tap Set User Key", "tap Read User Key");
             fx.See("lbUserKey00 Label: 0B 1A 81");
             fx.Do("tap Back", "tap 电机锁测试", "tap Enable Lock Emotor", "tap Get Lock Emotor");
-            Wait(() => 2 == Cdn);
+            Wait(() => (byte)DevLockEmotorCdnDef.VbrtAlmOrWhlMove == Cdn);
             fx.Do("tap Disable Lock Emotor", "tap Get Lock Emotor");
-            Wait(() => 1 == Cdn);
+            Wait(() => (byte)DevLockEmotorCdnDef.Forbiden == Cdn);
             fx.Do("tap Back", "tap 电量估算参数测试", "type enSamIntMs abc", "tap Set EQEst config", "type enSamIntMs 200", "type enSamPts 16", "tap Set EQEst config", "tap swRefreshVol");
             fx.See("mv");
             fx.Do("tap Back", "tap 遥控器数据信息测试", "tap 获取Remote DB_3信息", "back");
