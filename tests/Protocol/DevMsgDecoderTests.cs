@@ -99,7 +99,7 @@ namespace elsalin.Tests.Protocol
         {
             var unknown = new byte[] { 64, 0, 1, 0, 5 };
             var shortLogin = new byte[] { (byte)MsgId.En.DevFastLoginRes, 0, 1, 0, 7 };
-            var whole = DevU8SeqReq.ToBin(2005, 1);
+            var whole = DevU8SeqReq.ToBin((ushort)DevSaBwMsgId.GetDnmcReq, 1);
 
             var got = Decode(100, unknown, shortLogin, whole.Take(3).ToArray());
 
