@@ -33,7 +33,7 @@ namespace garsator.app.elsalin.Droid.Services.AutoSens
 
             // From Android 8.0 (API 26), a service started from the background must use
             // StartForegroundService. The service must then call StartForeground promptly.
-            if (Convert.ToInt32(Build.VERSION.SdkInt) >= (int)Android.OS.BuildVersionCodes.O)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 Application.Context.StartForegroundService(serviceIntent);
             }
@@ -50,8 +50,7 @@ namespace garsator.app.elsalin.Droid.Services.AutoSens
         {
             var updNotificationArg = new UpdateNotificationEventArgs(title, content, actions);
 
-            string jsonStr = JsonConvert.SerializeObject(updNotificationArg);
-            Xamarin.Forms.MessagingCenter.Send<object, string>(this, AutoSensService.MSG_UPDATE_NOTIFICATION, jsonStr);
+            Xamarin.Forms.MessagingCenter.Send<object, string>(this, AutoSensService.MSG_UPDATE_NOTIFICATION, JsonConvert.SerializeObject(updNotificationArg));
         }
 
         public void StopMonitor()

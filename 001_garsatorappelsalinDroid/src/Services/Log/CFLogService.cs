@@ -30,7 +30,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             var log = sb.ToString();
             // The console write happens synchronously on the caller's thread. The file write only
             // queues the text for the worker thread.
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -44,7 +44,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -59,7 +59,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -71,7 +71,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.AppendFormat(format, args);
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -83,7 +83,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -97,7 +97,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -109,7 +109,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.AppendFormat(format, args);
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -121,7 +121,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -135,7 +135,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -147,7 +147,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.AppendFormat(format, args);
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -159,7 +159,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -173,7 +173,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -185,7 +185,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.AppendFormat(format, args);
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -197,7 +197,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
 
@@ -211,7 +211,7 @@ namespace garsator.app.elsalin.Droid.Services.Log
             sb.Append(ex.ToString());
             sb.Append("\r\n");
             var log = sb.ToString();
-            System.Console.Write(sb.ToString());
+            System.Console.Write(log);
             WriteSvc.Write(log);
         }
     }
