@@ -88,8 +88,8 @@ namespace garsator.app.elsalin.Droid.Services
                     // The system needs the user to confirm. The extra intent opens that
                     // confirmation screen, and a later status intent reports the outcome.
                     case (int)PackageInstallStatus.PendingUserAction:
-                        var intent2 = (Intent)extras.Get(Android.Content.Intent.ExtraIntent);
-                        this.StartActivity(intent2);
+                        var confirmIntent = (Intent)extras.Get(Android.Content.Intent.ExtraIntent);
+                        this.StartActivity(confirmIntent);
 
                         break;
                     case (int)PackageInstallStatus.Success:

@@ -25,12 +25,12 @@ namespace garsator.app.elsalin.BackgroundService
 		/// 显示于通知栏的基本信息。如果通知有按钮，请不要在这里放按钮。
 		/// 支持多按钮
 		/// </summary>
-		/// <param name="name">显示内容的第一行，Title的子内容</param>
+		/// <param name="title">显示内容的第一行，Title的子内容</param>
 		/// <param name="content">显示内容的第二行</param>
 		/// <param name="icon">图标的资源ID</param>
-		public NotificationInfo(string name,string content,int icon)
+		public NotificationInfo(string title,string content,int icon)
 		{
-			Title = name;
+			Title = title;
 			Content = content;
 			Icon = icon;
 
