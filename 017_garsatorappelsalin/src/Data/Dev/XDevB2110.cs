@@ -201,7 +201,7 @@ namespace garsator.app.elsalin.Data.Dev
 
                     var fidArr = fid.FIdArr.ToArray();
 
-                    // Checksum over the full flash id array, sent as the a0 field.
+                    // Checksum over the full flash id array, sent as the FIdSummary field.
                     UInt32 fidSummary = garsator.app.elsalin.Data.Dev.Control.Sens3.Sens3ConfigRule.CalcDevGIdSummary(fid.FIdArr.ToArray());
 
                     byte[] fidXorArr = new byte[8];
