@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Android.App.Activity: the lifecycle calls the launcher makes
-// (through Instrumentation) and the members part 001 calls.
+// (through Instrumentation) and the members garsatorappelsalinDroid calls.
 using Android.Content;
 using Android.OS;
 

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.Content.ActivityFlags (the flags part 001 sets).
+// Stand-in for Mono.Android's Android.Content.ActivityFlags (the flags garsatorappelsalinDroid sets).
 using System;
 
 namespace Android.Content

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.Views.View: what part 001 sets on a native view.
+// Stand-in for Mono.Android's Android.Views.View: what garsatorappelsalinDroid sets on a native view.
 using Android.Graphics.Drawables;
 
 namespace Android.Views

@@ -1,5 +1,5 @@
 // Stand-in for the alarm device's firmware: what a simulated device advertises and how it answers
-// the app's frames. Frames are decoded with part 011's decoder and answered with 011's structs;
+// the app's frames. Frames are decoded with nsprotocolxdev's decoder and answered with its structs;
 // every reply is computed from the request and the device's state.
 using System;
 using System.Collections.Generic;
