@@ -28,11 +28,8 @@ namespace garsator.app.elsalin.Droid.Services
 
         public bool IsSupportDevice(ushort devModel)
         {
-            // The models XDevFactory.CreateXDev builds.
-            return ns.garsator.global.def.XDevAppModelDef.S1100 == devModel || ns.garsator.global.def.XDevAppModelDef.B1100 == devModel || ns.garsator.global.def.XDevAppModelDef.B2100 == devModel || ns.garsator.global.def.XDevAppModelDef.B2110 == devModel || ns.garsator.global.def.XDevAppModelDef.B2220 == devModel
-                || ns.garsator.global.def.XDevAppModelDef.B3100 == devModel
-                || ns.garsator.global.def.XDevAppModelDef.B3200 == devModel
-                || ns.garsator.global.def.XDevAppModelDef.S3661 == devModel;
+            // The models XDevFactory.CreateXDev builds are the known app models.
+            return ns.garsator.global.def.XDevAppModelDef.IsDevAppModelExists(devModel);
         }
     }
 }
