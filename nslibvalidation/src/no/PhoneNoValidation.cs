@@ -204,27 +204,9 @@ namespace ns.lib.validation.no
                 JsonSerializer serializer = new JsonSerializer();
                 var items = serializer.Deserialize<List<PhoneNoValidationItem>>(jsonReader);
 
-                // Deserialization runs outside the lock, so a malformed file throws before the
-                // existing table is replaced.
-                lock (_lock)
-                {
-                    var dic = new Dictionary<string, PhoneNoValidationItem>();
-
-                    foreach (var item in items)
-                    {
-                        if (dic.ContainsKey(item.CR))
-                        {
-                            dic[item.CR] = item;
-                        }
-                        else
-                        {
-                            dic.Add(item.CR, item);
-                        }
-                    }
-
-                    _crValidationItemDic = dic;
-                    return;
-                }
+                // Deserialization runs before Load takes the lock, so a malformed file throws
+                // before the existing table is replaced.
+                Load(items);
             }        
         }
     }
