@@ -2,6 +2,8 @@ using System;
 using garsator.app.elsalin.Data;
 using garsator.app.elsalin.Data.Dev;
 using garsator.app.elsalin.Data.Dev.Control.Sens3;
+using garsator.app.elsalin.ViewModel.Control.Sens3;
+using garsator.app.elsalin.ViewModel.Dev;
 using ns.garsator.global.def;
 using ns.lib.common;
 using ns.tellania.xdevdata.dev;
@@ -55,6 +57,10 @@ namespace elsalin.Tests.App
             Assert.Equal(mod.VbrtSensLvlItem.Default, adj.VbrtSensLvl);
             Assert.Equal(-78, adj.StopAvgRssi);
             Assert.True(Sens3ConfigRule.IsConfigLegal(mod, adj));
+
+            // between whole counts the send count shown is the one saved
+            var vm = new Sens3ManageViewModel(DevViewModelFactory.Create((XDevBasic)mod)) { Sens3ExitOksSndTmsPer = 0.0046 };
+            Assert.Equal($"{vm.GetConfig().ExitOksSndCnt}次", vm.Sens3ExitOksSndTmsDesc);
 
             Assert.Equal(0xCBF43926u, Sens3ConfigRule.CalcDevGIdSummary(System.Text.Encoding.ASCII.GetBytes("123456789")));
         }

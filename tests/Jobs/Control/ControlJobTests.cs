@@ -109,7 +109,10 @@ namespace elsalin.Tests.Jobs.Control
             p.See("== Sens3CloseActPage");
             p.Do("item lvList 1", "back");
             p.See("Label: 移动点火");
-            p.Do("tap swDisarmNoSense", "slide Slider#1 0.07", "tap 保存");
+            // between two whole thresholds the distance shown is that of the one saved (69 is 3.9米)
+            p.Do("tap swDisarmNoSense", "slide Slider#1 0.0696");
+            p.See("Label: 3.9米");
+            p.Do("slide Slider#1 0.07", "tap 保存");
             p.See("参数已保存");
             // a reload after reconnecting shows what the device keeps
             p.Do("tap back.png", "tap btnStartNetWork");

@@ -578,12 +578,12 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                     _rssiPercent = value;
                 }
                 // Raised after clamping, so bindings read the clamped value. Below, the value goes
-                // back to a negative threshold: 0.065 gives 65, then -65. Convert.ToByte rounds to
-                // nearest. The CalcDistance result is divided by 100 for display, e.g. 250 gives
+                // back to a negative threshold: 0.065 gives 65, then -65, floored as GetConfig saves it.
+                // The CalcDistance result is divided by 100 for display, e.g. 250 gives
                 // "2.5".
                 RaisePropertyChanged("RssiPercent");
                 //计算RSSI阈值 = Sens3Mod.RssiThItem
-                sbyte rss = System.Convert.ToSByte(0 - System.Convert.ToByte(_rssiPercent * 1000));
+                sbyte rss = System.Convert.ToSByte(0 - System.Convert.ToByte(System.Math.Floor(_rssiPercent * 1000)));
                 //根据RSSI阈值，计算临界距离 
                 double dist = System.Convert.ToDouble(Sens3ConfigRule.CalcDistance(Sens3Mod, rss)) / 100;
                 //设备距离描述
@@ -629,7 +629,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
         }
         private double _sens3ExitOksSndTmsPer = 0;
         /// <summary>
-        /// Not clamped. Convert.ToByte rounds to nearest for the count text, e.g. 0.003 gives "3次",
+        /// Not clamped. The count text is floored as GetConfig saves it, e.g. 0.0036 gives "3次",
         /// and throws OverflowException above 255.
         /// </summary>
         public double Sens3ExitOksSndTmsPer
@@ -640,7 +640,7 @@ namespace garsator.app.elsalin.ViewModel.Control.Sens3
                 _sens3ExitOksSndTmsPer = value;
                 RaisePropertyChanged("Sens3ExitOksSndTmsPer");
                 //计算发送次数
-                byte orgCnt = System.Convert.ToByte(_sens3ExitOksSndTmsPer * 1000);
+                byte orgCnt = System.Convert.ToByte(System.Math.Floor(_sens3ExitOksSndTmsPer * 1000));
                 Sens3ExitOksSndTmsDesc = string.Format("{0}次", orgCnt);
             }
         }
