@@ -14,8 +14,9 @@ namespace garsator.app.elsalin.Droid.Services
 {
     /// <summary>
     /// Installs an APK through a PackageInstaller session. The result comes back as an intent
-    /// carrying PACKAGE_INSTALLED_ACTION, which OnNewIntent handles.
+    /// carrying PACKAGE_INSTALLED_ACTION, which starts this activity; OnNewIntent handles it.
     /// </summary>
+    [Activity(LaunchMode = LaunchMode.SingleTop)]
     public class InstallAppService : Android.App.Activity, garsator.app.elsalin.IService.IInstallPackageService
     {
         /// <summary>
@@ -41,9 +42,9 @@ namespace garsator.app.elsalin.Droid.Services
             // 最后一步，我们创建
             // IntentSender，Android将使用它来确认我们创建了一个会话——并再次调用
             // 这个应用程序
-            Intent intent = new Intent(context, context.Class);
+            Intent intent = new Intent(context, typeof(InstallAppService));
             intent.SetAction(PACKAGE_INSTALLED_ACTION);
-            // The installer reports status by sending to this sender, which starts context.Class
+            // The installer reports status by sending to this sender, which starts this activity
             // with the action and status extras attached.
             var pendingIntent = PendingIntent.GetActivity(context, 0,
                     intent, Build.VERSION.SdkInt >= BuildVersionCodes.S ? PendingIntentFlags.Mutable : (PendingIntentFlags)0);
@@ -71,6 +72,14 @@ namespace garsator.app.elsalin.Droid.Services
             GC.Collect();
             GC.WaitForPendingFinalizers();
             GC.Collect();
+        }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            // Android starts this activity with the installer's first status; later ones reach
+            // the running activity through OnNewIntent.
+            OnNewIntent(Intent);
         }
 
         protected override void OnNewIntent(Intent intent)

@@ -7,6 +7,9 @@ namespace Android.App
 {
     public class Activity : ContextWrapper
     {
+        /// <summary>The intent that started this activity.</summary>
+        public Intent Intent { get; internal set; }
+
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
             Application.Current.CurrentActivity = this;

@@ -10,5 +10,6 @@ namespace Android.App
         public string Name { get; set; }
         public string Label { get; set; }
         public bool MainLauncher { get; set; }
+        public Android.Content.PM.LaunchMode LaunchMode { get; set; }
     }
 }

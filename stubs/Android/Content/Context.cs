@@ -16,8 +16,6 @@ namespace Android.Content
 
         public virtual PackageManager PackageManager => PackageManager.Instance;
 
-        public Java.Lang.Class Class => Java.Lang.Class.FromType(GetType());
-
         public virtual object GetSystemService(string name)
         {
             switch (name)

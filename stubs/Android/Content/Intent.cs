@@ -18,9 +18,9 @@ namespace Android.Content
             Action = action;
         }
 
-        public Intent(Context packageContext, Java.Lang.Class cls)
+        public Intent(Context packageContext, System.Type type)
         {
-            Component = cls;
+            Component = Java.Lang.Class.FromType(type);
         }
 
         public Intent SetAction(string action)

@@ -12,7 +12,7 @@ namespace Android.Content
             this.intent = intent;
         }
 
-        /// <summary>Delivers the intent with extra values to the activity it names (OnNewIntent).</summary>
+        /// <summary>Delivers the intent with extra values to the running activity (OnNewIntent).</summary>
         internal void Send(System.Action<Android.OS.Bundle> fill)
         {
             fill(intent.Extras);
